@@ -1,13 +1,10 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using Bralerio.Shared.Web.VMGold.Exceptions;
-using Bralerio.Shared.VMGold.Utilities;
 using Bralerio.Shared.VMGold.Common;
 using Bralerio.AppServices.DataAccess.IDAL.VMGold.MFWE;
 using Bralerio.Shared.DataAccess;
 using Bralerio.Shared.VMGold;
-using Bralerio.Shared.VMGold.Exceptions;
 
 namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
 {

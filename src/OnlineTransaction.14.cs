@@ -7,7 +7,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
     using System.Data;
     using System.Data.SqlClient;
     using Bralerio.Shared.VMGold;
-    using Bralerio.Shared.CommonLibrary;
     #endregion
 
     public partial class OnlineTransaction : IOnlineTransactionDAL

@@ -1,0 +1,6 @@
+namespace Bralerio.Shared.Web.VMGold
+{
+    public class WebLibrary
+    {
+    }
+}
