@@ -1,0 +1,1 @@
+-- Client limit upload: file structures, ledger.
