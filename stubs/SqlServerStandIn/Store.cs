@@ -407,7 +407,7 @@ namespace SqlServerStandIn
         /// <summary>Keeps a "CREATE PROCEDURE" block as a procedure; false for any other block.</summary>
         private bool Define(string block)
         {
-            Match match = CreatePattern.Match(block);
+            Match match = CreatePattern.Match(block.Substring(Mask(block).TakeWhile(char.IsWhiteSpace).Count()));
             if (!match.Success)
                 return false;
             string rest = match.Groups["rest"].Value;
