@@ -4,39 +4,20 @@ using System.Data.SqlClient;
 using System.Linq;
 using Bralerio.AppServices.DataAccess.IDAL.VMGold.MFWE;
 using Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE;
-using Bralerio.Shared;
 using Xunit;
 
 namespace BackEnd.Tests
 {
     public class MFIClientLimitUploadTests : StandInTest
     {
-        private static DataTable Rows(string[] columns, params object[][] rows)
-        {
-            DataTable table = new DataTable();
-            foreach (string column in columns)
-                table.Columns.Add(column);
-            foreach (object[] row in rows)
-                table.Rows.Add(row);
-            return table;
-        }
-
-        private static DBParameters Parameters(params object[] pairs)
-        {
-            DBParameters parameters = new DBParameters();
-            for (int i = 0; i < pairs.Length; i += 2)
-                parameters.Add((string)pairs[i], pairs[i + 1]);
-            return parameters;
-        }
-
         [Fact]
         public void FileStructuresAreSavedReadAndDeleted()
         {
             StandIn.Sql("DELETE FROM ClieBODStru");
             IMFIClientLimitUploadDAL dal = new MFIClientLimitUpload(dataLib);
 
-            Assert.True(dal.SaveFileStructure(Rows(new[] { "StruName", "ExcelColumns" }, new object[] { "Limits", "ClieCode,OpenBal" })));
-            Assert.True(dal.SaveFileStructure(Rows(new[] { "StruName", "ExcelColumns" }, new object[] { "Ledger", "ClieCode,Amount" })));
+            Assert.True(dal.SaveFileStructure(StandIn.Table(new[] { "StruName", "ExcelColumns" }, new object[] { "Limits", "ClieCode,OpenBal" })));
+            Assert.True(dal.SaveFileStructure(StandIn.Table(new[] { "StruName", "ExcelColumns" }, new object[] { "Ledger", "ClieCode,Amount" })));
 
             DataTable all = dal.GetStructureData();
             Assert.Equal(new[] { "Limits", "Ledger" }, all.Rows.Cast<DataRow>().Select(r => (string)r["StruName"]));
@@ -57,21 +38,21 @@ namespace BackEnd.Tests
             string[] columns = { "ClieCode", "OpenBal" };
 
             string output = null;
-            Assert.True(dal.SaveClientLimitUploadFile(Rows(columns, new object[] { "C071", 5000m }, new object[] { "C072", 100m }, new object[] { "C999", 10m }), ref output));
+            Assert.True(dal.SaveClientLimitUploadFile(StandIn.Table(columns, new object[] { "C071", 5000m }, new object[] { "C072", 100m }, new object[] { "C999", 10m }), ref output));
             Assert.Equal("1~3", output);
             int ledgID = Convert.ToInt32(StandIn.Sql("SELECT LedgID FROM ClieLedgMast WHERE ClieCode = @p0", "C071").Rows[0][0]);
-            DataRow ledger = dal.GetDetailsData(Parameters("LedgID", ledgID)).Rows[0];
+            DataRow ledger = dal.GetDetailsData(StandIn.Parameters("LedgID", ledgID)).Rows[0];
             Assert.Equal(71, Convert.ToInt32(ledger["CustRegiID"]));
             Assert.Equal(5000m, Convert.ToDecimal(ledger["OpenBal"]));
 
-            Assert.True(dal.SaveClieLedgEntry(Parameters("TranType", 1, "TranAmou", 1500m, "IsCredit", false, "Remarks", "Order", "RefeID", "R1",
+            Assert.True(dal.SaveClieLedgEntry(StandIn.Parameters("TranType", 1, "TranAmou", 1500m, "IsCredit", false, "Remarks", "Order", "RefeID", "R1",
                 "CustRegiID", 71, "IsOrderPlaced", 1, "IsSuccess", 1)));
             Assert.Equal(3500m, Convert.ToDecimal(dal.GetLedgerAmountByCustRegiID(71).Rows[0]["LedgerAmount"]));
-            Assert.True(dal.ValidateMFIOrder(Parameters("CustRegiID", "71", "PurchaseAmount", 3500m)));
-            Assert.False(dal.ValidateMFIOrder(Parameters("CustRegiID", "72", "PurchaseAmount", 3500m)));
+            Assert.True(dal.ValidateMFIOrder(StandIn.Parameters("CustRegiID", "71", "PurchaseAmount", 3500m)));
+            Assert.False(dal.ValidateMFIOrder(StandIn.Parameters("CustRegiID", "72", "PurchaseAmount", 3500m)));
 
             Assert.True(dal.DeleteClientUploadLimitData(ledgID));
-            Assert.Empty(dal.GetDetailsData(Parameters("LedgID", ledgID)).Rows.Cast<DataRow>());
+            Assert.Empty(dal.GetDetailsData(StandIn.Parameters("LedgID", ledgID)).Rows.Cast<DataRow>());
         }
 
         [Fact]
@@ -83,9 +64,9 @@ namespace BackEnd.Tests
             string[] columns = { "ClieCode", "OpenBal" };
             string output = null;
 
-            dal.SaveClientLimitUploadFile_PendingLog(Rows(columns, new object[] { "C900", 1m }, new object[] { "C901", 2m }), ref output);
+            dal.SaveClientLimitUploadFile_PendingLog(StandIn.Table(columns, new object[] { "C900", 1m }, new object[] { "C901", 2m }), ref output);
             Assert.Equal("2~2", output);
-            dal.SaveClientLimitUploadFile_PendingLog(Rows(columns, new object[] { "C081", 300m }, new object[] { "C902", 4m }), ref output);
+            dal.SaveClientLimitUploadFile_PendingLog(StandIn.Table(columns, new object[] { "C081", 300m }, new object[] { "C902", 4m }), ref output);
 
             Assert.Equal("1~2", output);
             Assert.Equal(new[] { "C081", "C902" }, dal.GetPendingLogData().Rows.Cast<DataRow>().Select(r => (string)r["ClieCode"]));

@@ -3,6 +3,7 @@ using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Xml;
+using Bralerio.Shared;
 using Bralerio.Shared.DataAccess;
 using SqlServerStandIn;
 using Xunit;
@@ -47,6 +48,26 @@ namespace BackEnd.Tests
             {
                 dataLib.Close();
             }
+        }
+
+        /// <summary>A table of text columns with these rows, as a caller hands one in.</summary>
+        public static DataTable Table(string[] columns, params object[][] rows)
+        {
+            DataTable table = new DataTable();
+            foreach (string column in columns)
+                table.Columns.Add(column);
+            foreach (object[] row in rows)
+                table.Rows.Add(row);
+            return table;
+        }
+
+        /// <summary>DBParameters filled from name, value, name, value, ...</summary>
+        public static DBParameters Parameters(params object[] pairs)
+        {
+            DBParameters parameters = new DBParameters();
+            for (int i = 0; i < pairs.Length; i += 2)
+                parameters.Add((string)pairs[i], pairs[i + 1]);
+            return parameters;
         }
 
         public void Dispose()
