@@ -317,7 +317,10 @@ namespace SqlServerStandIn
             return Convert.ToInt64(value, CultureInfo.InvariantCulture);
         }
 
-        /// <summary>A literal argument or default: NULL, a number, 'text', N'text' or an @variable.</summary>
+        /// <summary>
+        /// A literal argument or default: NULL, a number, 'text', N'text', an @variable or, as in
+        /// SQL Server, a bare word that stands for its text.
+        /// </summary>
         internal static object Literal(string text, Variables variables)
         {
             text = text.Trim();
@@ -332,6 +335,8 @@ namespace SqlServerStandIn
                 return double.Parse(text, CultureInfo.InvariantCulture);
             if (Regex.IsMatch(text, @"^@\w+$"))
                 return variables.Get(text);
+            if (Regex.IsMatch(text, @"^[A-Za-z_]\w*$"))
+                return text;
             throw new StandInException(102, "Incorrect syntax near '" + text + "'.");
         }
 
