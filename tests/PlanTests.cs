@@ -167,7 +167,7 @@ namespace BackEnd.Tests
             Assert.Empty(dal.GetBSESTPOrderDeta(first).Rows.Cast<DataRow>());
             Assert.Single(dal.GetBSESTPRegistrationRow(int.Parse(second)).Rows.Cast<DataRow>());
         }
-            [Fact]
+        [Fact]
         public void AnXsipWithoutUniqueNumberTakesItFromTheSchemeNameAndIsSavedAgainUnderItsID()
         {
             StandIn.Sql("DELETE FROM BSEXSIPRegi");
