@@ -843,7 +843,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 ssqlparameters[1] = new SqlParameter("@BSEMembID", SqlDbType.Int);
                 ssqlparameters[1].Value = BSEMembID;
 
-                ssqlparameters[2] = new SqlParameter("@IFSCCode", SqlDbType.VarChar, 10);
+                ssqlparameters[2] = new SqlParameter("@IFSCCode", SqlDbType.VarChar, 11);
                 ssqlparameters[2].Value = IFSCCode;
 
                 ssqlparameters[3] = new SqlParameter("@AccountNumber", SqlDbType.VarChar, 20);
