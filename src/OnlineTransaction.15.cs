@@ -171,8 +171,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                     parameters = new IDbDataParameter[7];
                     parameters[0] = new SqlParameter("@IFAID", SqlDbType.Int);
                     // The Int and Bit parameters receive string values here. The text must convert
-                    // to those types when the command executes, for example "True" or "False" (not
-                    // "1") for the KYC flag.
+                    // to those types when the command executes, for example "1" or "True" for the
+                    // KYC flag.
                     parameters[0].Value = dtVideoKyc.Rows[0]["IFAID"].ToString();
                     parameters[0].Direction = ParameterDirection.Input;
                     parameters[1] = new SqlParameter("@DistId", SqlDbType.Int);
@@ -782,9 +782,9 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
 
         /// <summary>
         /// Writes one cheque collection record with every order it covers. ChequeID, ChequeGroupID
-        /// and ChequeChallanID may be empty: an empty or null value sends 0 for the IDs and "" for
-        /// the group. Every key must be present in the collection, because Item(...).Value is read
-        /// directly.
+        /// and ChequeChallanID are optional. An empty or missing value sends 0 for the IDs and ""
+        /// for the group. All other keys must be present in the collection, because Item(...).Value
+        /// is read directly.
         /// </summary>
         public bool SaveChequeCollectionOrder(DBParameters parameters)
         {
