@@ -136,6 +136,7 @@ namespace SqlServerStandIn
     {
         public string Name;
         public bool IsOutput;
+        public bool IsDefault;
         public TypeInfo Type;
         public object Value;
     }
@@ -158,7 +159,9 @@ namespace SqlServerStandIn
         {
             RpcParameter parameter = new RpcParameter();
             parameter.Name = reader.BVarChar();
-            parameter.IsOutput = (reader.Byte() & 0x01) != 0;
+            byte status = reader.Byte();
+            parameter.IsOutput = (status & 0x01) != 0;
+            parameter.IsDefault = (status & 0x02) != 0;
             parameter.Type = ReadTypeInfo(reader);
             parameter.Value = ReadValue(reader, parameter.Type);
             return parameter;
