@@ -187,7 +187,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void AnACHImportWithAMissingColumnReportsNothingSaved()
+        public void AnACHImportMissingAColumnAnswersEmptyInsteadOfOne()
         {
             IOnlineTransactionNSEDAL dal = Dal();
             Assert.Equal("", dal.UpdateNSEACHData(StandIn.Parameters("ACHData", StandIn.Table(AchColumns.Where(c => c != "umrn_no").ToArray(),
