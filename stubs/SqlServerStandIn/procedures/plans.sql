@@ -30,7 +30,7 @@ GO
 
 -- XSIP
 CREATE PROCEDURE spSaveBSEXSipRegistration @XSIPID, @AMCID, @ScheName, @FoliNo, @SIPAmou, @Freq, @StartDate, @NoOfInst, @GeneFistOrdeTody,
-    @EUIN, @SubBrok, @MandId, @Remark, @MembID, @BSEClieCode, @BSEAMCCode, @FoliValue, @XSIPOrderRefNo OUTPUT, @BrokerageAmount, @regType,
+    @EUIN, @SubBrok, @MandId, @Remark, @MembID, @BSEClieCode, @BSEAMCCode, @FoliValue, @XSIPOrderRefNo = NULL OUTPUT, @BrokerageAmount, @regType,
     @UniqNo, @SchemeCode, @LogiDetaID, @SaleChanID, @DistID, @Mode, @EditedSubBrokARN, @EditedSubBrokCode AS
 REPLACE INTO BSEXSIPRegi (XSIPID, AMCID, ScheName, FoliNo, SIPAmou, Freq, StartDate, NoOfInst, GeneFistOrdeTody, EUIN, SubBrok, MandId, Remark,
     MembID, BSEClieCode, BSEAMCCode, FoliVal, BrokerageAmount, regType, UniqNo, SchemeCode, LogiDetaID, SaleChanID, DistID, ModeType,
@@ -71,7 +71,7 @@ SET @ClieOrderId = CAST(@OrderID AS TEXT);
 UPDATE BSESIPOrder SET ClieOrderId = @ClieOrderId WHERE OrderID = @OrderID;
 GO
 CREATE PROCEDURE spSaveBSEISipRegistration @XSIPID, @AMCID, @ScheName, @FoliNo, @SIPAmou, @Freq, @StartDate, @NoOfInst, @GeneFistOrdeTody,
-    @EUIN, @SubBrok, @MandId, @Remark, @MembID, @BSEClieCode, @BSEAMCCode, @FoliValue, @XSIPOrderRefNo OUTPUT, @BrokerageAmount, @regType,
+    @EUIN, @SubBrok, @MandId, @Remark, @MembID, @BSEClieCode, @BSEAMCCode, @FoliValue, @XSIPOrderRefNo = NULL OUTPUT, @BrokerageAmount, @regType,
     @UniqNo, @SchemeCode, @XsipOrderID AS
 REPLACE INTO BSEXSIPRegi (XSIPID, AMCID, ScheName, FoliNo, SIPAmou, Freq, StartDate, NoOfInst, GeneFistOrdeTody, EUIN, SubBrok, MandId, Remark,
     MembID, BSEClieCode, BSEAMCCode, FoliVal, BrokerageAmount, regType, UniqNo, SchemeCode, XsipOrderID)
@@ -88,7 +88,7 @@ GO
 
 -- SWP
 CREATE PROCEDURE spSaveBSEswpRegistration @SWPID, @ClieCode, @AMCID, @ScheName, @FoliID, @WithdrawAmou, @WithdrawUnit, @Freq, @StartDate,
-    @NoOfInst, @GeneFistOrdeTody, @EUIN, @SubBrok, @Remark, @MembID, @CustRegiID, @BSEAMCCode, @InterRefNumb, @FoliNo, @SWPOrderRefNo OUTPUT,
+    @NoOfInst, @GeneFistOrdeTody, @EUIN, @SubBrok, @Remark, @MembID, @CustRegiID, @BSEAMCCode, @InterRefNumb, @FoliNo, @SWPOrderRefNo = NULL OUTPUT,
     @UniqNo, @SchemeCode, @LogiDetaID, @SaleChanID, @DistID, @Mode, @EditedSubBrokARN, @EditedSubBrokCode AS
 REPLACE INTO BSESWPRegi (SWPID, ClieCode, AMCID, ScheName, FoliID, WithdrawAmou, WithdrawUnit, Freq, StartDate, NoOfInst, GeneFistOrdeTody, EUIN,
     SubBrok, Remark, MembID, CustRegiID, BSEAMCCode, InterRefNumb, FoliNo, UniqNo, SchemeCode, LogiDetaID, SaleChanID, DistID, ModeType,
@@ -119,7 +119,7 @@ GO
 
 -- STP: the scheme transferred from and the scheme transferred to, each with its unique number and code.
 CREATE PROCEDURE spSaveBSEstpRegistration @STPID, @ClieCode, @AMCID, @ScheName, @FoliID, @WithdrawAmou, @ToScheName, @Freq, @StartDate,
-    @NoOfInst, @GeneFistOrdeTody, @EUIN, @SubBrok, @Remark, @MembID, @CustRegiID, @BSEAMCCode, @InterRefNumb, @FoliNo, @STPOrderRefNo OUTPUT,
+    @NoOfInst, @GeneFistOrdeTody, @EUIN, @SubBrok, @Remark, @MembID, @CustRegiID, @BSEAMCCode, @InterRefNumb, @FoliNo, @STPOrderRefNo = NULL OUTPUT,
     @UniqNo, @SchemeCode, @ToUniqNo, @ToSchemeCode, @LogiDetaID, @SaleChanID, @DistID, @Mode, @EditedSubBrokARN, @EditedSubBrokCode AS
 REPLACE INTO BSESTPRegi (STPID, ClieCode, AMCID, FromScheName, FoliID, TransferAmou, ToScheName, Freq, StartDate, NoOfInst, GeneFistOrdeTody, EUIN,
     SubBrok, Remark, MembID, CustRegiID, BSEAMCCode, InterRefNumb, FoliNo, UniqNo, SchemeCode, ToUniqNo, ToSchemeCode, LogiDetaID, SaleChanID,
