@@ -324,7 +324,7 @@ namespace SqlServerStandIn
         internal static object Literal(string text, Variables variables)
         {
             text = text.Trim();
-            Match quoted = Regex.Match(text, @"^N?'(?<text>.*)'$", Options);
+            Match quoted = Regex.Match(text, @"^N?'(?<text>(?:[^']|'')*)'$", Options);
             if (quoted.Success)
                 return quoted.Groups["text"].Value.Replace("''", "'");
             if (text.Equals("NULL", StringComparison.OrdinalIgnoreCase))
