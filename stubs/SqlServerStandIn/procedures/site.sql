@@ -1,7 +1,8 @@
 -- Investor login and distributor site (Login, CommonLib, ClientPortfolio): investor groups and
 -- their members, logins and their log, distributors, admin logins, page header and letterhead,
 -- support details, documents, NAVs and the client portfolio by asset class.
--- An investor group: its login, password, mail address and default page.
+-- An investor group: its login, password, mail address and default page. Groups and members
+-- serve the registration area too: add its columns here.
 CREATE TABLE WEGroup (GrouID INTEGER PRIMARY KEY, GrouName VARCHAR(60), LogiName VARCHAR(30), Password VARCHAR(75), EmaiID VARCHAR(100), DefaView INT);
 CREATE TABLE WEGroupMember (MembID INTEGER PRIMARY KEY, GrouID INT, MembName VARCHAR(100), PANNo VARCHAR(30));
 CREATE TABLE WELoginLog (LogID INTEGER PRIMARY KEY, GrouID INT, LoginType VARCHAR(1), IsECR BIT, IPAddress VARCHAR(15), Token VARCHAR(1000), LogiTime DATETIME);
@@ -16,13 +17,15 @@ CREATE TABLE WEHeaderInfo (CustTele VARCHAR(30), CustFax VARCHAR(30), CustEmail 
 CREATE TABLE WESupportDetail (GrouID INT, IFAID INT, SuppName VARCHAR(100), SuppEmail VARCHAR(100), SuppPhone VARCHAR(30));
 CREATE TABLE InvestorDocument (DocuID INTEGER PRIMARY KEY, GrouID INT, MembID INT, DocuName VARCHAR(100), FileName VARCHAR(200));
 CREATE TABLE DataUploLog (UploID INTEGER PRIMARY KEY, UploToTime DATETIME);
--- Mutual funds: folios of a member at an AMC, units of a fund in a folio, NAVs of a fund.
+-- Mutual funds: folios of a member at an AMC, units of a fund in a folio, NAVs of a fund. The
+-- orders area (orders.sql) reads the funds, units and NAVs too and creates the same four if
+-- they are not there yet.
 CREATE TABLE AMCMast (AMCID INTEGER PRIMARY KEY, AMCName VARCHAR(100));
-CREATE TABLE FundMast (FundID INTEGER PRIMARY KEY, FundName VARCHAR(200));
+CREATE TABLE IF NOT EXISTS FundMast (FundID INTEGER PRIMARY KEY, FundName VARCHAR(200));
 CREATE TABLE CustFolio (FoliID INTEGER PRIMARY KEY, GrouID INT, MembID INT, AMCID INT, FoliNo VARCHAR(30));
-CREATE TABLE FolioFund (FoliID INT, FundID INT, Units DECIMAL(18,4));
-CREATE TABLE FundNAV (FundID INT, NAVDate DATETIME, NAV DECIMAL(18,4));
-CREATE VIEW FundLastNAV AS SELECT FundID, NAV, NAVDate FROM FundNAV n WHERE NAVDate = (SELECT MAX(NAVDate) FROM FundNAV WHERE FundID = n.FundID);
+CREATE TABLE IF NOT EXISTS FolioFund (FoliID INT, FundID INT, Units DECIMAL(18,4));
+CREATE TABLE IF NOT EXISTS FundNAV (FundID INT, NAVDate DATETIME, NAV DECIMAL(18,4));
+CREATE VIEW IF NOT EXISTS FundLastNAV AS SELECT FundID, NAV, NAVDate FROM FundNAV n WHERE NAVDate = (SELECT MAX(NAVDate) FROM FundNAV WHERE FundID = n.FundID);
 -- Other assets of a member, each valued at its own price and date.
 CREATE TABLE StockHolding (GrouID INT, MembID INT, Quantity INT, Price DECIMAL(18,2), PriceDate DATETIME);
 CREATE TABLE UlipHolding (GrouID INT, MembID INT, Units DECIMAL(18,4), NAV DECIMAL(18,4), NAVDate DATETIME);
