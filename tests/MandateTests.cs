@@ -32,12 +32,12 @@ namespace BackEnd.Tests
         }
 
         /// <summary>The mandate form as the site hands it to SaveMandateRegistration.</summary>
-        private static DataTable MandateForm(int mandRegiID, string clieCode, int membID, string accNo, int regType, string bseMandateID = "")
+        private static DataTable MandateForm(int mandRegiID, string clieCode, int membID, string accNo, int regType, string bseMandateID = "", string holdPatt = "SI")
         {
             return Row("MandRegiID", mandRegiID, "BSEClieCode", clieCode, "MandAmou", 25000m, "IFAID", 3, "BankName", "HDFC Bank",
                 "IFSCCode", "HDFC0000001", "AmouInword", "Twenty five thousand", "Phone", "9800000000", "AccNo", accNo, "MicrCode", "400240002",
                 "AccountType", "SB", "EmailID", "a@b.in", "CashCredLimit", 0m, "MandateType", true, "PeriodFrom", new DateTime(2024, 4, 1),
-                "PeriodTo", new DateTime(2099, 12, 31), "MembId", membID, "BankBranch", "Fort", "holdpatt", "SI", "regType", regType,
+                "PeriodTo", new DateTime(2099, 12, 31), "MembId", membID, "BankBranch", "Fort", "holdpatt", holdPatt, "regType", regType,
                 "IsOffline", false, "BSEMandateID", bseMandateID, "LogiDetaID", "7");
         }
 
@@ -85,6 +85,71 @@ namespace BackEnd.Tests
             Assert.Equal(true, mandate["DocuUploaded"]);
             Assert.Equal(true, mandate["DocuStatus"]);
             Assert.Empty(dal.GetBSECustomerMandateData(second).Tables[0].Rows[0]["BSEMandRefNo"].ToString());
+        }
+
+        /// <summary>The BSE mandate report, one row a mandate, as the back office reads it in.</summary>
+        private static DataTable Report(params object[][] rows)
+        {
+            DataTable table = new DataTable();
+            table.Columns.Add("Select", typeof(bool));
+            foreach (string column in new[] { "MANDATECODE", "CLIENTCODE", "CLIENTNAME", "MEMBERCODE", "BANKNAME", "AMOUNT", "REGNDATE",
+                "STATUSID", "UMRNNO", "REMARKS", "APPROVEDDATE", "BANKACCOUNTNUMBER", "MANDATETYPE", "DATEOFUPLOAD", "BANKBRANCH", "IFAID",
+                "SaveRemark", "LogiDetaID", "IFSCCode" })
+                table.Columns.Add(column);
+            foreach (object[] row in rows)
+            {
+                // select, mandate code, client code, status, UMRN, account, IFSC
+                table.Rows.Add(row[0], row[1], row[2], "Client " + row[2], "M100", "HDFC Bank", "25000", "2024-04-02", row[3], row[4],
+                    "From BSE", row[4] == null ? "" : "2024-04-10", row[5], "XSIP", "2024-04-01", "Fort", "3", "", "7", row[6]);
+            }
+            return table;
+        }
+
+        [Fact]
+        public void TheBSEMandateReportIsCheckedThenSavedAndUnknownClientsAreDeselected()
+        {
+            Clear();
+            StandIn.Sql("INSERT INTO BSECustRegi (CustRegiID, ClieCode) VALUES (@p0, @p1)", 711, "C711");
+            IOnlineTransactionDAL dal = Dal();
+            int known = dal.SaveMandateRegistration(MandateForm(0, "C711", 711, "333", 1, "BSE711"), null);
+            DataTable report = Report(new object[] { true, "BSE711", "C711", "1", "UMRN711", "333", "" },
+                new object[] { true, "BSE712", "C711", "0", null, "333", "" },
+                new object[] { true, "BSE713", "C999", "0", null, "999", "SBIN0000009" },
+                new object[] { false, "BSE714", "C711", "0", null, "333", "" });
+
+            Assert.Same(report, dal.CheckBSEMandate(report));
+            Assert.Equal(new[] { "Mandate already saved", "", "Client Code not available", "" }, report.Rows.Cast<DataRow>().Select(r => r["SaveRemark"]));
+            Assert.Equal(new[] { "HDFC0000001", "HDFC0000001", "SBIN0000009", "" }, report.Rows.Cast<DataRow>().Select(r => r["IFSCCode"]));
+
+            Assert.Same(report, dal.SaveBSEMandate(report));
+            Assert.Equal(new[] { "Mandate updated", "Mandate saved", "Client Code not available", "" }, report.Rows.Cast<DataRow>().Select(r => r["SaveRemark"]));
+            Assert.Equal(new[] { true, true, false, false }, report.Rows.Cast<DataRow>().Select(r => (bool)r["Select"]));
+            DataRow updated = dal.GetBSECustomerMandateData(known).Tables[0].Rows[0];
+            Assert.Equal("UMRN711", updated["UMRNNo"]);
+            Assert.Equal(1, updated["Status"]);
+            Assert.Equal(25000m, updated["MandAmou"]);
+            DataRow saved = StandIn.Sql("SELECT BSEClieCode, BankIFSC, MandAmou FROM BSECustMand WHERE BSEMandRefNo = @p0", "BSE712").Rows[0];
+            Assert.Equal(new object[] { "C711", "HDFC0000001", 25000m }, saved.ItemArray);
+            Assert.Equal(0, dal.CheckDuplicateMandateID("BSE713") + dal.CheckDuplicateMandateID("BSE714"));
+            Assert.Equal(new[] { "BSE712" }, dal.GetPendingMandateStatus().Rows.Cast<DataRow>().Select(r => r["BSEMandRefNo"]));
+        }
+
+        [Fact]
+        public void MandateListsFollowMemberClientCodeRegistrationTypeAndHolding()
+        {
+            Clear();
+            IOnlineTransactionDAL dal = Dal();
+            int first = dal.SaveMandateRegistration(MandateForm(0, "C721", 721, "11", 1, "BSE721"), null);
+            int second = dal.SaveMandateRegistration(MandateForm(0, "C722", 721, "12", 2, "", "JO"), null);
+            int third = dal.SaveMandateRegistration(MandateForm(0, "C721", 721, "13", 1, "", "JO"), null);
+            dal.SaveMandateRegistration(MandateForm(0, "C724", 724, "14", 1, "BSE724"), null);
+
+            Assert.Equal(new[] { first, second, third }, Ids(dal.GetMandateList(721)));
+            Assert.Equal(new[] { first, third }, Ids(dal.GetMandateList("C721", 1)));
+            Assert.Equal(new[] { second }, Ids(dal.GetMandateListECR(StandIn.Parameters("MembID", "721", "RegType", 2, "ECRWealth", true))));
+            Assert.Equal(new[] { third }, Ids(dal.GetMandateList_MyWealth("721", 1, 1, "JO", "C721")));
+            Assert.Equal(new[] { first, third }, Ids(dal.GetMandateList_MyWealth("721", 1, 0, "JO", "")));
+            Assert.Equal(new[] { first }, Ids(dal.GetBSESIPCustomerMandateData(721, "C721").Tables[0]));
         }
     }
 }
