@@ -85,6 +85,14 @@ namespace BackEnd.Tests
             Assert.Equal(true, mandate["DocuUploaded"]);
             Assert.Equal(true, mandate["DocuStatus"]);
             Assert.Empty(dal.GetBSECustomerMandateData(second).Tables[0].Rows[0]["BSEMandRefNo"].ToString());
+
+            // A save with the id of a mandate changes that mandate, gives its id back and adds its documents.
+            DataTable form = MandateForm(second, "C702", 702, "223", 1);
+            form.Rows[0]["MandAmou"] = 5000m;
+            Assert.Equal(second, dal.SaveMandateRegistration(form, documents));
+            Assert.Equal(new object[] { "223", 5000m }, StandIn.Sql("SELECT AccNo, MandAmou FROM BSECustMand WHERE MandRegiID = @p0", second).Rows[0].ItemArray);
+            Assert.Equal(new[] { first, second }, Ids(StandIn.Sql("SELECT MandRegiID FROM BSECustMand ORDER BY MandRegiID")));
+            Assert.Equal(2, Convert.ToInt32(StandIn.Sql("SELECT COUNT(*) FROM BSECustMandDocu WHERE MandRegiID = @p0", second).Rows[0][0]));
         }
 
         /// <summary>The BSE mandate report, one row a mandate, as the back office reads it in.</summary>
@@ -128,8 +136,9 @@ namespace BackEnd.Tests
             Assert.Equal("UMRN711", updated["UMRNNo"]);
             Assert.Equal(1, updated["Status"]);
             Assert.Equal(25000m, updated["MandAmou"]);
-            DataRow saved = StandIn.Sql("SELECT BSEClieCode, BankIFSC, MandAmou FROM BSECustMand WHERE BSEMandRefNo = @p0", "BSE712").Rows[0];
-            Assert.Equal(new object[] { "C711", "HDFC0000001", 25000m }, saved.ItemArray);
+            Assert.Equal(new DateTime(2024, 4, 10), updated["ApprovedDate"]);
+            DataRow saved = StandIn.Sql("SELECT BSEClieCode, BankIFSC, MandAmou, ApprovedDate FROM BSECustMand WHERE BSEMandRefNo = @p0", "BSE712").Rows[0];
+            Assert.Equal(new object[] { "C711", "HDFC0000001", 25000m, DBNull.Value }, saved.ItemArray);
             Assert.Equal(0, dal.CheckDuplicateMandateID("BSE713") + dal.CheckDuplicateMandateID("BSE714"));
             Assert.Equal(new[] { "BSE712" }, dal.GetPendingMandateStatus().Rows.Cast<DataRow>().Select(r => r["BSEMandRefNo"]));
         }
@@ -143,6 +152,7 @@ namespace BackEnd.Tests
             int second = dal.SaveMandateRegistration(MandateForm(0, "C722", 721, "12", 2, "", "JO"), null);
             int third = dal.SaveMandateRegistration(MandateForm(0, "C721", 721, "13", 1, "", "JO"), null);
             dal.SaveMandateRegistration(MandateForm(0, "C724", 724, "14", 1, "BSE724"), null);
+            StandIn.Sql("INSERT INTO BSECustRegi (CustRegiID, ClieCode, MembID, GrouID) VALUES (721, 'C721', 721, 72), (722, 'C722', 721, 72), (724, 'C724', 724, 74)");
 
             Assert.Equal(new[] { first, second, third }, Ids(dal.GetMandateList(721)));
             Assert.Equal(new[] { first, third }, Ids(dal.GetMandateList("C721", 1)));
@@ -150,6 +160,54 @@ namespace BackEnd.Tests
             Assert.Equal(new[] { third }, Ids(dal.GetMandateList_MyWealth("721", 1, 1, "JO", "C721")));
             Assert.Equal(new[] { first, third }, Ids(dal.GetMandateList_MyWealth("721", 1, 0, "JO", "")));
             Assert.Equal(new[] { first }, Ids(dal.GetBSESIPCustomerMandateData(721, "C721").Tables[0]));
+            Assert.Equal(new[] { first, second, third }, Ids(dal.GetMandateListForEcr(72)));
+        }
+
+        [Fact]
+        public void MandatesAreDeletedAndTheirStatusIsUpdatedInBulk()
+        {
+            Clear();
+            // NSE ACH mandates are nse.sql's table (issue 11); made here only where this branch runs without it.
+            StandIn.Sql("CREATE TABLE IF NOT EXISTS NSE_ACHCustMandate (MandRegiID INTEGER PRIMARY KEY, NSEIIN VARCHAR(10))");
+            StandIn.Sql("DELETE FROM NSE_ACHCustMandate; INSERT INTO NSE_ACHCustMandate (MandRegiID, NSEIIN) VALUES (731, 'I731'), (732, 'I732')");
+            IOnlineTransactionDAL dal = Dal();
+            DataTable documents = StandIn.Table(new[] { "DocuName" }, new object[] { "form.pdf" });
+            int first = dal.SaveMandateRegistration(MandateForm(0, "C731", 731, "31", 1, "BSE731"), documents);
+            int second = dal.SaveMandateRegistration(MandateForm(0, "C732", 732, "32", 1, "BSE732"), documents);
+
+            dal.BSEBulkUpdateClientMandateStatus(StandIn.Table(new[] { "ClieCode", "MandateID", "Status" },
+                new object[] { "C731", "BSE731", "3" }, new object[] { "C731", "BSE732", "4" }, new object[] { "C732", "BSE732", "5" }));
+            Assert.Equal(3, dal.GetBSECustomerMandateData(first).Tables[0].Rows[0]["Status"]);
+            Assert.Equal(5, dal.GetBSECustomerMandateData(second).Tables[0].Rows[0]["Status"]);
+
+            Assert.True(dal.DeleteCustomerMandateDetail(first));
+            Assert.Equal(new[] { second }, Ids(StandIn.Sql("SELECT MandRegiID FROM BSECustMand")));
+            Assert.Equal(new[] { second }, Ids(StandIn.Sql("SELECT MandRegiID FROM BSECustMandDocu")));
+            Assert.True(dal.DeleteNSEMandateDetail(731));
+            Assert.Equal(new[] { 732 }, Ids(StandIn.Sql("SELECT MandRegiID FROM NSE_ACHCustMandate")));
+        }
+
+        [Fact]
+        public void BankLookupsByIFSCAndTheOrdersAMandateIsFor()
+        {
+            StandIn.Sql("DELETE FROM IFSCMast; INSERT INTO IFSCMast (IFSC, BankName, BankBranch, MicrCode, IsMandate) VALUES (@p0, 'HDFC Bank', 'Fort', '400240002', 1), (@p1, 'Small Bank', 'Pune', '411000000', 0)",
+                "HDFC0000001", "SMAL0000002");
+            IOnlineTransactionDAL dal = Dal();
+
+            Assert.Equal(1, dal.CheckMandateIFSCCode("HDFC0000001").Tables[0].Rows[0][0]);
+            Assert.Equal(0, dal.CheckMandateIFSCCode("SMAL0000002").Tables[0].Rows[0][0]);
+            Assert.Equal(new object[] { "SMAL0000002", "Small Bank", "Pune", "411000000" }, dal.GetIFSCBank("SMAL0000002").Rows[0].ItemArray);
+            Assert.Empty(dal.GetIFSCBank("NONE0000000").Rows.Cast<DataRow>());
+
+            // Purchase orders are orders.sql's tables (issue 8); made here only where this branch runs without them.
+            StandIn.Sql("CREATE TABLE IF NOT EXISTS PurchaseOrder (OrderID INTEGER PRIMARY KEY, ClieOrderID VARCHAR(12), CustRegiID INT)");
+            StandIn.Sql("CREATE TABLE IF NOT EXISTS PurchaseDetails (OrderDetaID INTEGER PRIMARY KEY, OrderID INT, SchemeCode VARCHAR(100), AmountInvested DECIMAL(18,2))");
+            StandIn.Sql("DELETE FROM PurchaseOrder WHERE OrderID IN (741, 742); DELETE FROM PurchaseDetails WHERE OrderID IN (741, 742)");
+            StandIn.Sql("INSERT INTO PurchaseOrder (OrderID, ClieOrderID, CustRegiID) VALUES (741, '741', 741), (742, '742', 742)");
+            StandIn.Sql("INSERT INTO PurchaseDetails (OrderID, SchemeCode, AmountInvested) VALUES (741, 'S1', 1000), (741, 'S2', 2000), (742, 'S3', 3000)");
+            DataTable lines = dal.GetPurchaseDetailsForMandate(741, "741", "Mandate").Tables[0];
+            Assert.Equal(new[] { "S1", "S2" }, lines.Rows.Cast<DataRow>().Select(r => (string)r["SCHEME_CODE"]));
+            Assert.Equal(3000m, lines.Rows.Cast<DataRow>().Sum(r => (decimal)r["AmountInvested"]));
         }
     }
 }

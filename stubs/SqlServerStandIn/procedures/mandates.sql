@@ -1,6 +1,9 @@
 -- BSE mandates: registration, the BSE mandate report, status, documents, lists and checks.
 -- One row per BSE mandate of a client: saved from the mandate form (SaveMandateRegistration) or
 -- from the BSE mandate report (SaveBSEMandate, matched on the BSE mandate ID BSEMandRefNo).
+-- Clients are BSECustRegi (registration.sql); the NSE ACH mandates that spDeleteNSEMandate deletes
+-- are NSE_ACHCustMandate (nse.sql); the purchase orders are PurchaseOrder and PurchaseDetails
+-- (orders.sql).
 CREATE TABLE BSECustMand (MandRegiID INTEGER PRIMARY KEY, BSEClieCode VARCHAR(10), MembID INT, IFAID INT, LogiDetaID INT,
     HoldPatt VARCHAR(2), RegType INT, MandAmou DECIMAL(18,2), AmouInword VARCHAR(100), BankName VARCHAR(40), BankBranch VARCHAR(35),
     BankIFSC VARCHAR(11), MicrCode VARCHAR(9), AccNo VARCHAR(18), AccountType VARCHAR(2), Phone VARCHAR(500), EmailID VARCHAR(100),
@@ -40,10 +43,10 @@ SET @SaveRemark = CASE WHEN (SELECT COUNT(*) FROM BSECustRegi WHERE ClieCode = @
     WHEN (SELECT COUNT(*) FROM BSECustMand WHERE BSEMandRefNo = @MANDATECODE) > 0 THEN 'Mandate updated' ELSE 'Mandate saved' END;
 UPDATE BSECustMand SET Status = @STATUS, UMRNNo = @UMRNNO, MandRemark = @REMARKS, RegnDate = @REGNDATE, ApprovedDate = @APPROVEDDATE
 WHERE BSEMandRefNo = @MANDATECODE AND @SaveRemark = 'Mandate updated';
-INSERT INTO BSECustMand (BSEMandRefNo, BSEClieCode, BankName, MandAmou, RegnDate, Status, UMRNNo, MandRemark, ApprovedDate, AccNo,
-    BankBranch, IFAID, LogiDetaID, BankIFSC)
-SELECT @MANDATECODE, @CLIENTCODE, @BANKNAME, @AMOUNT, @REGNDATE, @STATUS, @UMRNNO, @REMARKS, @APPROVEDDATE, @BANKACCOUNTNUMBER,
-    @BANKBRANCH, @ifaid, @LogiDetaID, @IFSCCode
+INSERT INTO BSECustMand (BSEMandRefNo, BSEClieCode, MembID, BankName, MandAmou, RegnDate, Status, UMRNNo, MandRemark, ApprovedDate,
+    AccNo, BankBranch, IFAID, LogiDetaID, BankIFSC)
+SELECT @MANDATECODE, @CLIENTCODE, (SELECT MembID FROM BSECustRegi WHERE ClieCode = @CLIENTCODE), @BANKNAME, @AMOUNT, @REGNDATE,
+    @STATUS, @UMRNNO, @REMARKS, @APPROVEDDATE, @BANKACCOUNTNUMBER, @BANKBRANCH, @ifaid, @LogiDetaID, @IFSCCode
 WHERE @SaveRemark = 'Mandate saved';
 GO
 CREATE PROCEDURE spCheckBSEMandate @MANDATECODE, @CLIENTCODE, @CLIENTNAME, @MEMBERCODE, @BANKNAME, @AMOUNT, @REGNDATE, @STATUS, @UMRNNO,
@@ -66,7 +69,7 @@ GO
 CREATE PROCEDURE spGetBSECustManDate @MandRegiID AS
 SELECT MandRegiID, BSEClieCode, MembID, IFAID, LogiDetaID, HoldPatt, RegType, MandAmou, AmouInword, BankName, BankBranch, BankIFSC,
     MicrCode, AccNo, AccountType, Phone, EmailID, CashCredLimit, MandateType, PeriodFrom, PeriodTo, IsOffline, BSEMandRefNo,
-    SponserBankCode, UtilityCode, Status, MandRemark, UMRNNo, DocuUploaded, DocuStatus
+    SponserBankCode, UtilityCode, Status, MandRemark, UMRNNo, RegnDate, ApprovedDate, DocuUploaded, DocuStatus
 FROM BSECustMand WHERE MandRegiID = @MandRegiID;
 GO
 CREATE PROCEDURE spGetBSESIPCustManData @MembID, @BSEClieCode AS
@@ -98,6 +101,10 @@ SELECT MandRegiID, BSEClieCode, MembID, RegType, HoldPatt, BSEMandRefNo, UMRNNo,
 WHERE MembID = @MembID AND RegType = @RegType AND (@HoldID IS NULL OR HoldPatt = @HoldID)
     AND (@BSEClieCode IS NULL OR BSEClieCode = @BSEClieCode) ORDER BY MandRegiID;
 GO
+CREATE PROCEDURE spBseMandateDetails @GroupID AS
+SELECT m.MandRegiID, m.BSEClieCode, m.MembID, m.RegType, m.BSEMandRefNo, m.UMRNNo, m.MandAmou, m.BankName, m.AccNo, m.Status
+FROM BSECustMand m JOIN BSECustRegi c ON c.ClieCode = m.BSEClieCode WHERE c.GrouID = @GroupID ORDER BY m.MandRegiID;
+GO
 CREATE PROCEDURE spDeleteMandate @MandRegiId AS
 DELETE FROM BSECustMandDocu WHERE MandRegiID = @MandRegiId;
 DELETE FROM BSECustMand WHERE MandRegiID = @MandRegiId;
@@ -110,3 +117,11 @@ SELECT COUNT(*) AS IFSCCount FROM IFSCMast WHERE IFSC = @IFSCCode AND IsMandate 
 GO
 CREATE PROCEDURE spgetIFSCCodeDetails @IFSC AS
 SELECT IFSC, BankName, BankBranch, MicrCode FROM IFSCMast WHERE IFSC = @IFSC;
+GO
+CREATE PROCEDURE spDeleteNSEMandate @MandRegiId AS
+DELETE FROM NSE_ACHCustMandate WHERE MandRegiID = @MandRegiId;
+GO
+-- The order lines of a customer, to be paid through a mandate.
+CREATE PROCEDURE GetPurchaseDetailsMandate @CustRegiId, @MembiD, @CallFrom AS
+SELECT o.OrderID, o.ClieOrderID, d.OrderDetaID, o.CustRegiID, d.SchemeCode AS SCHEME_CODE, d.AmountInvested FROM PurchaseOrder o
+JOIN PurchaseDetails d ON d.OrderID = o.OrderID WHERE o.CustRegiID = @CustRegiId ORDER BY o.OrderID, d.OrderDetaID;
