@@ -4,6 +4,9 @@
 -- Clients are BSECustRegi (registration.sql); the NSE ACH mandates that spDeleteNSEMandate deletes
 -- are NSE_ACHCustMandate (nse.sql); the purchase orders are PurchaseOrder and PurchaseDetails
 -- (orders.sql).
+-- A mandate is pending (spGetBSEPendingMandateData) until it has its BSE mandate ID, then waits for
+-- the bank (MandateStatus) until the report brings its UMRN. Status is the status BSE gives;
+-- DocuUploaded is set when the signed form is uploaded, DocuStatus when it has gone to BSE.
 CREATE TABLE BSECustMand (MandRegiID INTEGER PRIMARY KEY, BSEClieCode VARCHAR(10), MembID INT, IFAID INT, LogiDetaID INT,
     HoldPatt VARCHAR(2), RegType INT, MandAmou DECIMAL(18,2), AmouInword VARCHAR(100), BankName VARCHAR(40), BankBranch VARCHAR(35),
     BankIFSC VARCHAR(11), MicrCode VARCHAR(9), AccNo VARCHAR(18), AccountType VARCHAR(2), Phone VARCHAR(500), EmailID VARCHAR(100),
@@ -109,6 +112,7 @@ CREATE PROCEDURE spDeleteMandate @MandRegiId AS
 DELETE FROM BSECustMandDocu WHERE MandRegiID = @MandRegiId;
 DELETE FROM BSECustMand WHERE MandRegiID = @MandRegiId;
 GO
+-- The table's columns: client code, BSE mandate ID, status.
 CREATE PROCEDURE spBulkUpdateClieMandateDetail @ClieCode AS
 UPDATE BSECustMand SET Status = u.c3 FROM ClieCode u WHERE u.c1 = BSECustMand.BSEClieCode AND u.c2 = BSECustMand.BSEMandRefNo;
 GO
