@@ -771,9 +771,9 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                         mParam[11].Direction = ParameterDirection.Input;
 
                         mParam[12] = new SqlParameter("@IsUti_Sponser_Code", SqlDbType.Bit);
-                        // An empty or null cell is sent as "0", so the bit parameter always gets a
-                        // value.
-                        mParam[12].Value=string.IsNullOrEmpty(Convert.ToString(dtSaveBSEData.Rows[i]["IsUti_Sponser_Code"]))?"0":Convert.ToString(dtSaveBSEData.Rows[i]["IsUti_Sponser_Code"]);
+                        // An empty or null cell is sent as "False", so the bit parameter always gets
+                        // a value.
+                        mParam[12].Value=string.IsNullOrEmpty(Convert.ToString(dtSaveBSEData.Rows[i]["IsUti_Sponser_Code"]))?"False":Convert.ToString(dtSaveBSEData.Rows[i]["IsUti_Sponser_Code"]);
                         mParam[12].Direction = ParameterDirection.Input;
                         
                         mParam[13] = new SqlParameter("@AutoUpdatePasswordFlag", SqlDbType.Bit);
