@@ -59,5 +59,108 @@ namespace BackEnd.Tests
             Assert.Equal(8, Convert.ToInt32(only["DistID"]));
             Assert.Equal(new[] { "HDFC", "ICICI" }, dal.GetBSEStarLoginData().Tables[1].Rows.Cast<DataRow>().Select(r => (string)r["AMCCode"]));
         }
+
+        [Fact]
+        public void AnEmptySponsorCodeCellIsSavedAsFalse()
+        {
+            StandIn.Sql("DELETE FROM BSELogiDeta");
+            IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
+
+            Assert.True(dal.SaveBSEStarLoginData(Logins(new object[] { "user3", "10003", "secret3", "7", "Acc", "333", "IFSC0003", "", "1", DBNull.Value, "False" },
+                new object[] { "user4", "10004", "secret4", "7", "Acc", "444", "IFSC0004", "", "0", "", "True" }), 0, "unused", 42, false, Amcs(), ""));
+
+            Assert.Equal(new[] { false, false }, dal.GetBSEStarLoginData().Tables[0].Rows.Cast<DataRow>().Select(r => (bool)r["IsUti_Sponser_Code"]));
+        }
+
+        /// <summary>Customers 1001-1003 (PAN of 1001 and 1002 the same) and logins L1, L2 of distributor 7.</summary>
+        private static int[] CustomersAndLogins()
+        {
+            StandIn.Sql("DELETE FROM BSELogiDeta; DELETE FROM BSECustLogiDetaMap; DELETE FROM ARNMast; DELETE FROM BSECustRegi WHERE CustRegiID BETWEEN 1001 AND 1003");
+            StandIn.Sql("INSERT INTO BSECustRegi (CustRegiID, ClieCode, MembID, CliePAN, RegiStat, DocuStatus) VALUES (1001, 'C1001', 501, 'ABCDE1234F', 1, 2), "
+                + "(1002, 'C1002', 502, 'ABCDE1234F', 3, NULL), (1003, 'C1003', 503, 'ZZZZZ9999Z', NULL, NULL)");
+            StandIn.Sql("INSERT INTO BSELogiDeta (UserName, MembLogiID, Password, IFAID, DistID) VALUES ('u1', '20001', 'p1', 42, 7), ('u2', '20002', 'p2', 42, 7)");
+            StandIn.Sql("INSERT INTO ARNMast (ARNCode, ARNName, DistID) VALUES ('ARN-7', 'Dist Seven', 7)");
+            return new[] { LoginID("20001"), LoginID("20002") };
+        }
+
+        [Fact]
+        public void ClientsAreMappedToLoginsAndFoundAgain()
+        {
+            int[] logins = CustomersAndLogins();
+            IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
+
+            Assert.False(dal.CheckDuplicateBSECustLogiMap("1001", logins[0].ToString()));
+            Assert.False(dal.CheckBSELogiDetaID(logins[0]));
+            Assert.True(dal.SaveBSECustLogiDetaMap(1001, logins[0], 9, "first", logins[0] + "," + logins[1]));
+            Assert.True(dal.SaveBSECustLogiDetaMap(1001, logins[1], 9, "second", null));
+            Assert.True(dal.SaveBSECustLogiDetaMapByMemberID(1002, logins[1], 9, "by member", "502"));
+            Assert.True(dal.CheckDuplicateBSECustLogiMap("1001", logins[0].ToString()));
+            Assert.False(dal.CheckDuplicateBSECustLogiMap("1002", logins[0].ToString()));
+            Assert.True(dal.CheckBSELogiDetaID(logins[1]));
+
+            DataTable map = StandIn.Sql("SELECT CustRegiID, RegiStatus, DocuStatus, ModiBy, CheckMembIDs FROM BSECustLogiDetaMap ORDER BY MapID");
+            Assert.Equal(new[] { "1001:1:2", "1001:1:2", "1002:3:0" }, map.Rows.Cast<DataRow>().Select(r => r[0] + ":" + r[1] + ":" + r[2]));
+            Assert.Equal(DBNull.Value, map.Rows[1]["CheckMembIDs"]);
+
+            Assert.Equal(new[] { logins[0], logins[1], logins[1] }, dal.GetLogiDetaIDByPAN("ABCDE1234F").Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["LogiDetaID"])));
+            Assert.Empty(dal.GetLogiDetaIDByPAN("ZZZZZ9999Z").Rows.Cast<DataRow>());
+            Assert.Equal(logins[1].ToString(), dal.GetBselogIDbyMem(502));
+            Assert.Equal("", dal.GetBselogIDbyMem(503));
+            Assert.Equal(logins[1].ToString(), dal.GetBselogIDbyMembLogiID(20002));
+            Assert.Equal("", dal.GetBselogIDbyMembLogiID(29999));
+
+            DataTable detail = dal.GetBSELoginDetail("42", "C1001");
+            Assert.Equal(new[] { "20001", "20002" }, detail.Rows.Cast<DataRow>().Select(r => (string)r["MembLogiID"]));
+            Assert.Empty(dal.GetBSELoginDetail("43", "C1001").Rows.Cast<DataRow>());
+
+            Assert.True(dal.UpdateBSEDocuStatLogiMap(1002, logins[1], 5, "2024-03-05"));
+            DataRow updated = StandIn.Sql("SELECT DocuStatus, DocuUploDate FROM BSECustLogiDetaMap WHERE CustRegiID = 1002").Rows[0];
+            Assert.Equal(5, Convert.ToInt32(updated[0]));
+            Assert.Equal(new DateTime(2024, 3, 5), updated[1]);
+
+            Assert.Equal("ARN-7", dal.CheckARNEntry(logins[1], 1002));
+            Assert.Equal("", dal.CheckARNEntry(logins[0], 1002));
+        }
+
+        [Fact]
+        public void LoginPasswordsAndCamsDocumentStatusAreUpdated()
+        {
+            int[] logins = CustomersAndLogins();
+            IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
+
+            DataTable passwords = new DataTable();
+            passwords.Columns.Add("LogiDetaID", typeof(int));
+            passwords.Columns.Add("NewPassword");
+            passwords.Columns.Add("AutoUpdateOn", typeof(DateTime));
+            passwords.Rows.Add(logins[0], "new1", new DateTime(2024, 1, 2, 3, 4, 5));
+            passwords.Rows.Add(logins[1], "new2", new DateTime(2024, 2, 3));
+            Assert.True(dal.UpdateLoginPassword(passwords));
+            DataTable stored = StandIn.Sql("SELECT Password, AutoUpdateOn FROM BSELogiDeta ORDER BY LogiDetaID");
+            Assert.Equal(new[] { "new1", "new2" }, stored.Rows.Cast<DataRow>().Select(r => (string)r[0]));
+            Assert.Equal(new[] { new DateTime(2024, 1, 2, 3, 4, 5), new DateTime(2024, 2, 3) }, stored.Rows.Cast<DataRow>().Select(r => (DateTime)r[1]));
+
+            DataTable cams = StandIn.Table(new[] { "CliePAN", "ClieCode", "CAMStatus", "CAMSRemark" },
+                new object[] { "ABCDE1234F", "C1001", "Approved", "ok" }, new object[] { "ZZZZZ9999Z", "C1003", "Rejected", "sign missing" },
+                new object[] { "ABCDE1234F", "C1003", "Approved", "wrong pair" });
+            Assert.True(dal.UpdateBSEDocStatus(cams));
+            DataTable status = StandIn.Sql("SELECT CustRegiID, CAMStatus, CAMSRemark FROM BSECustRegi WHERE CustRegiID BETWEEN 1001 AND 1003 ORDER BY CustRegiID");
+            Assert.Equal(new[] { "1001:Approved:ok", "1002::", "1003:Rejected:sign missing" }, status.Rows.Cast<DataRow>().Select(r => r[0] + ":" + r[1] + ":" + r[2]));
+        }
+
+        [Fact]
+        public void NseLoginsAreSavedByArnAndListedWithTheArnName()
+        {
+            StandIn.Sql("DELETE FROM NSELogiDetail; DELETE FROM ARNMast");
+            StandIn.Sql("INSERT INTO ARNMast (ARNCode, ARNName, DistID) VALUES ('ARN-1', 'One', 1), ('ARN-2', 'Two', 1), ('ARN-3', 'Three', 2)");
+            IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
+            string[] columns = { "ARNCode", "UserID", "Password" };
+
+            Assert.True(dal.SaveNSELogiDeta(StandIn.Table(columns, new object[] { "ARN-1", "nse1", "pw1" }, new object[] { "ARN-3", "nse3", "pw3" })));
+            Assert.True(dal.SaveNSELogiDeta(StandIn.Table(columns, new object[] { "ARN-3", "nse3b", "pw3b" })));
+
+            DataTable logins = dal.GetNSELoginDetail();
+            Assert.Equal(new[] { "ARN-1:nse1", "ARN-3:nse3b" }, logins.Rows.Cast<DataRow>().Select(r => r["ARNCode"] + ":" + r["UserID"]));
+            Assert.Equal(new[] { "One", "Three" }, dal.GetNSEARNList().Rows.Cast<DataRow>().Select(r => (string)r["ARNName"]));
+        }
     }
 }

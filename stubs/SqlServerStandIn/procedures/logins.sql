@@ -112,3 +112,48 @@ GO
 CREATE PROCEDURE spGetNSEARNList AS
 SELECT a.ARNID, a.ARNCode, a.ARNName FROM ARNMast a JOIN NSELogiDetail n ON n.ARNCode = a.ARNCode ORDER BY a.ARNCode;
 GO
+CREATE PROCEDURE spGetSubBroker AS
+SELECT SubBrokerID, SubBrokerCode, SubBrokerName, SubBrokerARNCode FROM SubBroker ORDER BY SubBrokerCode;
+GO
+-- The sub-broker and ARN of one EUIN; @CallFrom only names the asking page.
+CREATE PROCEDURE spGetSubBrokerInfo @CallFrom, @Euin AS
+SELECT e.EUINNo, s.SubBrokerCode, s.SubBrokerName, s.SubBrokerARNCode, a.ARNCode
+FROM EUINMast e LEFT JOIN SubBroker s ON s.SubBrokerID = e.SubBrokerID LEFT JOIN ARNMast a ON a.ARNID = e.ARNID
+WHERE e.EUINNo = @Euin;
+GO
+-- The app passes the EUIN in @MembID.
+CREATE PROCEDURE Sp_GetSubBrokerForMobile @MembID AS
+SELECT s.SubBrokerCode, s.SubBrokerName FROM EUINMast e JOIN SubBroker s ON s.SubBrokerID = e.SubBrokerID WHERE e.EUINNo = @MembID;
+GO
+CREATE PROCEDURE Sp_GetEUINNo AS
+SELECT EUINID, EUINNo, EUINName FROM EUINMast ORDER BY EUINNo;
+GO
+CREATE PROCEDURE spGetEUINNo @arnCode AS
+SELECT e.EUINID, e.EUINNo, e.EUINName FROM EUINMast e JOIN ARNMast a ON a.ARNID = e.ARNID WHERE a.ARNCode = @arnCode ORDER BY e.EUINNo;
+GO
+CREATE PROCEDURE spGetEUINNoApp @distID AS
+SELECT e.EUINID, e.EUINNo, e.EUINName, a.ARNCode FROM EUINMast e JOIN ARNMast a ON a.ARNID = e.ARNID WHERE a.DistID = @distID ORDER BY e.EUINNo;
+GO
+CREATE PROCEDURE Sp_GetEUINSubBroker AS
+SELECT e.EUINNo, e.EUINName, s.SubBrokerCode, s.SubBrokerName FROM EUINMast e JOIN SubBroker s ON s.SubBrokerID = e.SubBrokerID ORDER BY e.EUINNo;
+GO
+CREATE PROCEDURE spgetArninfo AS
+SELECT ARNID, ARNCode, ARNName FROM ARNMast ORDER BY ARNCode;
+GO
+-- Rows @FromPage to @TillPage (by row number) of one ARN's brokerage in one fund category. The
+-- sort text is not SQL the stand-in runs; rows go in brokerage id order.
+CREATE PROCEDURE spGetBrokarageDetail @FromPage, @TillPage, @ARNID, @FundCateID, @OrderByClaus AS
+SELECT BrokID, FundName, BrokRate FROM (
+    SELECT BrokID, FundName, BrokRate, ROW_NUMBER() OVER (ORDER BY BrokID) AS RowNo FROM BrokDeta WHERE ARNID = @ARNID AND FundCateID = @FundCateID)
+WHERE RowNo BETWEEN @FromPage AND @TillPage ORDER BY RowNo;
+GO
+CREATE PROCEDURE spServiceTypeMFDetail @ReqID AS
+SELECT RequID, ServType, FoliNo FROM ServRequMF WHERE RequID = @ReqID;
+GO
+-- @id is a comma-separated list of customer ids; @CallFrom only names the asking page.
+CREATE PROCEDURE spGetBSEEmailList @id, @CallFrom AS
+SELECT CustRegiID, ClieCode, Email FROM BSECustRegi WHERE ',' || REPLACE(@id, ' ', '') || ',' LIKE '%,' || CustRegiID || ',%' ORDER BY CustRegiID;
+GO
+CREATE PROCEDURE spGetCustMobilePackName @IFAID AS
+SELECT PackName FROM CustMobiPack WHERE IFAID = @IFAID;
+GO
