@@ -37,21 +37,22 @@ namespace BackEnd.Tests
 
             Assert.True(dal.SaveBSEStarLoginData(Logins(
                 new object[] { "user1", "10001", "secret1", "7", "Acc One", "111", "IFSC0001", "", "1", "True", "False" },
-                new object[] { "user2", "10002", "secret2", "7", "Acc Two", "222", "IFSC0002", "", "0", "False", "True" }),
+                new object[] { "user2", "10002", "secret2", "7", "Acc Two", "222", "IFSC0002", "", "0", "False", "True" },
+                new object[] { "user5", "10005", "secret5", "7", "Acc Five", "555", "IFSC0005", "", "0", "False", "False" }),
                 1, "unused", 42, true, Amcs("HDFC", "ICICI"), ""));
 
             DataSet saved = dal.GetBSEStarLoginData();
             DataTable logins = saved.Tables[0];
-            Assert.Equal(new[] { "10001", "10002" }, logins.Rows.Cast<DataRow>().Select(r => (string)r["MembLogiID"]));
+            Assert.Equal(new[] { "10001", "10002", "10005" }, logins.Rows.Cast<DataRow>().Select(r => (string)r["MembLogiID"]));
             Assert.Equal("secret2", new Security().Decrypt256("42", (string)logins.Rows[1]["Password"]));
             Assert.True((bool)logins.Rows[0]["IsUti_Sponser_Code"]);
             Assert.True((bool)logins.Rows[1]["AutoUpdatePasswordFlag"]);
             Assert.Equal(new[] { "HDFC", "ICICI" }, saved.Tables[1].Rows.Cast<DataRow>().Select(r => (string)r["AMCCode"]));
 
-            int first = LoginID("10001"), second = LoginID("10002");
+            int first = LoginID("10001"), second = LoginID("10002"), third = LoginID("10005");
             Assert.True(dal.SaveBSEStarLoginData(Logins(
                 new object[] { "user1b", "10001", "secret1b", "8", "Acc One", "111", "IFSC0001", first.ToString(), "0", "False", "False" }),
-                1, "unused", 42, false, Amcs(), second.ToString()));
+                1, "unused", 42, false, Amcs(), second + "," + third));
             DataTable after = dal.GetBSELogiDeta();
             DataRow only = Assert.Single(after.Rows.Cast<DataRow>());
             Assert.Equal(first, Convert.ToInt32(only["LogiDetaID"]));
@@ -123,6 +124,26 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void AClientWithoutARegistrationIsNotMappedAndAnEmptyUploadDateIsStoredAsNull()
+        {
+            int[] logins = CustomersAndLogins();
+            StandIn.Sql("DELETE FROM BSECustRegi WHERE CustRegiID = 1999");
+            IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
+
+            Assert.False(dal.SaveBSECustLogiDetaMap(1999, logins[0], 9, "", null));
+            Assert.False(dal.SaveBSECustLogiDetaMapByMemberID(1999, logins[0], 9, "", null));
+            Assert.Equal(0, Convert.ToInt32(StandIn.Sql("SELECT COUNT(*) FROM BSECustLogiDetaMap").Rows[0][0]));
+
+            Assert.True(dal.SaveBSECustLogiDetaMap(1003, logins[0], 9, "", null));
+            Assert.True(dal.UpdateBSEDocuStatLogiMap(1003, logins[0], 1, "2024-01-01"));
+            Assert.True(dal.UpdateBSEDocuStatLogiMap(1003, logins[0], 0, ""));
+            DataRow row = StandIn.Sql("SELECT RegiStatus, DocuStatus, DocuUploDate FROM BSECustLogiDetaMap WHERE CustRegiID = 1003").Rows[0];
+            Assert.Equal(0, Convert.ToInt32(row["RegiStatus"]));
+            Assert.Equal(0, Convert.ToInt32(row["DocuStatus"]));
+            Assert.Equal(DBNull.Value, row["DocuUploDate"]);
+        }
+
+        [Fact]
         public void LoginPasswordsAndCamsDocumentStatusAreUpdated()
         {
             int[] logins = CustomersAndLogins();
@@ -161,6 +182,67 @@ namespace BackEnd.Tests
             DataTable logins = dal.GetNSELoginDetail();
             Assert.Equal(new[] { "ARN-1:nse1", "ARN-3:nse3b" }, logins.Rows.Cast<DataRow>().Select(r => r["ARNCode"] + ":" + r["UserID"]));
             Assert.Equal(new[] { "One", "Three" }, dal.GetNSEARNList().Rows.Cast<DataRow>().Select(r => (string)r["ARNName"]));
+        }
+    }
+
+    /// <summary>Job 26: sub-brokers, ARN and EUIN, and the distributor's other lookups.</summary>
+    public class DistributorHierarchyTests : StandInTest
+    {
+        private static void Hierarchy()
+        {
+            StandIn.Sql("DELETE FROM ARNMast; DELETE FROM SubBroker; DELETE FROM EUINMast");
+            StandIn.Sql("INSERT INTO ARNMast (ARNID, ARNCode, ARNName, DistID) VALUES (1, 'ARN-1', 'One', 11), (2, 'ARN-2', 'Two', 12)");
+            StandIn.Sql("INSERT INTO SubBroker (SubBrokerID, SubBrokerCode, SubBrokerName, SubBrokerARNCode) VALUES (1, 'SB1', 'Sub One', 'ARN-S1'), (2, 'SB2', 'Sub Two', 'ARN-S2')");
+            StandIn.Sql("INSERT INTO EUINMast (EUINNo, EUINName, ARNID, SubBrokerID) VALUES ('E001', 'Emp A', 1, 2), ('E002', 'Emp B', 1, NULL), ('E003', 'Emp C', 2, 1)");
+        }
+
+        [Fact]
+        public void SubBrokersArnsAndEuinsAreLookedUp()
+        {
+            Hierarchy();
+            IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
+
+            Assert.Equal(new[] { "SB1", "SB2" }, dal.GetSubBroker().Rows.Cast<DataRow>().Select(r => (string)r["SubBrokerCode"]));
+            DataRow info = Assert.Single(dal.GetSubBrokerARNInfo("Order", "E001").Rows.Cast<DataRow>());
+            Assert.Equal("ARN-S2", info["SubBrokerARNCode"]);
+            Assert.Equal("ARN-1", info["ARNCode"]);
+            Assert.Equal("SB1", Assert.Single(dal.GetSubBrokerCodeForMobile("E003").Rows.Cast<DataRow>())["SubBrokerCode"]);
+            Assert.Empty(dal.GetSubBrokerCodeForMobile("E002").Rows.Cast<DataRow>());
+
+            Assert.Equal(new[] { "E001", "E002", "E003" }, dal.GetEUINNo().Rows.Cast<DataRow>().Select(r => (string)r["EUINNo"]));
+            Assert.Equal(new[] { "E001", "E002" }, dal.GetEUINNo("ARN-1").Rows.Cast<DataRow>().Select(r => (string)r["EUINNo"]));
+            Assert.Equal(new[] { "E003" }, dal.GetEUINNOMobileApp(12).Tables[0].Rows.Cast<DataRow>().Select(r => (string)r["EUINNo"]));
+            Assert.Equal(new[] { "E001:SB2", "E003:SB1" }, dal.GetEUINSubBroker().Rows.Cast<DataRow>().Select(r => r["EUINNo"] + ":" + r["SubBrokerCode"]));
+            Assert.Equal(new[] { "ARN-1", "ARN-2" }, dal.Getarninfo().Rows.Cast<DataRow>().Select(r => (string)r["ARNCode"]));
+        }
+
+        [Fact]
+        public void BrokerageServiceRequestsEmailsAndAppPackageAreRead()
+        {
+            StandIn.Sql("DELETE FROM BrokDeta; DELETE FROM ServRequMF; DELETE FROM CustMobiPack; DELETE FROM BSECustRegi WHERE CustRegiID BETWEEN 2001 AND 2003");
+            StandIn.Sql("INSERT INTO BrokDeta (ARNID, FundCateID, FundName, BrokRate) VALUES (1, 5, 'F1', 0.5), (1, 5, 'F2', 0.75), (1, 6, 'F3', 1), (1, 5, 'F4', 1.25), (2, 5, 'F5', 2)");
+            StandIn.Sql("INSERT INTO ServRequMF (RequID, ServType, FoliNo) VALUES (31, 'Change of address', 'FOL1'), (32, 'Nominee', 'FOL2')");
+            StandIn.Sql("INSERT INTO CustMobiPack (IFAID, PackName) VALUES (42, 'com.example.wealth')");
+            StandIn.Sql("INSERT INTO BSECustRegi (CustRegiID, ClieCode, Email) VALUES (2001, 'C2001', 'a@x.in'), (2002, 'C2002', 'b@x.in'), (2003, 'C2003', 'c@x.in')");
+            IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
+
+            DataTable page = dal.GetBrokarageDetail(2, 3, 1, 5, "FundName ASC");
+            Assert.Equal(new[] { "F2:0.75", "F4:1.25" }, page.Rows.Cast<DataRow>().Select(r => r["FundName"] + ":" + Convert.ToDecimal(r["BrokRate"]).ToString(System.Globalization.CultureInfo.InvariantCulture)));
+            Assert.Equal("Nominee", dal.GetServiceRequestMF(32).Rows[0]["ServType"]);
+            Assert.Equal(new[] { "a@x.in", "c@x.in" }, dal.GetBSEEmailList("2001,2003", "Registration").Rows.Cast<DataRow>().Select(r => (string)r["Email"]));
+            Assert.Equal("com.example.wealth", dal.GetCustMobilePackName(42).Rows[0]["PackName"]);
+            Assert.Empty(dal.GetCustMobilePackName(43).Rows.Cast<DataRow>());
+        }
+
+        [Fact]
+        public void AQuoteInTheEmailListArgumentsIsSentAsText()
+        {
+            StandIn.Sql("DELETE FROM BSECustRegi WHERE CustRegiID = 2004");
+            StandIn.Sql("INSERT INTO BSECustRegi (CustRegiID, ClieCode, Email) VALUES (2004, 'C2004', 'd@x.in')");
+            IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
+
+            Assert.Equal("d@x.in", Assert.Single(dal.GetBSEEmailList("2004", "Investor's page").Rows.Cast<DataRow>())["Email"]);
+            Assert.Empty(dal.GetBSEEmailList("2004'", null).Rows.Cast<DataRow>());
         }
     }
 }
