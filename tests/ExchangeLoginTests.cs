@@ -217,12 +217,14 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void BrokerageServiceRequestsEmailsAndAppPackageAreRead()
+        public void BrokerageServiceRequestsGroupMembersEmailsAndAppPackageAreRead()
         {
             StandIn.Sql("DELETE FROM BrokDeta; DELETE FROM ServRequMF; DELETE FROM CustMobiPack; DELETE FROM BSECustRegi WHERE CustRegiID BETWEEN 2001 AND 2003");
             StandIn.Sql("INSERT INTO BrokDeta (ARNID, FundCateID, FundName, BrokRate) VALUES (1, 5, 'F1', 0.5), (1, 5, 'F2', 0.75), (1, 6, 'F3', 1), (1, 5, 'F4', 1.25), (2, 5, 'F5', 2)");
             StandIn.Sql("INSERT INTO ServRequMF (RequID, ServType, FoliNo) VALUES (31, 'Change of address', 'FOL1'), (32, 'Nominee', 'FOL2')");
             StandIn.Sql("INSERT INTO CustMobiPack (IFAID, PackName) VALUES (42, 'com.example.wealth')");
+            StandIn.Sql("DELETE FROM WEGroupMember WHERE MembID BETWEEN 3001 AND 3003");
+            StandIn.Sql("INSERT INTO WEGroupMember (MembID, GrouID, MembName) VALUES (3001, 301, 'Asha'), (3002, 301, 'Ravi'), (3003, 302, 'Meena')");
             StandIn.Sql("INSERT INTO BSECustRegi (CustRegiID, ClieCode, Email) VALUES (2001, 'C2001', 'a@x.in'), (2002, 'C2002', 'b@x.in'), (2003, 'C2003', 'c@x.in')");
             IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
 
@@ -230,6 +232,8 @@ namespace BackEnd.Tests
             Assert.Equal(new[] { "F2:0.75", "F4:1.25" }, page.Rows.Cast<DataRow>().Select(r => r["FundName"] + ":" + Convert.ToDecimal(r["BrokRate"]).ToString(System.Globalization.CultureInfo.InvariantCulture)));
             Assert.Equal("Nominee", dal.GetServiceRequestMF(32).Rows[0]["ServType"]);
             Assert.Equal(new[] { "a@x.in", "c@x.in" }, dal.GetBSEEmailList("2001,2003", "Registration").Rows.Cast<DataRow>().Select(r => (string)r["Email"]));
+            Assert.Equal(new[] { "Asha", "Ravi" }, dal.GetGroupMembData(3002).Rows.Cast<DataRow>().Select(r => (string)r["MembName"]));
+            Assert.Empty(dal.GetGroupMembData(3999).Rows.Cast<DataRow>());
             Assert.Equal("com.example.wealth", dal.GetCustMobilePackName(42).Rows[0]["PackName"]);
             Assert.Empty(dal.GetCustMobilePackName(43).Rows.Cast<DataRow>());
         }

@@ -21,6 +21,10 @@ CREATE TABLE BrokDeta (BrokID INTEGER PRIMARY KEY, ARNID INT, FundCateID INT, Fu
 CREATE TABLE ServRequMF (RequID INTEGER PRIMARY KEY, ServType VARCHAR(100), FoliNo VARCHAR(50));
 -- The customer mobile app package of a distributor (WMAdmin database).
 CREATE TABLE CustMobiPack (IFAID INTEGER PRIMARY KEY, PackName VARCHAR(200));
+-- Investor group members belong to the site area (site.sql of issue 4, WEGroupMember, the same
+-- definition). Until that file is in this branch the table is made here; at the merge site.sql's
+-- stays and this line goes.
+CREATE TABLE IF NOT EXISTS WEGroupMember (MembID INTEGER PRIMARY KEY, GrouID INT, MembName VARCHAR(100), PANNo VARCHAR(30));
 GO
 -- A row with @LogiDetaID 0 is a new login; any other id updates that login.
 CREATE PROCEDURE spSaveBSEStarLoginData @UserName, @MembId, @Password, @IFAID, @DistID, @isOrderConfirm, @DefaMobiOrder, @MFIAccName, @MFIAccNo,
@@ -156,4 +160,8 @@ SELECT CustRegiID, ClieCode, Email FROM BSECustRegi WHERE ',' || REPLACE(@id, ' 
 GO
 CREATE PROCEDURE spGetCustMobilePackName @IFAID AS
 SELECT PackName FROM CustMobiPack WHERE IFAID = @IFAID;
+GO
+-- The members of the member's group; called as text with the member id after the name.
+CREATE PROCEDURE spGroupMemberDetailsGetByMemberID @MembID AS
+SELECT MembID, GrouID, MembName, PANNo FROM WEGroupMember WHERE GrouID = (SELECT GrouID FROM WEGroupMember WHERE MembID = @MembID) ORDER BY MembID;
 GO
