@@ -8,6 +8,16 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
+    /// <summary>Puts rows in place, their values bound as parameters.</summary>
+    internal static class ExchangeLoginRows
+    {
+        public static void Insert(string table, string columns, params object[][] rows)
+        {
+            foreach (object[] row in rows)
+                StandIn.Sql("INSERT INTO " + table + " (" + columns + ") VALUES (" + string.Join(", ", row.Select((v, i) => "@p" + i)) + ")", row);
+        }
+    }
+
     /// <summary>Job 25: BSE StAR and NSE logins and the mapping of clients to logins.</summary>
     public class ExchangeLoginTests : StandInTest
     {
@@ -76,11 +86,11 @@ namespace BackEnd.Tests
         /// <summary>Customers 1001-1003 (PAN of 1001 and 1002 the same) and logins L1, L2 of distributor 7.</summary>
         private static int[] CustomersAndLogins()
         {
-            StandIn.Sql("DELETE FROM BSELogiDeta; DELETE FROM BSECustLogiDetaMap; DELETE FROM ARNMast; DELETE FROM BSECustRegi WHERE CustRegiID BETWEEN 1001 AND 1003");
-            StandIn.Sql("INSERT INTO BSECustRegi (CustRegiID, ClieCode, MembID, CliePAN, RegiStat, DocuStatus) VALUES (1001, 'C1001', 501, 'ABCDE1234F', 1, 2), "
-                + "(1002, 'C1002', 502, 'ABCDE1234F', 3, NULL), (1003, 'C1003', 503, 'ZZZZZ9999Z', NULL, NULL)");
-            StandIn.Sql("INSERT INTO BSELogiDeta (UserName, MembLogiID, Password, IFAID, DistID) VALUES ('u1', '20001', 'p1', 42, 7), ('u2', '20002', 'p2', 42, 7)");
-            StandIn.Sql("INSERT INTO ARNMast (ARNCode, ARNName, DistID) VALUES ('ARN-7', 'Dist Seven', 7)");
+            StandIn.Sql("DELETE FROM BSELogiDeta; DELETE FROM BSECustLogiDetaMap; DELETE FROM ARNMast; DELETE FROM BSECustRegi WHERE CustRegiID BETWEEN @p0 AND @p1", 1001, 1003);
+            ExchangeLoginRows.Insert("BSECustRegi", "CustRegiID, ClieCode, MembID, CliePAN, RegiStat, DocuStatus", new object[] { 1001, "C1001", 501, "ABCDE1234F", 1, 2 },
+                new object[] { 1002, "C1002", 502, "ABCDE1234F", 3, null }, new object[] { 1003, "C1003", 503, "ZZZZZ9999Z", null, null });
+            ExchangeLoginRows.Insert("BSELogiDeta", "UserName, MembLogiID, Password, IFAID, DistID", new object[] { "u1", "20001", "p1", 42, 7 }, new object[] { "u2", "20002", "p2", 42, 7 });
+            ExchangeLoginRows.Insert("ARNMast", "ARNCode, ARNName, DistID", new object[] { "ARN-7", "Dist Seven", 7 });
             return new[] { LoginID("20001"), LoginID("20002") };
         }
 
@@ -115,7 +125,7 @@ namespace BackEnd.Tests
             Assert.Empty(dal.GetBSELoginDetail("43", "C1001").Rows.Cast<DataRow>());
 
             Assert.True(dal.UpdateBSEDocuStatLogiMap(1002, logins[1], 5, "2024-03-05"));
-            DataRow updated = StandIn.Sql("SELECT DocuStatus, DocuUploDate FROM BSECustLogiDetaMap WHERE CustRegiID = 1002").Rows[0];
+            DataRow updated = StandIn.Sql("SELECT DocuStatus, DocuUploDate FROM BSECustLogiDetaMap WHERE CustRegiID = @p0", 1002).Rows[0];
             Assert.Equal(5, Convert.ToInt32(updated[0]));
             Assert.Equal(new DateTime(2024, 3, 5), updated[1]);
 
@@ -127,7 +137,7 @@ namespace BackEnd.Tests
         public void AClientWithoutARegistrationIsNotMappedAndAnEmptyUploadDateIsStoredAsNull()
         {
             int[] logins = CustomersAndLogins();
-            StandIn.Sql("DELETE FROM BSECustRegi WHERE CustRegiID = 1999");
+            StandIn.Sql("DELETE FROM BSECustRegi WHERE CustRegiID = @p0", 1999);
             IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
 
             Assert.False(dal.SaveBSECustLogiDetaMap(1999, logins[0], 9, "", null));
@@ -137,7 +147,7 @@ namespace BackEnd.Tests
             Assert.True(dal.SaveBSECustLogiDetaMap(1003, logins[0], 9, "", null));
             Assert.True(dal.UpdateBSEDocuStatLogiMap(1003, logins[0], 1, "2024-01-01"));
             Assert.True(dal.UpdateBSEDocuStatLogiMap(1003, logins[0], 0, ""));
-            DataRow row = StandIn.Sql("SELECT RegiStatus, DocuStatus, DocuUploDate FROM BSECustLogiDetaMap WHERE CustRegiID = 1003").Rows[0];
+            DataRow row = StandIn.Sql("SELECT RegiStatus, DocuStatus, DocuUploDate FROM BSECustLogiDetaMap WHERE CustRegiID = @p0", 1003).Rows[0];
             Assert.Equal(0, Convert.ToInt32(row["RegiStatus"]));
             Assert.Equal(0, Convert.ToInt32(row["DocuStatus"]));
             Assert.Equal(DBNull.Value, row["DocuUploDate"]);
@@ -164,7 +174,7 @@ namespace BackEnd.Tests
                 new object[] { "ABCDE1234F", "C1001", "Approved", "ok" }, new object[] { "ZZZZZ9999Z", "C1003", "Rejected", "sign missing" },
                 new object[] { "ABCDE1234F", "C1003", "Approved", "wrong pair" });
             Assert.True(dal.UpdateBSEDocStatus(cams));
-            DataTable status = StandIn.Sql("SELECT CustRegiID, CAMStatus, CAMSRemark FROM BSECustRegi WHERE CustRegiID BETWEEN 1001 AND 1003 ORDER BY CustRegiID");
+            DataTable status = StandIn.Sql("SELECT CustRegiID, CAMStatus, CAMSRemark FROM BSECustRegi WHERE CustRegiID BETWEEN @p0 AND @p1 ORDER BY CustRegiID", 1001, 1003);
             Assert.Equal(new[] { "1001:Approved:ok", "1002::", "1003:Rejected:sign missing" }, status.Rows.Cast<DataRow>().Select(r => r[0] + ":" + r[1] + ":" + r[2]));
         }
 
@@ -172,7 +182,7 @@ namespace BackEnd.Tests
         public void NseLoginsAreSavedByArnAndListedWithTheArnName()
         {
             StandIn.Sql("DELETE FROM NSELogiDetail; DELETE FROM ARNMast");
-            StandIn.Sql("INSERT INTO ARNMast (ARNCode, ARNName, DistID) VALUES ('ARN-1', 'One', 1), ('ARN-2', 'Two', 1), ('ARN-3', 'Three', 2)");
+            ExchangeLoginRows.Insert("ARNMast", "ARNCode, ARNName, DistID", new object[] { "ARN-1", "One", 1 }, new object[] { "ARN-2", "Two", 1 }, new object[] { "ARN-3", "Three", 2 });
             IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
             string[] columns = { "ARNCode", "UserID", "Password" };
 
@@ -191,9 +201,11 @@ namespace BackEnd.Tests
         private static void Hierarchy()
         {
             StandIn.Sql("DELETE FROM ARNMast; DELETE FROM SubBroker; DELETE FROM EUINMast");
-            StandIn.Sql("INSERT INTO ARNMast (ARNID, ARNCode, ARNName, DistID) VALUES (1, 'ARN-1', 'One', 11), (2, 'ARN-2', 'Two', 12)");
-            StandIn.Sql("INSERT INTO SubBroker (SubBrokerID, SubBrokerCode, SubBrokerName, SubBrokerARNCode) VALUES (1, 'SB1', 'Sub One', 'ARN-S1'), (2, 'SB2', 'Sub Two', 'ARN-S2')");
-            StandIn.Sql("INSERT INTO EUINMast (EUINNo, EUINName, ARNID, SubBrokerID) VALUES ('E001', 'Emp A', 1, 2), ('E002', 'Emp B', 1, NULL), ('E003', 'Emp C', 2, 1)");
+            ExchangeLoginRows.Insert("ARNMast", "ARNID, ARNCode, ARNName, DistID", new object[] { 1, "ARN-1", "One", 11 }, new object[] { 2, "ARN-2", "Two", 12 });
+            ExchangeLoginRows.Insert("SubBroker", "SubBrokerID, SubBrokerCode, SubBrokerName, SubBrokerARNCode", new object[] { 1, "SB1", "Sub One", "ARN-S1" },
+                new object[] { 2, "SB2", "Sub Two", "ARN-S2" });
+            ExchangeLoginRows.Insert("EUINMast", "EUINNo, EUINName, ARNID, SubBrokerID", new object[] { "E001", "Emp A", 1, 2 }, new object[] { "E002", "Emp B", 1, null },
+                new object[] { "E003", "Emp C", 2, 1 });
         }
 
         [Fact]
@@ -219,13 +231,15 @@ namespace BackEnd.Tests
         [Fact]
         public void BrokerageServiceRequestsGroupMembersEmailsAndAppPackageAreRead()
         {
-            StandIn.Sql("DELETE FROM BrokDeta; DELETE FROM ServRequMF; DELETE FROM CustMobiPack; DELETE FROM BSECustRegi WHERE CustRegiID BETWEEN 2001 AND 2003");
-            StandIn.Sql("INSERT INTO BrokDeta (ARNID, FundCateID, FundName, BrokRate) VALUES (1, 5, 'F1', 0.5), (1, 5, 'F2', 0.75), (1, 6, 'F3', 1), (1, 5, 'F4', 1.25), (2, 5, 'F5', 2)");
-            StandIn.Sql("INSERT INTO ServRequMF (RequID, ServType, FoliNo) VALUES (31, 'Change of address', 'FOL1'), (32, 'Nominee', 'FOL2')");
-            StandIn.Sql("INSERT INTO CustMobiPack (IFAID, PackName) VALUES (42, 'com.example.wealth')");
-            StandIn.Sql("DELETE FROM WEGroupMember WHERE MembID BETWEEN 3001 AND 3003");
-            StandIn.Sql("INSERT INTO WEGroupMember (MembID, GrouID, MembName) VALUES (3001, 301, 'Asha'), (3002, 301, 'Ravi'), (3003, 302, 'Meena')");
-            StandIn.Sql("INSERT INTO BSECustRegi (CustRegiID, ClieCode, Email) VALUES (2001, 'C2001', 'a@x.in'), (2002, 'C2002', 'b@x.in'), (2003, 'C2003', 'c@x.in')");
+            StandIn.Sql("DELETE FROM BrokDeta; DELETE FROM ServRequMF; DELETE FROM CustMobiPack; DELETE FROM BSECustRegi WHERE CustRegiID BETWEEN @p0 AND @p1; "
+                + "DELETE FROM WEGroupMember WHERE MembID BETWEEN @p2 AND @p3", 2001, 2003, 3001, 3003);
+            ExchangeLoginRows.Insert("BrokDeta", "ARNID, FundCateID, FundName, BrokRate", new object[] { 1, 5, "F1", 0.5m }, new object[] { 1, 5, "F2", 0.75m },
+                new object[] { 1, 6, "F3", 1m }, new object[] { 1, 5, "F4", 1.25m }, new object[] { 2, 5, "F5", 2m });
+            ExchangeLoginRows.Insert("ServRequMF", "RequID, ServType, FoliNo", new object[] { 31, "Change of address", "FOL1" }, new object[] { 32, "Nominee", "FOL2" });
+            ExchangeLoginRows.Insert("CustMobiPack", "IFAID, PackName", new object[] { 42, "com.example.wealth" });
+            ExchangeLoginRows.Insert("WEGroupMember", "MembID, GrouID, MembName", new object[] { 3001, 301, "Asha" }, new object[] { 3002, 301, "Ravi" }, new object[] { 3003, 302, "Meena" });
+            ExchangeLoginRows.Insert("BSECustRegi", "CustRegiID, ClieCode, Email", new object[] { 2001, "C2001", "a@x.in" }, new object[] { 2002, "C2002", "b@x.in" },
+                new object[] { 2003, "C2003", "c@x.in" });
             IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
 
             DataTable page = dal.GetBrokarageDetail(2, 3, 1, 5, "FundName ASC");
@@ -241,8 +255,8 @@ namespace BackEnd.Tests
         [Fact]
         public void AQuoteInTheEmailListArgumentsIsSentAsText()
         {
-            StandIn.Sql("DELETE FROM BSECustRegi WHERE CustRegiID = 2004");
-            StandIn.Sql("INSERT INTO BSECustRegi (CustRegiID, ClieCode, Email) VALUES (2004, 'C2004', 'd@x.in')");
+            StandIn.Sql("DELETE FROM BSECustRegi WHERE CustRegiID = @p0", 2004);
+            ExchangeLoginRows.Insert("BSECustRegi", "CustRegiID, ClieCode, Email", new object[] { 2004, "C2004", "d@x.in" });
             IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
 
             Assert.Equal("d@x.in", Assert.Single(dal.GetBSEEmailList("2004", "Investor's page").Rows.Cast<DataRow>())["Email"]);
