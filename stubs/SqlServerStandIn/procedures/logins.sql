@@ -21,10 +21,7 @@ CREATE TABLE BrokDeta (BrokID INTEGER PRIMARY KEY, ARNID INT, FundCateID INT, Fu
 CREATE TABLE ServRequMF (RequID INTEGER PRIMARY KEY, ServType VARCHAR(100), FoliNo VARCHAR(50));
 -- The customer mobile app package of a distributor (WMAdmin database).
 CREATE TABLE CustMobiPack (IFAID INTEGER PRIMARY KEY, PackName VARCHAR(200));
--- Investor group members belong to the site area (site.sql of issue 4, WEGroupMember, the same
--- definition). Until that file is in this branch the table is made here; at the merge site.sql's
--- stays and this line goes.
-CREATE TABLE IF NOT EXISTS WEGroupMember (MembID INTEGER PRIMARY KEY, GrouID INT, MembName VARCHAR(100), PANNo VARCHAR(30));
+-- Investor group members (WEGroupMember) are in site.sql.
 GO
 -- A row with @LogiDetaID 0 is a new login; any other id updates that login.
 CREATE PROCEDURE spSaveBSEStarLoginData @UserName, @MembId, @Password, @IFAID, @DistID, @isOrderConfirm, @DefaMobiOrder, @MFIAccName, @MFIAccNo,
