@@ -172,7 +172,8 @@ namespace SqlServerStandIn
                         ProcedureParameter formal = procedure.Find(parameter.Name);
                         if (parameter.IsOutput && !formal.Output)
                             throw new StandInException(8162, "The formal parameter \"" + formal.Name + "\" was not declared as an OUTPUT parameter, but the actual parameter passed in requested output.");
-                        Bind(formal, parameter.Value, variables, bound, tables);
+                        if (!parameter.IsDefault)
+                            Bind(formal, parameter.Value, variables, bound, tables);
                     }
                 }
                 for (int i = 0; arguments != null && i < arguments.Count; i++)

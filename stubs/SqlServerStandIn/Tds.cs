@@ -136,6 +136,8 @@ namespace SqlServerStandIn
     {
         public string Name;
         public bool IsOutput;
+        /// <summary>Sent with no value (SqlParameter.Value null): the procedure's default applies.</summary>
+        public bool IsDefault;
         public TypeInfo Type;
         public object Value;
     }
@@ -158,7 +160,9 @@ namespace SqlServerStandIn
         {
             RpcParameter parameter = new RpcParameter();
             parameter.Name = reader.BVarChar();
-            parameter.IsOutput = (reader.Byte() & 0x01) != 0;
+            byte status = reader.Byte();
+            parameter.IsOutput = (status & 0x01) != 0;
+            parameter.IsDefault = (status & 0x02) != 0;
             parameter.Type = ReadTypeInfo(reader);
             parameter.Value = ReadValue(reader, parameter.Type);
             return parameter;
