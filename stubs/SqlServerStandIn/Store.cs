@@ -6,6 +6,7 @@
 //     CREATE PROCEDURE spName @first, @second = 0, @third OUTPUT AS
 //     statement; statement; ...
 // The parameter list gives the order of positional arguments; a default makes a parameter optional.
+// An RPC parameter that SqlClient flags as default (its Value is null) counts as not supplied.
 // In a body, "SET @x = expr" keeps the value of "SELECT expr", "RETURN expr" sets the return status
 // and ends the call, and any other statement runs in SQLite with the values bound: one that returns
 // columns adds a result set, an INSERT, UPDATE, DELETE or REPLACE adds its row count. A table-valued

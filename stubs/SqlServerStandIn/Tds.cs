@@ -136,7 +136,6 @@ namespace SqlServerStandIn
     {
         public string Name;
         public bool IsOutput;
-        /// <summary>Sent with no value (SqlParameter.Value null): the procedure's default applies.</summary>
         public bool IsDefault;
         public TypeInfo Type;
         public object Value;
