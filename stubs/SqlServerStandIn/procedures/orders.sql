@@ -1,7 +1,10 @@
 -- BSE lump-sum orders, order confirmation and status, schemes and funds.
 -- The BSE scheme master: one row per scheme code, the transaction type it serves (P purchase,
--- R redemption, I SIP and systematic plans), its AMC, its unique number and minimum amount.
-CREATE TABLE BSESchemeMast (SchemeID INTEGER PRIMARY KEY, SCHEME_CODE VARCHAR(50), SchemeName VARCHAR(500), TranType VARCHAR(10), AMCCode VARCHAR(100), UNIQUE_NO INT, MinAmount DECIMAL(18,2));
+-- R redemption, I SIP and systematic plans), its AMC, its unique number, minimum and maximum
+-- amount, the fund it is (FundMast), its ISIN, the registrar's scheme code and its dividend
+-- reinvestment flag.
+CREATE TABLE BSESchemeMast (SchemeID INTEGER PRIMARY KEY, SCHEME_CODE VARCHAR(50), SchemeName VARCHAR(500), TranType VARCHAR(10), AMCCode VARCHAR(100), UNIQUE_NO INT, MinAmount DECIMAL(18,2),
+    MaxAmount DECIMAL(18,2), FundID INT, ISIN VARCHAR(20), RTASchemeCode VARCHAR(100), DiviReinvFlag VARCHAR(5));
 GO
 CREATE PROCEDURE spGetBSESchemeDetails @Type, @BSEAMCCode, @UniqueNo, @Amount, @ConsiderPrevDayNav = 0 AS
 SELECT SCHEME_CODE, SchemeName, UNIQUE_NO, MinAmount FROM BSESchemeMast
@@ -167,3 +170,118 @@ CREATE PROCEDURE spUpdateUPIDetails @TranType, @OrderNumber, @ResponseMes, @vpai
 INSERT INTO BSEUPIDetails (TranType, OrderNumber, ResponseMes, VPAID, ClientCode, AccountNumber, UPIStatus)
 VALUES (@TranType, @OrderNumber, @ResponseMes, @vpaid, @Clientcode, @accountnumber, @UPIStatus);
 SELECT * FROM BSEUPIDetails WHERE UPIID = last_insert_rowid();
+GO
+-- A BSE child order of an XSIP registration: the logged order gets its registration number.
+CREATE PROCEDURE spUpdateChildOrder @RegNo, @OrderNumber AS
+UPDATE BseOrderLog SET SIPRegnNo = @RegNo WHERE OrderNumber = @OrderNumber;
+SELECT * FROM BseOrderLog WHERE OrderNumber = @OrderNumber;
+GO
+-- Schemes and funds. The AMCs BSE offers: the AMC (AMCMast) each BSE AMC code stands for and
+-- its registrar's code. The BSE SIP and STP masters: for each scheme (unique number) and
+-- frequency the dates, minimum and maximum amount and least number of instalments. NSE SIP
+-- dates by AMC and product.
+CREATE TABLE BSEAMCMast (BSEAMCID INTEGER PRIMARY KEY, AMCID INT, AMCCode VARCHAR(100), AMCName VARCHAR(200), RegiCode VARCHAR(20));
+CREATE TABLE BSESIPMast (SIPMastID INTEGER PRIMARY KEY, PlanType VARCHAR(5), AMCCode VARCHAR(100), SCHEME_CODE VARCHAR(50), UNIQUE_NO INT, Frequency VARCHAR(50),
+    SIPDates VARCHAR(200), MinAmount DECIMAL(18,2), MaxAmount DECIMAL(18,2), MinInstallments INT);
+CREATE TABLE NSESIPDates (SIPDateID INTEGER PRIMARY KEY, AMC_Code VARCHAR(50), Product_Code VARCHAR(50), SIPDates VARCHAR(200));
+GO
+-- CallFrom is the transaction type (P, R, I) the AMC must have schemes for.
+CREATE PROCEDURE SpGetBSEAMCList @CallFrom, @DistID, @ClieCode = NULL AS
+SELECT AMCID, AMCCode, AMCName FROM BSEAMCMast WHERE AMCCode IN (SELECT AMCCode FROM BSESchemeMast WHERE TranType = @CallFrom) ORDER BY AMCName;
+GO
+CREATE PROCEDURE SpGetBSEAMCListMyWealth @CallFrom, @DistID, @ClieCode = NULL, @MembId AS
+SELECT AMCID, AMCCode, AMCName FROM BSEAMCMast WHERE AMCCode IN (SELECT AMCCode FROM BSESchemeMast WHERE TranType = @CallFrom) ORDER BY AMCName;
+GO
+CREATE PROCEDURE spGetAmcWithRegicode AS
+SELECT AMCID, AMCCode, AMCName, RegiCode FROM BSEAMCMast WHERE IFNULL(RegiCode, '') <> '' ORDER BY AMCName;
+GO
+CREATE PROCEDURE spGetBSEAMCid @amccode AS
+SELECT BSEAMCID, AMCCode FROM BSEAMCMast WHERE AMCID = @amccode;
+GO
+CREATE PROCEDURE spGetBSEAMCCode @AMCID AS
+SELECT AMCCode FROM BSEAMCMast WHERE AMCID = @AMCID;
+GO
+CREATE PROCEDURE Sp_GetBSESchemeCode @SchemeName, @SchemeAmount AS
+SELECT SCHEME_CODE, SchemeName, UNIQUE_NO, MinAmount FROM BSESchemeMast WHERE SchemeName = @SchemeName AND MinAmount <= @SchemeAmount ORDER BY SchemeID;
+GO
+CREATE PROCEDURE spGetFundMaxMinAmount @SchemeCode AS
+SELECT SCHEME_CODE, MinAmount, MaxAmount FROM BSESchemeMast WHERE SCHEME_CODE = @SchemeCode;
+GO
+CREATE PROCEDURE spGetFundMinAmt @FundID, @Unique_No AS
+SELECT MIN(MinAmount) AS MinAmount FROM BSESchemeMast WHERE FundID = @FundID AND UNIQUE_NO = @Unique_No;
+GO
+CREATE PROCEDURE spGetBSESIPMinAmt @Frequency, @Unique_No AS
+SELECT MinAmount FROM BSESIPMast WHERE PlanType = 'SIP' AND UNIQUE_NO = @Unique_No AND Frequency = @Frequency;
+GO
+CREATE PROCEDURE spGetBSESTPMinAmt @Frequency, @Unique_No AS
+SELECT MinAmount FROM BSESIPMast WHERE PlanType = 'STP' AND UNIQUE_NO = @Unique_No AND Frequency = @Frequency;
+GO
+CREATE PROCEDURE spGetSipFundDetails @Unique_No, @Frequency, @FundID AS
+SELECT SCHEME_CODE, UNIQUE_NO, Frequency, SIPDates, MinAmount, MaxAmount, MinInstallments FROM BSESIPMast
+WHERE PlanType = 'SIP' AND UNIQUE_NO = @Unique_No AND Frequency = @Frequency;
+GO
+-- fundid 0 and an empty Frequency are no filter.
+CREATE PROCEDURE spGetSipDays @AmcId, @fundid, @Frequency AS
+SELECT SCHEME_CODE, UNIQUE_NO, Frequency, SIPDates FROM BSESIPMast
+WHERE PlanType = 'SIP' AND AMCCode IN (SELECT AMCCode FROM BSEAMCMast WHERE AMCID = @AmcId)
+    AND (@fundid = 0 OR UNIQUE_NO IN (SELECT UNIQUE_NO FROM BSESchemeMast WHERE FundID = @fundid)) AND (@Frequency = '' OR Frequency = @Frequency)
+ORDER BY SIPMastID;
+GO
+CREATE PROCEDURE spGetSTPDays @AmcId, @fundid, @Frequency AS
+SELECT SCHEME_CODE, UNIQUE_NO, Frequency, SIPDates FROM BSESIPMast
+WHERE PlanType = 'STP' AND AMCCode IN (SELECT AMCCode FROM BSEAMCMast WHERE AMCID = @AmcId)
+    AND (@fundid = 0 OR UNIQUE_NO IN (SELECT UNIQUE_NO FROM BSESchemeMast WHERE FundID = @fundid)) AND (@Frequency = '' OR Frequency = @Frequency)
+ORDER BY SIPMastID;
+GO
+CREATE PROCEDURE spGetNSESIPDates @AMC_CODE, @PRODUCT_CODE AS
+SELECT AMC_Code, Product_Code, SIPDates FROM NSESIPDates WHERE AMC_Code = @AMC_CODE AND Product_Code = @PRODUCT_CODE;
+GO
+-- The BSE scheme name of a fund with that registrar's scheme code and dividend flag.
+CREATE PROCEDURE spGetBSEFundName @FundID, @FundRegiCode, @DivedentFlag, @FundName = NULL OUTPUT AS
+SET @FundName = (SELECT SchemeName FROM BSESchemeMast WHERE FundID = @FundID AND RTASchemeCode = @FundRegiCode AND DiviReinvFlag = @DivedentFlag ORDER BY SchemeID LIMIT 1);
+GO
+CREATE PROCEDURE GetReinvesttag @fundname AS
+SELECT SCHEME_CODE, DiviReinvFlag FROM BSESchemeMast WHERE SchemeName = @fundname ORDER BY SchemeID;
+GO
+CREATE PROCEDURE SP_GetISINDetails @FundID AS
+SELECT FundID, SCHEME_CODE, SchemeName, ISIN FROM BSESchemeMast WHERE FundID = @FundID ORDER BY SchemeID;
+GO
+CREATE PROCEDURE GETFundNAV @FundID AS
+SELECT FundID, NAV, NAVDate FROM FundLastNAV WHERE FundID = @FundID;
+GO
+-- The return over the year to the latest NAV, in per cent.
+CREATE PROCEDURE spGetFundReturnValue @FundID AS
+SELECT n.FundID, n.NAV, n.NAVDate, p.NAV AS YearAgoNAV, p.NAVDate AS YearAgoNAVDate, ROUND((n.NAV / p.NAV - 1) * 100, 2) AS OneYearReturn
+FROM FundLastNAV n LEFT JOIN FundNAV p ON p.FundID = n.FundID
+    AND p.NAVDate = (SELECT MAX(NAVDate) FROM FundNAV WHERE FundID = n.FundID AND NAVDate <= datetime(n.NAVDate, '-1 year'))
+WHERE n.FundID = @FundID;
+GO
+CREATE PROCEDURE spFundData @FundId AS
+SELECT f.FundID, f.FundName, n.NAV, n.NAVDate FROM FundMast f LEFT JOIN FundLastNAV n ON n.FundID = f.FundID WHERE f.FundID = @FundId;
+GO
+CREATE PROCEDURE spGetMarketValue @FundID, @FoliID, @ClieCode = NULL AS
+SELECT ff.FoliID, ff.FundID, ff.Units, n.NAV, n.NAVDate, ff.Units * n.NAV AS MarketValue
+FROM FolioFund ff LEFT JOIN FundLastNAV n ON n.FundID = ff.FundID WHERE ff.FundID = @FundID AND ff.FoliID = @FoliID;
+GO
+-- Tables of other areas that these procedures read, as those areas define them ("IF NOT EXISTS":
+-- one definition stands once the areas are together). NSE orders: nse.sql (NSE orders, issue 11).
+-- Funds, their NAVs and the units a folio holds: site.sql (client portfolio, issue 4).
+CREATE TABLE IF NOT EXISTS NSE_OrderMast (NSEOrderID INTEGER PRIMARY KEY, NSEIIN VARCHAR(10), EUIN VARCHAR(100), Remark VARCHAR(1000),
+    ARN_CODE VARCHAR(100), SALES_CHAN_CODE VARCHAR(100), PayMode VARCHAR(100), BankAcco VARCHAR(100), ChequeNo VARCHAR(100),
+    ChequeDate DATETIME, BankBranch VARCHAR(100), UMRN VARCHAR(100), OrderSource VARCHAR(100), Subbroker_ARN_Code VARCHAR(100),
+    RTGSCode VARCHAR(100), BankName VARCHAR(10), ClieOrderStatus INT, PaymentURL VARCHAR(1000));
+CREATE TABLE IF NOT EXISTS NSE_OrderDeta (OrderDetaID INTEGER PRIMARY KEY, NSEOrderID INT, AMCID VARCHAR(10), FoliNumb VARCHAR(100),
+    SCHEME_CODE VARCHAR(1000), AmountInvested DECIMAL(18,2), FundID VARCHAR(20), DiviOptionType INT, SIPStartDate DATETIME,
+    SIPEndDate DATETIME, SIPAmount DECIMAL(18,2), SIPFrequency VARCHAR(100), SIPDays VARCHAR(100), Remark VARCHAR(100),
+    Status VARCHAR(500), NSEOrdeRefID VARCHAR(100), TranType INT, AdviCharge DECIMAL(18,2), REINVEST_TAG VARCHAR(5),
+    RedeemType INT, Redeemby VARCHAR(10), Units DECIMAL(18,4), TargetProdCode VARCHAR(1000), NoOfInst INT,
+    NSETranID VARCHAR(100), NSEOrderNo VARCHAR(30), IsStatusUpdated INT, PaymentRefNo VARCHAR(100));
+CREATE TABLE IF NOT EXISTS FundMast (FundID INTEGER PRIMARY KEY, FundName VARCHAR(200));
+CREATE TABLE IF NOT EXISTS FolioFund (FoliID INT, FundID INT, Units DECIMAL(18,4));
+CREATE TABLE IF NOT EXISTS FundNAV (FundID INT, NAVDate DATETIME, NAV DECIMAL(18,4));
+CREATE VIEW IF NOT EXISTS FundLastNAV AS SELECT FundID, NAV, NAVDate FROM FundNAV n WHERE NAVDate = (SELECT MAX(NAVDate) FROM FundNAV WHERE FundID = n.FundID);
+GO
+-- An NSE order placed online, its lines with it.
+CREATE PROCEDURE spDeleteNSEPurchaseDetails @NSEOrderID AS
+DELETE FROM NSE_OrderDeta WHERE NSEOrderID = @NSEOrderID;
+DELETE FROM NSE_OrderMast WHERE NSEOrderID = @NSEOrderID;
