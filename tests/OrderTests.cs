@@ -172,4 +172,133 @@ namespace BackEnd.Tests
             Assert.Equal(new long[] { 902 }, StandIn.Sql("SELECT NSEOrderID FROM NSE_OrderDeta UNION SELECT NSEOrderID FROM NSE_OrderMast").Rows.Cast<DataRow>().Select(r => Convert.ToInt64(r[0])));
         }
     }
+    /// <summary>Job 19: order confirmation and status.</summary>
+    public class OrderStatusTests : StandInTest
+    {
+        private static readonly string[] LogColumns = { "ALLUnits", "Amount", "BuySell", "BuySellType", "ClientCode", "ClientName", "DPC", "DPFolioNo", "DPTrans",
+            "Date", "EUIN", "EUINDecl", "EntryBy", "FirstOrder", "FolioNo", "ISIN", "InternalRefNo", "KYCFlag", "MINRedeemFlag", "MemberCode", "MemberRemarks",
+            "OrderNumber", "OrderRemarks", "OrderStatus", "OrderType", "SIPRegnDate", "SIPRegnNo", "SchemeCode", "SchemeName", "SettNo", "SettType", "SubBrCode",
+            "SubBrokerARNCode", "SubOrderType", "Time", "Units" };
+
+        private static object[] LogRow(string orderNumber, string date, string status, string memberCode, object amount)
+        {
+            return LogColumns.Select(c => c == "OrderNumber" ? orderNumber : c == "Date" ? date : c == "OrderStatus" ? status : c == "MemberCode" ? memberCode
+                : c == "Amount" ? amount : c == "Units" ? (object)"1.5" : c == "SchemeName" ? "Scheme " + orderNumber : (object)"x").ToArray();
+        }
+
+        /// <summary>An order of two lines for customer 811 (member 81, group 9): its client order id and line ids.</summary>
+        private static string TwoLineOrder(IOnlineTransactionDAL dal, out int[] lineIDs)
+        {
+            OrderTests.ClearOrders();
+            OrderTests.Customer(811, "C811", 81, 9);
+            string clieOrderID = dal.SavePuchaseDetails(StandIn.Table(OrderTests.PurchaseColumns,
+                OrderTests.Line("0", 811, 1, 1, "0", "HDFC_MF", 21, 1000m, 11, "HDFC Growth", "HDG-GR"),
+                OrderTests.Line("0", 811, 1, 1, "0", "AXIS_MF", 22, 2000m, 12, "Axis Value", "AXV-GR")));
+            lineIDs = dal.GetBSEOrderPlacementData(clieOrderID).Tables[0].Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["OrderDetaID"])).ToArray();
+            return clieOrderID;
+        }
+
+        [Fact]
+        public void AnOrderIsConfirmedPlacedAndFollowedAtBSE()
+        {
+            IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
+            int[] lineIDs;
+            string clieOrderID = TwoLineOrder(dal, out lineIDs);
+            Assert.Equal(2, dal.GetBSEPendingOrdersDetails(StandIn.Parameters("MembID", 81)).Tables[0].Rows.Count);
+            Assert.Empty(dal.GetBSEPendingOrderDeta().Rows.Cast<DataRow>());
+
+            Assert.True(dal.UpdateCustomerOrderConfirmation(clieOrderID, 1));
+            Assert.Empty(dal.GetBSEPendingOrdersDetails(StandIn.Parameters("MembID", 81)).Tables[0].Rows.Cast<DataRow>());
+            Assert.Equal(2, dal.GetBSEPendingOrderDeta().Rows.Count);
+            Assert.Equal(2, dal.GetBSEOrdersData(9, 81, "1").Rows.Count);
+            Assert.Empty(dal.GetBSEOrdersData(9, 81, "1", "2").Rows.Cast<DataRow>());
+
+            Assert.True(dal.UpdateOrderConfirmationByBSE(clieOrderID, 0, "B9001", "placed", lineIDs[0]));
+            Assert.True(dal.UpdateOrderConfirmationByBSE_orderAgain(clieOrderID, 0, "B9002", "placed again", lineIDs[1]));
+            Assert.True(dal.UpdateOrderStatus(StandIn.Table(new[] { "OrderNumber", "OrderStatus", "ClientCode", "SettNo", "SettType", "SubBrCode", "SubBrokerARNCode",
+                "SubOrderType", "OrderRemarks" }, new object[] { "B9001", "VALID", "C811", "S1", "MF", "SB1", "ARN-1", "NRM", "ok" },
+                new object[] { "B9002", "VALID", "C999", "S1", "MF", "SB1", "ARN-1", "NRM", "ok" })));
+            Assert.Equal("1", dal.UpdateBSESPaymentStatus(StandIn.Parameters("StatusData", StandIn.Table(new[] { "Clientcode", "OrderNo", "Status", "Remarks", "OrderRemark" },
+                new object[] { "C811", "B9002", "PAID", "by UPI", "settled" }))));
+
+            DataTable status = dal.GetBSECurrentOrderStatus(clieOrderID);
+            Assert.Equal(new[] { "B9001", "B9002" }, status.Rows.Cast<DataRow>().Select(r => (string)r["BSEOrderID"]));
+            Assert.Equal(new object[] { "VALID", DBNull.Value }, status.Rows.Cast<DataRow>().Select(r => r["OrderStatus"]));
+            Assert.Equal(new object[] { DBNull.Value, "PAID" }, status.Rows.Cast<DataRow>().Select(r => r["PaymentStatus"]));
+            Assert.Empty(dal.GetBSEPendingOrderDeta().Rows.Cast<DataRow>());
+            Assert.Equal(new[] { "B9002" }, dal.GetBSEInvestorOrderDeta(9, 2, 2, "", "").Rows.Cast<DataRow>().Select(r => (string)r["BSEOrderID"]));
+        }
+
+        [Fact]
+        public void ClientOrderStatusIsSetForTheListedOrdersOnly()
+        {
+            IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
+            int[] lineIDs;
+            object orderID = dal.GetBSEOrderPlacementData(TwoLineOrder(dal, out lineIDs)).Tables[0].Rows[0]["OrderID"];
+            DataTable orders = StandIn.Table(new[] { "OrderID" }, new object[] { orderID });
+
+            Assert.True(dal.UpdateClientOrderStatus(orders, "2"));
+            Assert.Equal(2, dal.GetBSEOrdersData(9, 81, "2").Rows.Count);
+            Assert.False(dal.UpdateClientOrderStatus(StandIn.Table(new[] { "OrderID" }, new object[] { "999999" }), "3"));
+        }
+
+        [Fact]
+        public void OrderLogIsKeptOneRowAnOrderAndReadByPageAndFilter()
+        {
+            StandIn.Sql("DELETE FROM BseOrderLog");
+            IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
+            Assert.True(dal.BseLogOrder(null));
+            Assert.True(dal.BseLogOrder(StandIn.Table(LogColumns,
+                LogRow("L1", "2025-02-01", "VALID", "M1", "100.5"), LogRow("L2", "2025-02-02", "INVALID", "M1", "200"),
+                LogRow("L3", "2025-02-03", "VALID", "M1", "300"), LogRow("L4", "2025-02-03", "VALID", "M2", "400"))));
+            Assert.True(dal.BseLogOrder(StandIn.Table(LogColumns, LogRow("L1", "2025-02-01", "INVALID", "M1", "150"))));
+
+            DataTable all = dal.GetBseLogOrder(StandIn.Parameters("MemberCode", "'M1'")).Tables[0];
+            Assert.Equal(new[] { "L2", "L3", "L1" }, all.Rows.Cast<DataRow>().Select(r => (string)r["OrderNumber"]));
+            Assert.Equal(150d, all.Rows[2]["Amount"]);
+            Assert.Equal(new[] { "L2", "L1" }, dal.GetBseLogOrder(StandIn.Parameters("FiltCondition", "N'INVALID'", "MemberCode", "M1")).Tables[0]
+                .Rows.Cast<DataRow>().Select(r => (string)r["OrderNumber"]));
+            Assert.Equal(new[] { "L4" }, dal.GetBseLogOrder(StandIn.Parameters("FromDate", "'2025-02-02'", "Todate", "'2025-02-03'", "pageSize", 2, "currentPage", 2))
+                .Tables[0].Rows.Cast<DataRow>().Select(r => (string)r["OrderNumber"]));
+
+            DataRow child = dal.UpdateChildOrder(StandIn.Parameters("RegnNo", "X77", "OrderNumber", "L3")).Tables[0].Rows.Cast<DataRow>().Single();
+            Assert.Equal("X77", child["SIPRegnNo"]);
+        }
+
+        [Fact]
+        public void ARowThatFailsStopsTheRestAndKeepsTheRowsBeforeIt()
+        {
+            OrderTests.ClearOrders();
+            StandIn.Sql("DELETE FROM BseOrderLog");
+            IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
+            int[] lineIDs;
+            string clieOrderID = TwoLineOrder(dal, out lineIDs);
+            dal.UpdateOrderConfirmationByBSE(clieOrderID, 0, "B9101", "placed", lineIDs[0]);
+            dal.UpdateOrderConfirmationByBSE(clieOrderID, 0, "B9102", "placed", lineIDs[1]);
+
+            Assert.Throws<FormatException>(() => dal.BseLogOrder(StandIn.Table(LogColumns, LogRow("L5", "2025-02-01", "VALID", "M1", "10"), LogRow("L6", "2025-02-01", "VALID", "M1", ""))));
+            Assert.Equal(new[] { "L5" }, StandIn.Sql("SELECT OrderNumber FROM BseOrderLog").Rows.Cast<DataRow>().Select(r => (string)r[0]));
+
+            string[] columns = { "Clientcode", "OrderNo", "Status", "Remarks" };
+            Assert.Equal("", dal.UpdateBSESPaymentStatus(StandIn.Parameters("StatusData", StandIn.Table(columns, new object[] { "C811", "B9101", "PAID", "r" }))));
+            Assert.Equal("", dal.UpdateBSESPaymentStatus(StandIn.Parameters("Other", 1)));
+            Assert.All(dal.GetBSECurrentOrderStatus(clieOrderID).Rows.Cast<DataRow>(), r => Assert.Equal(DBNull.Value, r["PaymentStatus"]));
+        }
+
+        [Fact]
+        public void UPIResultsAreRecordedForEachOrderNumberOfTheList()
+        {
+            StandIn.Sql("DELETE FROM BSEUPIDetails");
+            IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
+
+            DataSet last = dal.UpdateUPIDetails(StandIn.Parameters("TranType", " P ", "ordernumber", "A1| B2", "ResponseMes", "ok", "vpaid", "c@upi",
+                "Clientcode", "C811", "accountnumber", "123", "UPIStatus", "1"));
+
+            Assert.Equal("B2", last.Tables[0].Rows[0]["OrderNumber"]);
+            Assert.Equal(new[] { "A1|P|1", "B2|P|1" }, StandIn.Sql("SELECT OrderNumber || '|' || TranType || '|' || UPIStatus FROM BSEUPIDetails ORDER BY UPIID")
+                .Rows.Cast<DataRow>().Select(r => (string)r[0]));
+            Assert.Throws<FormatException>(() => dal.UpdateUPIDetails(StandIn.Parameters("TranType", "P", "ordernumber", "C3", "ResponseMes", "", "vpaid", "",
+                "Clientcode", "", "accountnumber", "", "UPIStatus", "paid")));
+        }
+    }
 }
