@@ -301,4 +301,118 @@ namespace BackEnd.Tests
                 "Clientcode", "", "accountnumber", "", "UPIStatus", "paid")));
         }
     }
+    /// <summary>Job 20: schemes and funds.</summary>
+    public class SchemeAndFundTests : StandInTest
+    {
+        private static void Masters()
+        {
+            StandIn.Sql("DELETE FROM BSESchemeMast; DELETE FROM BSEAMCMast; DELETE FROM BSESIPMast; DELETE FROM NSESIPDates");
+            StandIn.Sql("INSERT INTO BSESchemeMast (SCHEME_CODE, SchemeName, TranType, AMCCode, UNIQUE_NO, MinAmount, MaxAmount, FundID, ISIN, RTASchemeCode, DiviReinvFlag) VALUES "
+                + "('HDG-GR', 'HDFC Growth', 'P', 'HDFC_MF', 11, 500, 200000, 21, 'INF1', 'H01', 'Z'), ('HDG-L1', 'HDFC Growth', 'P', 'HDFC_MF', 11, 200001, NULL, 21, 'INF1', 'H01', 'Z'),"
+                + "('HDG-RD', 'HDFC Growth', 'R', 'HDFC_MF', 11, 0, NULL, 21, 'INF1', 'H01', 'Z'), ('HDG-SW', 'HDFC Growth', 'SWITCH', 'HDFC_MF', 11, 1000, NULL, 21, 'INF1', 'H01', 'Z'),"
+                + "('TAT-DR', 'Tata''s Tax Saver', 'P', 'TATA_MF', 41, 1000, NULL, 22, 'INF2', 'T07', 'Y'), ('TAT-DP', 'Tata''s Tax Saver', 'P', 'TATA_MF', 42, 1000, NULL, 22, 'INF3', 'T07', 'N')");
+            StandIn.Sql("INSERT INTO BSEAMCMast (AMCID, AMCCode, AMCName, RegiCode) VALUES (1, 'HDFC_MF', 'HDFC Mutual Fund', 'H'), (2, 'TATA_MF', 'Tata Mutual Fund', NULL), (3, 'AXIS_MF', 'Axis Mutual Fund', 'K')");
+            StandIn.Sql("INSERT INTO BSESIPMast (PlanType, AMCCode, SCHEME_CODE, UNIQUE_NO, Frequency, SIPDates, MinAmount, MaxAmount, MinInstallments) VALUES "
+                + "('SIP', 'HDFC_MF', 'HDG-GR', 11, 'MONTHLY', '1,5,10', 500, 99999, 6), ('SIP', 'HDFC_MF', 'HDG-GR', 11, 'QUARTERLY', '1', 1500, 99999, 4),"
+                + "('SIP', 'TATA_MF', 'TAT-DR', 41, 'MONTHLY', '7', 1000, NULL, 12), ('STP', 'HDFC_MF', 'HDG-GR', 11, 'WEEKLY', '2,3', 1000, NULL, 6)");
+            StandIn.Sql("INSERT INTO NSESIPDates (AMC_Code, Product_Code, SIPDates) VALUES ('H', 'HDGR', '1,15'), ('H', 'HDDV', '20')");
+        }
+
+        [Fact]
+        public void SchemesAreFoundByNameAmountTypeAndUniqueNumber()
+        {
+            Masters();
+            IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
+
+            Assert.Equal(new[] { "HDG-L1" }, dal.GetBSESchemeCode("HDFC Growth", 250000m).Rows.Cast<DataRow>().Select(r => (string)r["SCHEME_CODE"]));
+            Assert.Equal(new[] { "TAT-DR", "TAT-DP" }, dal.GetBSESchemeCode("Tata's Tax Saver", 1000.50m).Rows.Cast<DataRow>().Select(r => (string)r["SCHEME_CODE"]));
+            Assert.Empty(dal.GetBSESchemeCode("HDFC Growth", 100m).Rows.Cast<DataRow>());
+            Assert.Equal("HDG-RD", dal.GetSchemeCodeForRedem("R", "HDFC_MF", "11", "10").Rows.Cast<DataRow>().Single()["SCHEME_CODE"]);
+            Assert.Equal("HDG-GR", dal.GetSchemeCodeForRedem("P", "HDFC_MF", "011", "1500.75", true).Rows.Cast<DataRow>().Single()["SCHEME_CODE"]);
+            Assert.Equal("HDG-SW", dal.GetSwitchShcemeCode("SWITCH", "HDFC_MF", "0011", "2500").Rows.Cast<DataRow>().Single()["SCHEME_CODE"]);
+            Assert.Empty(dal.GetSwitchShcemeCode("SWITCH", "HDFC_MF", "11", "999").Rows.Cast<DataRow>());
+            Assert.Equal(41, dal.GetUniqNo("Tata's Tax Saver", "TATA_MF"));
+            Assert.Equal(0, dal.GetUniqNo("Tata's Tax Saver", "HDFC_MF"));
+
+            DataRow limits = dal.GetFundMaxMinAmount("HDG-GR").Rows[0];
+            Assert.Equal(new[] { 500m, 200000m }, new[] { (decimal)limits["MinAmount"], (decimal)limits["MaxAmount"] });
+            Assert.Equal(new[] { "Y", "N" }, dal.GetReinvesttag("Tata's Tax Saver").Rows.Cast<DataRow>().Select(r => (string)r["DiviReinvFlag"]));
+            Assert.Equal(new[] { "INF2", "INF3" }, dal.GetISINDetails("22").Rows.Cast<DataRow>().Select(r => (string)r["ISIN"]));
+            Assert.Equal("Tata's Tax Saver", dal.GetFundName(22, "T07", "N"));
+            Assert.Equal("", dal.GetFundName(22, "T07", "Z"));
+        }
+
+        [Fact]
+        public void ANonNumericUniqueNumberOrAmountFailsBeforeAnyLookup()
+        {
+            IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
+            Assert.Throws<FormatException>(() => dal.GetSchemeCodeForRedem("P", "HDFC_MF", "eleven", "100"));
+            Assert.Throws<FormatException>(() => dal.GetSwitchShcemeCode("SWITCH", "HDFC_MF", "11", "ten"));
+        }
+
+        [Fact]
+        public void AMCsAreListedByTransactionTypeAndMapped()
+        {
+            Masters();
+            IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
+
+            Assert.Equal(new[] { "HDFC Mutual Fund", "Tata Mutual Fund" }, dal.GetBSEAMCList("P", 1).Rows.Cast<DataRow>().Select(r => (string)r["AMCName"]));
+            Assert.Equal(new[] { "HDFC_MF" }, dal.GetBSEAMCList("R", 1, "C811").Rows.Cast<DataRow>().Select(r => (string)r["AMCCode"]));
+            Assert.Equal(new[] { "HDFC_MF" }, dal.GetBSEAMCList_MyWealth("SWITCH", 1).Rows.Cast<DataRow>().Select(r => (string)r["AMCCode"]));
+            Assert.Equal(2, dal.GetBSEAMCList_MyWealth("P", 1, "C811", 81).Rows.Count);
+            Assert.Equal(new[] { "K", "H" }, dal.GetAMCsWithRegiCode().Rows.Cast<DataRow>().Select(r => (string)r["RegiCode"]));
+            Assert.Equal("TATA_MF", dal.GetBSEAMCid("2").Rows[0]["AMCCode"]);
+            Assert.Equal("AXIS_MF", dal.GetBSEAMCCode(3).Rows[0]["AMCCode"]);
+            Assert.Empty(dal.GetBSEAMCCode(9).Rows.Cast<DataRow>());
+        }
+
+        [Fact]
+        public void MinimumAmountsAndPlanDatesFollowFrequencyAndPlan()
+        {
+            Masters();
+            IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
+
+            Assert.Equal(500m, decimal.Parse(dal.GetBSEFundMinAmt(21, 11)));
+            Assert.Equal(1500m, decimal.Parse(dal.GetBSEFundMinAmt(21, 11, true, "QUARTERLY")));
+            Assert.Equal(500m, decimal.Parse(dal.GetBSEFundMinAmt(21, 11, true)));
+            Assert.Equal("", dal.GetBSEFundMinAmt(21, 11, true, "DAILY"));
+            Assert.Equal(500m, decimal.Parse(dal.GetBSEFundMinAmtSTP(21, 11)));
+            Assert.Equal(1000m, decimal.Parse(dal.GetBSEFundMinAmtSTP(21, 11, true, "WEEKLY")));
+            Assert.Equal("", dal.GetBSEFundMinAmtSTP(21, 11, true));
+
+            DataRow sip = dal.GetSipFundDetails(21, 11).Rows.Cast<DataRow>().Single();
+            Assert.Equal("1,5,10", sip["SIPDates"]);
+            Assert.Equal(6, sip["MinInstallments"]);
+            Assert.Equal(2, dal.GetSipdays(1).Tables[0].Rows.Count);
+            Assert.Equal(new[] { "1" }, dal.GetSipdays(1, 21, "QUARTERLY").Tables[0].Rows.Cast<DataRow>().Select(r => (string)r["SIPDates"]));
+            Assert.Empty(dal.GetSipdays(1, 22).Tables[0].Rows.Cast<DataRow>());
+            Assert.Equal(new[] { "2,3" }, dal.GetSTpdays(1, 21).Tables[0].Rows.Cast<DataRow>().Select(r => (string)r["SIPDates"]));
+            Assert.Equal(new[] { "20" }, dal.GetSTPSipdays("H", "HDDV").Tables[0].Rows.Cast<DataRow>().Select(r => (string)r["SIPDates"]));
+        }
+
+        [Fact]
+        public void FundValuesComeFromTheLatestNAV()
+        {
+            StandIn.Sql("DELETE FROM FundNAV WHERE FundID IN (61, 62); DELETE FROM FundMast WHERE FundID IN (61, 62); DELETE FROM FolioFund WHERE FoliID IN (71, 72)");
+            StandIn.Sql("INSERT INTO FundMast (FundID, FundName) VALUES (61, 'HDFC Growth'), (62, 'Axis Value')");
+            StandIn.Sql("INSERT INTO FundNAV (FundID, NAVDate, NAV) VALUES (61, '2024-03-01 00:00:00', 80), (61, '2024-03-06 00:00:00', 90), (61, '2025-03-04 00:00:00', 99),"
+                + " (61, '2025-03-05 00:00:00', 100), (62, '2025-03-05 00:00:00', 20)");
+            StandIn.Sql("INSERT INTO FolioFund (FoliID, FundID, Units) VALUES (71, 61, 10), (71, 62, 5), (72, 61, 2)");
+            IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
+
+            DataRow nav = dal.Getnavbyfundid(61).Rows.Cast<DataRow>().Single();
+            Assert.Equal(100m, nav["NAV"]);
+            Assert.Equal(new DateTime(2025, 3, 5), nav["NAVDate"]);
+            DataRow yearReturn = dal.GetFundReturnValue(61).Rows[0];
+            Assert.Equal(80m, yearReturn["YearAgoNAV"]);
+            Assert.Equal(25d, Convert.ToDouble(yearReturn["OneYearReturn"]));
+            Assert.Equal(DBNull.Value, dal.GetFundReturnValue(62).Rows[0]["OneYearReturn"]);
+            Assert.Equal("Axis Value", dal.GetFundDetails(StandIn.Parameters("Other", "x", "FundId", 62)).Rows[0]["FundName"]);
+            Assert.Empty(dal.GetFundDetails(StandIn.Parameters("FundId", "sixty-two")).Rows.Cast<DataRow>());
+
+            Assert.Equal(1000d, Convert.ToDouble(dal.GetMarketValue(61, 71).Rows[0]["MarketValue"]));
+            Assert.Equal(100d, Convert.ToDouble(dal.GetMarketValue(62, 71, "C811").Tables[0].Rows[0]["MarketValue"]));
+            Assert.Empty(dal.GetMarketValue(62, 72).Rows.Cast<DataRow>());
+        }
+    }
 }

@@ -178,10 +178,10 @@ SELECT * FROM BseOrderLog WHERE OrderNumber = @OrderNumber;
 GO
 -- Schemes and funds. The AMCs BSE offers: the AMC (AMCMast) each BSE AMC code stands for and
 -- its registrar's code. The BSE SIP and STP masters: for each scheme (unique number) and
--- frequency the dates, minimum and maximum amount and least number of instalments. NSE SIP
--- dates by AMC and product.
+-- frequency (in any case, as SQL Server compares) the dates, minimum and maximum amount and
+-- least number of instalments. NSE SIP dates by AMC and product.
 CREATE TABLE BSEAMCMast (BSEAMCID INTEGER PRIMARY KEY, AMCID INT, AMCCode VARCHAR(100), AMCName VARCHAR(200), RegiCode VARCHAR(20));
-CREATE TABLE BSESIPMast (SIPMastID INTEGER PRIMARY KEY, PlanType VARCHAR(5), AMCCode VARCHAR(100), SCHEME_CODE VARCHAR(50), UNIQUE_NO INT, Frequency VARCHAR(50),
+CREATE TABLE BSESIPMast (SIPMastID INTEGER PRIMARY KEY, PlanType VARCHAR(5), AMCCode VARCHAR(100), SCHEME_CODE VARCHAR(50), UNIQUE_NO INT, Frequency VARCHAR(50) COLLATE NOCASE,
     SIPDates VARCHAR(200), MinAmount DECIMAL(18,2), MaxAmount DECIMAL(18,2), MinInstallments INT);
 CREATE TABLE NSESIPDates (SIPDateID INTEGER PRIMARY KEY, AMC_Code VARCHAR(50), Product_Code VARCHAR(50), SIPDates VARCHAR(200));
 GO
@@ -201,14 +201,17 @@ GO
 CREATE PROCEDURE spGetBSEAMCCode @AMCID AS
 SELECT AMCCode FROM BSEAMCMast WHERE AMCID = @AMCID;
 GO
+-- The purchase schemes of that name whose amount range holds the amount.
 CREATE PROCEDURE Sp_GetBSESchemeCode @SchemeName, @SchemeAmount AS
-SELECT SCHEME_CODE, SchemeName, UNIQUE_NO, MinAmount FROM BSESchemeMast WHERE SchemeName = @SchemeName AND MinAmount <= @SchemeAmount ORDER BY SchemeID;
+SELECT SCHEME_CODE, SchemeName, UNIQUE_NO, MinAmount, MaxAmount FROM BSESchemeMast
+WHERE TranType = 'P' AND SchemeName = @SchemeName AND MinAmount <= @SchemeAmount AND (MaxAmount IS NULL OR @SchemeAmount <= MaxAmount) ORDER BY SchemeID;
 GO
 CREATE PROCEDURE spGetFundMaxMinAmount @SchemeCode AS
 SELECT SCHEME_CODE, MinAmount, MaxAmount FROM BSESchemeMast WHERE SCHEME_CODE = @SchemeCode;
 GO
+-- The least amount a purchase of the fund's scheme takes.
 CREATE PROCEDURE spGetFundMinAmt @FundID, @Unique_No AS
-SELECT MIN(MinAmount) AS MinAmount FROM BSESchemeMast WHERE FundID = @FundID AND UNIQUE_NO = @Unique_No;
+SELECT MinAmount FROM BSESchemeMast WHERE TranType = 'P' AND FundID = @FundID AND UNIQUE_NO = @Unique_No ORDER BY MinAmount LIMIT 1;
 GO
 CREATE PROCEDURE spGetBSESIPMinAmt @Frequency, @Unique_No AS
 SELECT MinAmount FROM BSESIPMast WHERE PlanType = 'SIP' AND UNIQUE_NO = @Unique_No AND Frequency = @Frequency;
@@ -251,7 +254,7 @@ SELECT FundID, NAV, NAVDate FROM FundLastNAV WHERE FundID = @FundID;
 GO
 -- The return over the year to the latest NAV, in per cent.
 CREATE PROCEDURE spGetFundReturnValue @FundID AS
-SELECT n.FundID, n.NAV, n.NAVDate, p.NAV AS YearAgoNAV, p.NAVDate AS YearAgoNAVDate, ROUND((n.NAV / p.NAV - 1) * 100, 2) AS OneYearReturn
+SELECT n.FundID, n.NAV, n.NAVDate, p.NAV AS YearAgoNAV, p.NAVDate AS YearAgoNAVDate, ROUND((n.NAV * 1.0 / p.NAV - 1) * 100, 2) AS OneYearReturn
 FROM FundLastNAV n LEFT JOIN FundNAV p ON p.FundID = n.FundID
     AND p.NAVDate = (SELECT MAX(NAVDate) FROM FundNAV WHERE FundID = n.FundID AND NAVDate <= datetime(n.NAVDate, '-1 year'))
 WHERE n.FundID = @FundID;
