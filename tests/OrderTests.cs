@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.SqlClient;
 using System.Linq;
 using Bralerio.AppServices.DataAccess.IDAL.VMGold.MFWE;
 using Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE;
@@ -73,6 +72,7 @@ namespace BackEnd.Tests
             Assert.Empty(dal.GetPurchaseDetailsByOrderID(orderID.ToString()).Tables[0].Rows.Cast<DataRow>());
             Assert.False(dal.DeletePurchaseOrderDetails(orderID.ToString()));
         }
+
         [Fact]
         public void ResavingAnOrderReplacesItsLinesUnderTheSameClientOrderID()
         {
