@@ -167,8 +167,6 @@ namespace BackEnd.Tests
         public void MandatesAreDeletedAndTheirStatusIsUpdatedInBulk()
         {
             Clear();
-            // NSE ACH mandates are nse.sql's table (issue 11); made here only where this branch runs without it.
-            StandIn.Sql("CREATE TABLE IF NOT EXISTS NSE_ACHCustMandate (MandRegiID INTEGER PRIMARY KEY, NSEIIN VARCHAR(10))");
             StandIn.Sql("DELETE FROM NSE_ACHCustMandate; INSERT INTO NSE_ACHCustMandate (MandRegiID, NSEIIN) VALUES (731, 'I731'), (732, 'I732')");
             IOnlineTransactionDAL dal = Dal();
             DataTable documents = StandIn.Table(new[] { "DocuName" }, new object[] { "form.pdf" });
@@ -199,9 +197,6 @@ namespace BackEnd.Tests
             Assert.Equal(new object[] { "SMAL0000002", "Small Bank", "Pune", "411000000" }, dal.GetIFSCBank("SMAL0000002").Rows[0].ItemArray);
             Assert.Empty(dal.GetIFSCBank("NONE0000000").Rows.Cast<DataRow>());
 
-            // Purchase orders are orders.sql's tables (issue 8); made here only where this branch runs without them.
-            StandIn.Sql("CREATE TABLE IF NOT EXISTS PurchaseOrder (OrderID INTEGER PRIMARY KEY, ClieOrderID VARCHAR(12), CustRegiID INT)");
-            StandIn.Sql("CREATE TABLE IF NOT EXISTS PurchaseDetails (OrderDetaID INTEGER PRIMARY KEY, OrderID INT, SchemeCode VARCHAR(100), AmountInvested DECIMAL(18,2))");
             StandIn.Sql("DELETE FROM PurchaseOrder WHERE OrderID IN (741, 742); DELETE FROM PurchaseDetails WHERE OrderID IN (741, 742)");
             StandIn.Sql("INSERT INTO PurchaseOrder (OrderID, ClieOrderID, CustRegiID) VALUES (741, '741', 741), (742, '742', 742)");
             StandIn.Sql("INSERT INTO PurchaseDetails (OrderID, SchemeCode, AmountInvested) VALUES (741, 'S1', 1000), (741, 'S2', 2000), (742, 'S3', 3000)");

@@ -266,24 +266,8 @@ CREATE PROCEDURE spGetMarketValue @FundID, @FoliID, @ClieCode = NULL AS
 SELECT ff.FoliID, ff.FundID, ff.Units, n.NAV, n.NAVDate, ff.Units * n.NAV AS MarketValue
 FROM FolioFund ff LEFT JOIN FundLastNAV n ON n.FundID = ff.FundID WHERE ff.FundID = @FundID AND ff.FoliID = @FoliID;
 GO
--- Tables of other areas that these procedures read, as those areas define them ("IF NOT EXISTS":
--- one definition stands once the areas are together). NSE orders: nse.sql (NSE orders, issue 11).
--- Funds, their NAVs and the units a folio holds: site.sql (client portfolio, issue 4).
-CREATE TABLE IF NOT EXISTS NSE_OrderMast (NSEOrderID INTEGER PRIMARY KEY, NSEIIN VARCHAR(10), EUIN VARCHAR(100), Remark VARCHAR(1000),
-    ARN_CODE VARCHAR(100), SALES_CHAN_CODE VARCHAR(100), PayMode VARCHAR(100), BankAcco VARCHAR(100), ChequeNo VARCHAR(100),
-    ChequeDate DATETIME, BankBranch VARCHAR(100), UMRN VARCHAR(100), OrderSource VARCHAR(100), Subbroker_ARN_Code VARCHAR(100),
-    RTGSCode VARCHAR(100), BankName VARCHAR(10), ClieOrderStatus INT, PaymentURL VARCHAR(1000));
-CREATE TABLE IF NOT EXISTS NSE_OrderDeta (OrderDetaID INTEGER PRIMARY KEY, NSEOrderID INT, AMCID VARCHAR(10), FoliNumb VARCHAR(100),
-    SCHEME_CODE VARCHAR(1000), AmountInvested DECIMAL(18,2), FundID VARCHAR(20), DiviOptionType INT, SIPStartDate DATETIME,
-    SIPEndDate DATETIME, SIPAmount DECIMAL(18,2), SIPFrequency VARCHAR(100), SIPDays VARCHAR(100), Remark VARCHAR(100),
-    Status VARCHAR(500), NSEOrdeRefID VARCHAR(100), TranType INT, AdviCharge DECIMAL(18,2), REINVEST_TAG VARCHAR(5),
-    RedeemType INT, Redeemby VARCHAR(10), Units DECIMAL(18,4), TargetProdCode VARCHAR(1000), NoOfInst INT,
-    NSETranID VARCHAR(100), NSEOrderNo VARCHAR(30), IsStatusUpdated INT, PaymentRefNo VARCHAR(100));
-CREATE TABLE IF NOT EXISTS FundMast (FundID INTEGER PRIMARY KEY, FundName VARCHAR(200));
-CREATE TABLE IF NOT EXISTS FolioFund (FoliID INT, FundID INT, Units DECIMAL(18,4));
-CREATE TABLE IF NOT EXISTS FundNAV (FundID INT, NAVDate DATETIME, NAV DECIMAL(18,4));
-CREATE VIEW IF NOT EXISTS FundLastNAV AS SELECT FundID, NAV, NAVDate FROM FundNAV n WHERE NAVDate = (SELECT MAX(NAVDate) FROM FundNAV WHERE FundID = n.FundID);
-GO
+-- Tables of other areas that these procedures read: NSE orders are in nse.sql; funds, their NAVs
+-- and the units a folio holds are in site.sql.
 -- An NSE order placed online, its lines with it.
 CREATE PROCEDURE spDeleteNSEPurchaseDetails @NSEOrderID AS
 DELETE FROM NSE_OrderDeta WHERE NSEOrderID = @NSEOrderID;

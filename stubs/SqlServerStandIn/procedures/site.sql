@@ -17,15 +17,14 @@ CREATE TABLE WEHeaderInfo (CustTele VARCHAR(30), CustFax VARCHAR(30), CustEmail 
 CREATE TABLE WESupportDetail (GrouID INT, IFAID INT, SuppName VARCHAR(100), SuppEmail VARCHAR(100), SuppPhone VARCHAR(30));
 CREATE TABLE InvestorDocument (DocuID INTEGER PRIMARY KEY, GrouID INT, MembID INT, DocuName VARCHAR(100), FileName VARCHAR(200));
 CREATE TABLE DataUploLog (UploID INTEGER PRIMARY KEY, UploToTime DATETIME);
--- Mutual funds: folios of a member at an AMC, units of a fund in a folio, NAVs of a fund. The
--- orders area (orders.sql) reads the funds, units and NAVs too and creates the same four if
--- they are not there yet.
+-- Mutual funds: folios of a member at an AMC, units of a fund in a folio, NAVs of a fund (the
+-- orders area reads the funds, units and NAVs too).
 CREATE TABLE AMCMast (AMCID INTEGER PRIMARY KEY, AMCName VARCHAR(100));
-CREATE TABLE IF NOT EXISTS FundMast (FundID INTEGER PRIMARY KEY, FundName VARCHAR(200));
+CREATE TABLE FundMast (FundID INTEGER PRIMARY KEY, FundName VARCHAR(200));
 CREATE TABLE CustFolio (FoliID INTEGER PRIMARY KEY, GrouID INT, MembID INT, AMCID INT, FoliNo VARCHAR(30));
-CREATE TABLE IF NOT EXISTS FolioFund (FoliID INT, FundID INT, Units DECIMAL(18,4));
-CREATE TABLE IF NOT EXISTS FundNAV (FundID INT, NAVDate DATETIME, NAV DECIMAL(18,4));
-CREATE VIEW IF NOT EXISTS FundLastNAV AS SELECT FundID, NAV, NAVDate FROM FundNAV n WHERE NAVDate = (SELECT MAX(NAVDate) FROM FundNAV WHERE FundID = n.FundID);
+CREATE TABLE FolioFund (FoliID INT, FundID INT, Units DECIMAL(18,4));
+CREATE TABLE FundNAV (FundID INT, NAVDate DATETIME, NAV DECIMAL(18,4));
+CREATE VIEW FundLastNAV AS SELECT FundID, NAV, NAVDate FROM FundNAV n WHERE NAVDate = (SELECT MAX(NAVDate) FROM FundNAV WHERE FundID = n.FundID);
 -- Other assets of a member, each valued at its own price and date.
 CREATE TABLE StockHolding (GrouID INT, MembID INT, Quantity INT, Price DECIMAL(18,2), PriceDate DATETIME);
 CREATE TABLE UlipHolding (GrouID INT, MembID INT, Units DECIMAL(18,4), NAV DECIMAL(18,4), NAVDate DATETIME);
