@@ -619,8 +619,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
             }
         }
         /// <summary>
-        /// Runs as command text. The EXEC statement binds the procedure's parameters by name to the
-        /// parameters added below, so the names must stay in step.
+        /// Runs as command text. The EXEC statement names the same parameters that are added below,
+        /// so the names must stay in step.
         /// </summary>
         public DataTable GetMandateList(string BSEClieCode, int regType)
         {
