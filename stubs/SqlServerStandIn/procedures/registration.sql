@@ -1,2 +1,334 @@
 -- BSE client registration: customers, duplicate checks, client status, member import, FATCA.
-CREATE TABLE BSECustRegi (CustRegiID INTEGER PRIMARY KEY, ClieCode VARCHAR(20));
+-- A BSE customer: one row per registration of a member, its BSE client code (ClieCode), holders,
+-- bank, KYC, registration and document status and the holders' signatures.
+CREATE TABLE BSECustRegi (CustRegiID INTEGER PRIMARY KEY, ClieCode VARCHAR(20), MembID INT, GrouID INT, HoldID VARCHAR(2), TaxStatus VARCHAR(2),
+    ClieApplName1 VARCHAR(70), ClieApplName2 VARCHAR(35), ClieApplName3 VARCHAR(35), CliePAN VARCHAR(10), Email VARCHAR(100), Mobile VARCHAR(10),
+    BankName VARCHAR(40), AccNo VARCHAR(30), NEFTCode VARCHAR(11), IsKYCDone BIT, IsBSEOffline BIT, RegiStat INT, DocuStatus INT,
+    CAMStatus VARCHAR(100), CAMSRemark VARCHAR(100), ClieAppl1Sign VARCHAR(8000), ClieAppl2Sign VARCHAR(8000), ClieAppl3Sign VARCHAR(8000),
+    CreaDate DATETIME);
+-- The documents of a registration.
+CREATE TABLE BSECustRegiDocu (CustRegiDocuID INTEGER PRIMARY KEY, CustRegiID INT, CustDoc VARCHAR(150), CustType VARCHAR(2), DocType VARCHAR(2),
+    Status VARCHAR(2));
+-- A member's bank accounts as taken over from the member's BSE registrations (common database).
+CREATE TABLE MembBankDeta (MembID INT, BankName VARCHAR(40), AccNo VARCHAR(30), NEFTCode VARCHAR(11));
+-- BSE state codes by state id (VMGSys database).
+CREATE TABLE BSEStateMapp (StateID INTEGER PRIMARY KEY, BSEStateCode VARCHAR(2));
+-- FATCA declarations of members as sent to BSE, and BSE's answer.
+CREATE TABLE BSEFatca (FatcaID INTEGER PRIMARY KEY, MembID INT, TaxStatID INT, PlacOfBirt VARCHAR(50), NetWortAson DATETIME, IncSlab INT,
+    UBO_DOB DATETIME, RespMess VARCHAR(1000), StatusFlag INT, Status VARCHAR(1));
+-- Member import (common database): the upload log entry of a new customer with the addresses,
+-- mobile, email and remarks read for a new group.
+CREATE TABLE NLCustomer (NLLogID INT, NLTypeID INT, ResiAddrID INT, OffiAddrID INT, Mobi VARCHAR(25), Emai VARCHAR(75), RemarksResi VARCHAR(100),
+    RemarksOffi VARCHAR(100));
+-- Investor groups and members belong to the site area (site.sql, which the logins area also
+-- creates "if not exists"); the same tables, with the columns member import needs: a group's
+-- code, its head member, IsCorp, communication address, first mobile, SMS flag and remarks, and a
+-- member's short name unique within its group.
+CREATE TABLE IF NOT EXISTS WEGroup (GrouID INTEGER PRIMARY KEY, GrouName VARCHAR(60), LogiName VARCHAR(30), Password VARCHAR(75), EmaiID VARCHAR(100),
+    DefaView INT, GrouCode VARCHAR(6), HeadMembID INT, IsCorp BIT, CommAddrID INT, Mobi1 VARCHAR(25), SendSMSOnMobi1 BIT, Remarks VARCHAR(100));
+CREATE TABLE IF NOT EXISTS WEGroupMember (MembID INTEGER PRIMARY KEY, GrouID INT, MembName VARCHAR(100), PANNo VARCHAR(30), ShortName VARCHAR(21));
+-- The orders area (orders.sql) and the NSE area (nse.sql) create these in full; here only the
+-- columns read by the client e-mail lookup and the NSE registration delete, if not there yet.
+CREATE TABLE IF NOT EXISTS PurchaseOrder (OrderID INTEGER PRIMARY KEY, ClieOrderID VARCHAR(12), CustRegiID INT);
+CREATE TABLE IF NOT EXISTS NSE_CustRegi (NSECustRegiID INTEGER PRIMARY KEY, MembID INT, NSEIIN VARCHAR(10));
+GO
+-- Registration. @CustRegi 0 (or NULL) saves a new customer and gives back its id; another id
+-- saves over that customer. A BSE client code that another customer holds saves nothing and
+-- gives back 0.
+CREATE PROCEDURE InsertCustdetails @CustRegi OUTPUT, @HoldID, @TaxStatus, @OccuCode, @Clieapplname1, @Clieapplname2,
+    @Clieapplname3, @ClieDOB, @ClieGend, @ClieFatherHusbend, @CliePAN, @Nominee, @NomineeRela, @GuardianPAN, @DefaTDP,
+    @CDSLDPID, @CDSLCLTID, @NSDLDPID, @NSDLCLTID, @BankName, @BankBranch, @BankCity, @Acctype, @AccNo, @MCIRNO,
+    @NEFTCode, @CheqName, @ClienAddr1, @ClienAddr2, @ClienAddr3, @ClienCity, @ClienState, @PinCode, @Country,
+    @ResiPhone, @ResiFax, @OfficePhone, @OfficeFax, @Email, @ClienCommMode, @DivPayMode, @PAN2, @PAN3, @MAPINNo,
+    @ForiAddr1, @ForiAddr2, @ForiAddr3, @ForiCity, @ForiPINCode, @ForiState, @ForiCoun, @ForiResiPhone, @ForiresiFax,
+    @ForiOffiPhone, @ForiOfficeFax, @Mobil, @MembId, @IFAID, @CreaBy, @ModiBy, @IsKYCDone, @DBName, @OccuName,
+    @ClieDOB2, @ClieDOB3, @Clie1nomiRelaText, @Clie1StateText, @Clie1StateForiText, @Clie2KYC, @Clie3KYC, @IsBSEOffline,
+    @BSEClieCode, @IsFromOtherGroup, @BankDefault, @Acctype2, @AccNo2, @MCIRNO2, @NEFTCode2, @Bank2Default, @Acctype3,
+    @AccNo3, @MCIRNO3, @NEFTCode3, @Bank3Default, @Acctype4, @AccNo4, @MCIRNO4, @NEFTCode4, @Bank4Default, @Acctype5,
+    @AccNo5, @MCIRNO5, @NEFTCode5, @Bank5Default, @BankName2, @BankName3, @BankName4, @BankName5, @ClieType,
+    @Appl2MembID, @Appl3MembID, @GuarName2, @GuarPan2, @GuarName3, @GuarPan3, @BankBranch2, @BankBranch3, @BankBranch4,
+    @BankBranch5, @ClieAppl1Sign, @ClieAppl2Sign, @ClieAppl3Sign AS
+SET @Taken = (SELECT COUNT(*) FROM BSECustRegi WHERE ClieCode = NULLIF(@BSEClieCode, '') AND CustRegiID <> IFNULL(@CustRegi, 0));
+UPDATE BSECustRegi SET ClieCode = @BSEClieCode, MembID = @MembId, HoldID = @HoldID, TaxStatus = @TaxStatus,
+    ClieApplName1 = @Clieapplname1, ClieApplName2 = @Clieapplname2, ClieApplName3 = @Clieapplname3, CliePAN = @CliePAN,
+    Email = @Email, Mobile = @Mobil, BankName = @BankName, AccNo = @AccNo, NEFTCode = @NEFTCode, IsKYCDone = @IsKYCDone,
+    IsBSEOffline = @IsBSEOffline, ClieAppl1Sign = @ClieAppl1Sign, ClieAppl2Sign = @ClieAppl2Sign,
+    ClieAppl3Sign = @ClieAppl3Sign
+WHERE CustRegiID = @CustRegi AND @Taken = 0;
+INSERT INTO BSECustRegi (ClieCode, MembID, HoldID, TaxStatus, ClieApplName1, ClieApplName2, ClieApplName3, CliePAN,
+    Email, Mobile, BankName, AccNo, NEFTCode, IsKYCDone, IsBSEOffline, ClieAppl1Sign, ClieAppl2Sign, ClieAppl3Sign,
+    CreaDate)
+SELECT @BSEClieCode, @MembId, @HoldID, @TaxStatus, @Clieapplname1, @Clieapplname2, @Clieapplname3, @CliePAN, @Email,
+    @Mobil, @BankName, @AccNo, @NEFTCode, @IsKYCDone, @IsBSEOffline, @ClieAppl1Sign, @ClieAppl2Sign, @ClieAppl3Sign,
+    strftime('%Y-%m-%d %H:%M:%S', 'now')
+WHERE IFNULL(@CustRegi, 0) = 0 AND @Taken = 0;
+SET @CustRegi = CASE WHEN @Taken > 0 THEN 0 WHEN IFNULL(@CustRegi, 0) = 0 THEN last_insert_rowid()
+    ELSE (SELECT CustRegiID FROM BSECustRegi WHERE CustRegiID = @CustRegi) END;
+GO
+CREATE PROCEDURE InsertCustdetailsNew @CustRegi OUTPUT, @HoldID, @TaxStatus, @OccuCode, @Clieapplname1, @Clieapplname2,
+    @Clieapplname3, @ClieDOB, @ClieGend, @ClieFatherHusbend, @CliePAN, @Nominee, @NomineeRela, @GuardianPAN, @DefaTDP,
+    @CDSLDPID, @CDSLCLTID, @NSDLDPID, @NSDLCLTID, @BankName, @BankBranch, @BankCity, @Acctype, @AccNo, @MCIRNO,
+    @NEFTCode, @CheqName, @ClienAddr1, @ClienAddr2, @ClienAddr3, @ClienCity, @ClienState, @PinCode, @Country,
+    @ResiPhone, @ResiFax, @OfficePhone, @OfficeFax, @Email, @ClienCommMode, @DivPayMode, @PAN2, @PAN3, @MAPINNo,
+    @ForiAddr1, @ForiAddr2, @ForiAddr3, @ForiCity, @ForiPINCode, @ForiState, @ForiCoun, @ForiResiPhone, @ForiresiFax,
+    @ForiOffiPhone, @ForiOfficeFax, @Mobil, @MembId, @IFAID, @CreaBy, @ModiBy, @IsKYCDone, @DBName, @OccuName,
+    @ClieDOB2, @ClieDOB3, @Clie1nomiRelaText, @Clie1StateText, @Clie1StateForiText, @Clie2KYC, @Clie3KYC, @IsBSEOffline,
+    @BSEClieCode, @IsFromOtherGroup, @BankDefault, @Acctype2, @AccNo2, @MCIRNO2, @NEFTCode2, @Bank2Default, @Acctype3,
+    @AccNo3, @MCIRNO3, @NEFTCode3, @Bank3Default, @Acctype4, @AccNo4, @MCIRNO4, @NEFTCode4, @Bank4Default, @Acctype5,
+    @AccNo5, @MCIRNO5, @NEFTCode5, @Bank5Default, @BankName2, @BankName3, @BankName4, @BankName5, @ClieType,
+    @Appl2MembID, @Appl3MembID, @GuarName2, @GuarPan2, @GuarName3, @GuarPan3, @BankBranch2, @BankBranch3, @BankBranch4,
+    @BankBranch5, @ClieAppl1Sign, @ClieAppl2Sign, @ClieAppl3Sign, @PH_FirstName, @PH_MiddleName, @PH_LastName,
+    @SH_FirstName, @SH_MiddleName, @SH_LastName, @TH_FirstName, @TH_MiddleName, @TH_LastName, @GUD_MiddleName,
+    @GUD_LastName, @GUD_DOB, @PH_PAN_Exempt, @SH_PAN_Exempt, @TH_PAN_Exempt, @GUD_PAN_Exempt, @PH_PAN_ExemptCate,
+    @SH_PAN_ExemptCate, @TH_PAN_ExemptCate, @GUD_PAN_ExemptCate, @PMS, @NOMINEEMinorFlag1, @NOMINEEDOB1,
+    @NOMINEEGuardian1, @NOMINEE2, @NOMINEERELATION2, @NOMINEEDOB2, @NOMINEEMinorFlag2, @NOMINEEGuardian2, @NOMINEE3,
+    @NOMINEERELATION3, @NOMINEEDOB3, @NOMINEEMinorFlag3, @NOMINEEGuardian3, @PH_KYCType, @SH_KYCType, @TH_KYCType,
+    @PH_KRAExempNO, @SH_KRAExempNO, @TH_KRAExempNO, @GH_KRAExempNO, @AadhaarUpdated, @LEI_No, @LEIValidity,
+    @NOMINEEPerc1, @NOMINEEPerc2, @NOMINEEPerc3, @GD_KYCType, @PH_KYCNo, @SH_KYCNo, @TH_KYCNo, @GD_KYCNo, @CMPB_idno,
+    @GUD_FirstName, @newucc, @Filler1, @Filler2 AS
+SET @Taken = (SELECT COUNT(*) FROM BSECustRegi WHERE ClieCode = NULLIF(@BSEClieCode, '') AND CustRegiID <> IFNULL(@CustRegi, 0));
+UPDATE BSECustRegi SET ClieCode = @BSEClieCode, MembID = @MembId, HoldID = @HoldID, TaxStatus = @TaxStatus,
+    ClieApplName1 = @Clieapplname1, ClieApplName2 = @Clieapplname2, ClieApplName3 = @Clieapplname3, CliePAN = @CliePAN,
+    Email = @Email, Mobile = @Mobil, BankName = @BankName, AccNo = @AccNo, NEFTCode = @NEFTCode, IsKYCDone = @IsKYCDone,
+    IsBSEOffline = @IsBSEOffline, ClieAppl1Sign = @ClieAppl1Sign, ClieAppl2Sign = @ClieAppl2Sign,
+    ClieAppl3Sign = @ClieAppl3Sign
+WHERE CustRegiID = @CustRegi AND @Taken = 0;
+INSERT INTO BSECustRegi (ClieCode, MembID, HoldID, TaxStatus, ClieApplName1, ClieApplName2, ClieApplName3, CliePAN,
+    Email, Mobile, BankName, AccNo, NEFTCode, IsKYCDone, IsBSEOffline, ClieAppl1Sign, ClieAppl2Sign, ClieAppl3Sign,
+    CreaDate)
+SELECT @BSEClieCode, @MembId, @HoldID, @TaxStatus, @Clieapplname1, @Clieapplname2, @Clieapplname3, @CliePAN, @Email,
+    @Mobil, @BankName, @AccNo, @NEFTCode, @IsKYCDone, @IsBSEOffline, @ClieAppl1Sign, @ClieAppl2Sign, @ClieAppl3Sign,
+    strftime('%Y-%m-%d %H:%M:%S', 'now')
+WHERE IFNULL(@CustRegi, 0) = 0 AND @Taken = 0;
+SET @CustRegi = CASE WHEN @Taken > 0 THEN 0 WHEN IFNULL(@CustRegi, 0) = 0 THEN last_insert_rowid()
+    ELSE (SELECT CustRegiID FROM BSECustRegi WHERE CustRegiID = @CustRegi) END;
+GO
+-- A document of a registration: @CustRegiDocuID 0 adds it, another id saves over that document.
+CREATE PROCEDURE InsertDocumentsdetails @CustRegiDocuID, @CustRegiID, @CustDoc, @CustType, @DocType, @Status, @CustRegi AS
+UPDATE BSECustRegiDocu SET CustRegiID = @CustRegiID, CustDoc = @CustDoc, CustType = @CustType, DocType = @DocType, Status = @Status
+WHERE CustRegiDocuID = @CustRegiDocuID;
+INSERT INTO BSECustRegiDocu (CustRegiID, CustDoc, CustType, DocType, Status)
+SELECT @CustRegiID, @CustDoc, @CustType, @DocType, @Status WHERE @CustRegiDocuID = 0;
+GO
+-- The member's bank accounts become those of the member's BSE registrations.
+CREATE PROCEDURE spUpdateBankDetailsFromBSE @membID, @ECRWealth AS
+DELETE FROM MembBankDeta WHERE MembID = @membID;
+INSERT INTO MembBankDeta (MembID, BankName, AccNo, NEFTCode)
+SELECT MembID, BankName, AccNo, NEFTCode FROM BSECustRegi WHERE MembID = @membID AND IFNULL(AccNo, '') <> '' ORDER BY CustRegiID;
+GO
+CREATE PROCEDURE spGetRegistredCustomerByRegiID @RegiID AS
+SELECT CustRegiID, ClieCode, MembID, HoldID, TaxStatus, ClieApplName1, ClieApplName2, ClieApplName3, CliePAN, Email, Mobile, BankName, AccNo,
+    NEFTCode, IsKYCDone, IsBSEOffline, RegiStat
+FROM BSECustRegi WHERE CustRegiID = @RegiID;
+SELECT CustRegiDocuID, CustDoc, CustType, DocType, Status FROM BSECustRegiDocu WHERE CustRegiID = @RegiID ORDER BY CustRegiDocuID;
+GO
+CREATE PROCEDURE spGetRegistredCustomerByRegiIDNew @RegiID AS
+SELECT CustRegiID, ClieCode, MembID, HoldID, TaxStatus, ClieApplName1, ClieApplName2, ClieApplName3, CliePAN, Email, Mobile, BankName, AccNo,
+    NEFTCode, IsKYCDone, IsBSEOffline, RegiStat
+FROM BSECustRegi WHERE CustRegiID = @RegiID;
+SELECT CustRegiDocuID, CustDoc, CustType, DocType, Status FROM BSECustRegiDocu WHERE CustRegiID = @RegiID ORDER BY CustRegiDocuID;
+GO
+CREATE PROCEDURE spUpdateBSECustDocument @CustRegiID, @CustDoc, @Status, @CustRegiDocuID, @Type = NULL AS
+UPDATE BSECustRegiDocu SET CustDoc = @CustDoc, Status = @Status WHERE CustRegiDocuID = @CustRegiDocuID AND CustRegiID = @CustRegiID;
+GO
+-- Deletes a BSE registration with its documents by @RegiID, or an NSE registration by @NSEIIN.
+CREATE PROCEDURE spDeleteRegistredCustomerByRegiID @RegiID = NULL, @NSEIIN = NULL AS
+DELETE FROM BSECustRegiDocu WHERE CustRegiID = @RegiID;
+DELETE FROM BSECustRegi WHERE CustRegiID = @RegiID;
+DELETE FROM NSE_CustRegi WHERE NSEIIN = @NSEIIN;
+GO
+-- Pending registrations: those BSE has not registered yet (no status or 0).
+CREATE PROCEDURE spGetBSERegistrationPendingData AS
+SELECT CustRegiID, ClieCode, MembID, ClieApplName1, CliePAN FROM BSECustRegi WHERE IFNULL(RegiStat, 0) = 0 ORDER BY CustRegiID;
+GO
+-- The data BSE registers a pending customer with; the login it goes through is the caller's.
+CREATE PROCEDURE spGetBSECustDataForService @CustRegiID, @LogiDetaID AS
+SELECT CustRegiID, ClieCode, HoldID, TaxStatus, ClieApplName1, ClieApplName2, ClieApplName3, CliePAN, Email, Mobile, BankName, AccNo, NEFTCode
+FROM BSECustRegi WHERE CustRegiID = @CustRegiID AND IFNULL(RegiStat, 0) = 0;
+GO
+CREATE PROCEDURE spGetBSECustDataForServiceNew @CustRegiID, @LogiDetaID AS
+SELECT CustRegiID, ClieCode, HoldID, TaxStatus, ClieApplName1, ClieApplName2, ClieApplName3, CliePAN, Email, Mobile, BankName, AccNo, NEFTCode
+FROM BSECustRegi WHERE CustRegiID = @CustRegiID AND IFNULL(RegiStat, 0) = 0;
+GO
+CREATE PROCEDURE spGetBSECustDataForServiceUsingMembID @MembID AS
+SELECT CustRegiID, ClieCode, HoldID, TaxStatus, ClieApplName1, ClieApplName2, ClieApplName3, CliePAN, Email, Mobile, BankName, AccNo, NEFTCode
+FROM BSECustRegi WHERE MembID = @MembID AND IFNULL(RegiStat, 0) = 0 ORDER BY CustRegiID;
+GO
+-- Page @StartPage (of @PageSize rows) of the customers with registration status @Regitype saved
+-- from @FromDate to @Todate (dates as 'yyyy-MM-dd').
+CREATE PROCEDURE Usp_GetRegisterCustDataForBSE @Regitype, @StartPage, @PageSize, @ExportType, @FromDate, @Todate AS
+SELECT CustRegiID, ClieCode, ClieApplName1, CliePAN, CreaDate FROM (
+    SELECT CustRegiID, ClieCode, ClieApplName1, CliePAN, CreaDate, ROW_NUMBER() OVER (ORDER BY CustRegiID) AS RowNo FROM BSECustRegi
+    WHERE IFNULL(RegiStat, 0) = @Regitype AND substr(CreaDate, 1, 10) BETWEEN @FromDate AND @Todate)
+WHERE RowNo > (@StartPage - 1) * @PageSize AND RowNo <= @StartPage * @PageSize ORDER BY RowNo;
+GO
+CREATE PROCEDURE EditupdateSign @clientcode, @sign1, @sign2, @sign3 AS
+UPDATE BSECustRegi SET ClieAppl1Sign = @sign1, ClieAppl2Sign = @sign2, ClieAppl3Sign = @sign3 WHERE ClieCode = @clientcode;
+GO
+-- Duplicate checks.
+-- Registrations of other members with this PAN.
+CREATE PROCEDURE spCheckDuplicatePanNo @PanNo, @MembID AS
+SELECT COUNT(*) FROM BSECustRegi WHERE CliePAN = @PanNo AND MembID <> @MembID;
+GO
+CREATE PROCEDURE spCheckDuplicateCust @MembID AS
+SELECT CustRegiID, ClieCode, HoldID, TaxStatus, ClieApplName2, ClieApplName3 FROM BSECustRegi WHERE MembID = @MembID ORDER BY CustRegiID;
+GO
+CREATE PROCEDURE spCheckDuplicateBSEClientCode @BSEClieCode AS
+SELECT COUNT(*) FROM BSECustRegi WHERE ClieCode = @BSEClieCode;
+GO
+-- Registrations of the member with this holding, tax status and joint holders.
+CREATE PROCEDURE spCheckDuplicateHoldingPattern @HoldID, @TaxStatus, @MembID, @ClieApplName2, @ClieApplName3, @Exist OUTPUT AS
+SET @Exist = (SELECT COUNT(*) FROM BSECustRegi WHERE MembID = @MembID AND HoldID = @HoldID AND TaxStatus = @TaxStatus
+    AND IFNULL(ClieApplName2, '') = IFNULL(@ClieApplName2, '') AND IFNULL(ClieApplName3, '') = IFNULL(@ClieApplName3, ''));
+GO
+-- BSE client save, as registration: @CustRegi 0 saves a new customer, another id saves over it,
+-- a BSE client code another customer holds saves nothing and gives back 0.
+CREATE PROCEDURE spSaveBSEClientDetails @CustRegi OUTPUT, @HoldID, @TaxStatus, @OccuCode, @Clieapplname1,
+    @Clieapplname2, @Clieapplname3, @ClieDOB, @ClieGend, @ClieFatherHusbend, @CliePAN, @Nominee, @NomineeRela,
+    @GuardianPAN, @DefaTDP, @CDSLDPID, @CDSLCLTID, @NSDLDPID, @NSDLCLTID, @BankName, @BankBranch, @BankCity, @Acctype,
+    @AccNo, @MCIRNO, @NEFTCode, @CheqName, @ClienAddr1, @ClienAddr2, @ClienAddr3, @ClienCity, @ClienState, @PinCode,
+    @Country, @ResiPhone, @ResiFax, @OfficePhone, @OfficeFax, @Email, @ClienCommMode, @DivPayMode, @PAN2, @PAN3,
+    @MAPINNo, @ForiAddr1, @ForiAddr2, @ForiAddr3, @ForiCity, @ForiPINCode, @ForiState, @ForiCoun, @ForiResiPhone,
+    @ForiresiFax, @ForiOffiPhone, @ForiOfficeFax, @Mobil, @MembId, @IFAID, @CreaBy, @ModiBy, @IsKYCDone, @DBName,
+    @OccuName, @ClieDOB2, @ClieDOB3, @Clie1nomiRelaText, @Clie1StateText, @Clie1StateForiText, @Clie2KYC, @Clie3KYC,
+    @IsBSEOffline, @BSEClieCode, @IsFromOtherGroup, @BankDefault, @Acctype2, @AccNo2, @MCIRNO2, @NEFTCode2,
+    @Bank2Default, @Acctype3, @AccNo3, @MCIRNO3, @NEFTCode3, @Bank3Default, @Acctype4, @AccNo4, @MCIRNO4, @NEFTCode4,
+    @Bank4Default, @Acctype5, @AccNo5, @MCIRNO5, @NEFTCode5, @Bank5Default, @BankName2, @BankName3, @BankName4,
+    @BankName5, @ClieType AS
+SET @Taken = (SELECT COUNT(*) FROM BSECustRegi WHERE ClieCode = NULLIF(@BSEClieCode, '') AND CustRegiID <> IFNULL(@CustRegi, 0));
+UPDATE BSECustRegi SET ClieCode = @BSEClieCode, MembID = @MembId, HoldID = @HoldID, TaxStatus = @TaxStatus,
+    ClieApplName1 = @Clieapplname1, ClieApplName2 = @Clieapplname2, ClieApplName3 = @Clieapplname3, CliePAN = @CliePAN,
+    Email = @Email, Mobile = @Mobil, BankName = @BankName, AccNo = @AccNo, NEFTCode = @NEFTCode, IsKYCDone = @IsKYCDone,
+    IsBSEOffline = @IsBSEOffline
+WHERE CustRegiID = @CustRegi AND @Taken = 0;
+INSERT INTO BSECustRegi (ClieCode, MembID, HoldID, TaxStatus, ClieApplName1, ClieApplName2, ClieApplName3, CliePAN,
+    Email, Mobile, BankName, AccNo, NEFTCode, IsKYCDone, IsBSEOffline, CreaDate)
+SELECT @BSEClieCode, @MembId, @HoldID, @TaxStatus, @Clieapplname1, @Clieapplname2, @Clieapplname3, @CliePAN, @Email,
+    @Mobil, @BankName, @AccNo, @NEFTCode, @IsKYCDone, @IsBSEOffline, strftime('%Y-%m-%d %H:%M:%S', 'now')
+WHERE IFNULL(@CustRegi, 0) = 0 AND @Taken = 0;
+SET @CustRegi = CASE WHEN @Taken > 0 THEN 0 WHEN IFNULL(@CustRegi, 0) = 0 THEN last_insert_rowid()
+    ELSE (SELECT CustRegiID FROM BSECustRegi WHERE CustRegiID = @CustRegi) END;
+GO
+CREATE PROCEDURE spSaveBSEClientDetailsNew @CustRegi OUTPUT, @HoldID, @TaxStatus, @OccuCode, @Clieapplname1,
+    @Clieapplname2, @Clieapplname3, @ClieDOB, @ClieGend, @ClieFatherHusbend, @CliePAN, @Nominee, @NomineeRela,
+    @GuardianPAN, @DefaTDP, @CDSLDPID, @CDSLCLTID, @NSDLDPID, @NSDLCLTID, @BankName, @BankBranch, @BankCity, @Acctype,
+    @AccNo, @MCIRNO, @NEFTCode, @CheqName, @ClienAddr1, @ClienAddr2, @ClienAddr3, @ClienCity, @ClienState, @PinCode,
+    @Country, @ResiPhone, @ResiFax, @OfficePhone, @OfficeFax, @Email, @ClienCommMode, @DivPayMode, @PAN2, @PAN3,
+    @MAPINNo, @ForiAddr1, @ForiAddr2, @ForiAddr3, @ForiCity, @ForiPINCode, @ForiState, @ForiCoun, @ForiResiPhone,
+    @ForiresiFax, @ForiOffiPhone, @ForiOfficeFax, @Mobil, @MembId, @IFAID, @CreaBy, @ModiBy, @IsKYCDone, @DBName,
+    @OccuName, @ClieDOB2, @ClieDOB3, @Clie1nomiRelaText, @Clie1StateText, @Clie1StateForiText, @Clie2KYC, @Clie3KYC,
+    @IsBSEOffline, @BSEClieCode, @IsFromOtherGroup, @BankDefault, @Acctype2, @AccNo2, @MCIRNO2, @NEFTCode2,
+    @Bank2Default, @Acctype3, @AccNo3, @MCIRNO3, @NEFTCode3, @Bank3Default, @Acctype4, @AccNo4, @MCIRNO4, @NEFTCode4,
+    @Bank4Default, @Acctype5, @AccNo5, @MCIRNO5, @NEFTCode5, @Bank5Default, @BankName2, @BankName3, @BankName4,
+    @BankName5, @ClieType, @PH_FirstName, @PH_MiddleName, @PH_LastName, @SH_FirstName, @SH_MiddleName, @SH_LastName,
+    @TH_FirstName, @TH_MiddleName, @TH_LastName, @GUD_FirstName, @GUD_MiddleName, @GUD_LastName, @GUD_DOB,
+    @PH_PAN_Exempt, @SH_PAN_Exempt, @TH_PAN_Exempt, @GUD_PAN_Exempt, @PH_PAN_ExemptCate, @SH_PAN_ExemptCate,
+    @TH_PAN_ExemptCate, @GUD_PAN_ExemptCate, @PMS, @ChequeName, @NOMINEEPerc1, @NOMINEEMinorFlag1, @NOMINEEDOB1,
+    @NOMINEEGuardian1, @NOMINEE2, @NOMINEERELATION2, @NOMINEEPerc2, @NOMINEEDOB2, @NOMINEEMinorFlag2, @NOMINEEGuardian2,
+    @NOMINEE3, @NOMINEERELATION3, @NOMINEEPerc3, @NOMINEEDOB3, @NOMINEEMinorFlag3, @NOMINEEGuardian3, @PH_KYCType,
+    @PH_KYCNo, @SH_KYCType, @SH_KYCNo, @TH_KYCType, @TH_KYCNo, @GD_KYCType, @GD_KYCNo, @PH_KRAExempNO, @SH_KRAExempNO,
+    @TH_KRAExempNO, @GH_KRAExempNO, @AadhaarUpdated, @Paperless_flag, @LEI_No, @LEIValidity AS
+SET @Taken = (SELECT COUNT(*) FROM BSECustRegi WHERE ClieCode = NULLIF(@BSEClieCode, '') AND CustRegiID <> IFNULL(@CustRegi, 0));
+UPDATE BSECustRegi SET ClieCode = @BSEClieCode, MembID = @MembId, HoldID = @HoldID, TaxStatus = @TaxStatus,
+    ClieApplName1 = @Clieapplname1, ClieApplName2 = @Clieapplname2, ClieApplName3 = @Clieapplname3, CliePAN = @CliePAN,
+    Email = @Email, Mobile = @Mobil, BankName = @BankName, AccNo = @AccNo, NEFTCode = @NEFTCode, IsKYCDone = @IsKYCDone,
+    IsBSEOffline = @IsBSEOffline
+WHERE CustRegiID = @CustRegi AND @Taken = 0;
+INSERT INTO BSECustRegi (ClieCode, MembID, HoldID, TaxStatus, ClieApplName1, ClieApplName2, ClieApplName3, CliePAN,
+    Email, Mobile, BankName, AccNo, NEFTCode, IsKYCDone, IsBSEOffline, CreaDate)
+SELECT @BSEClieCode, @MembId, @HoldID, @TaxStatus, @Clieapplname1, @Clieapplname2, @Clieapplname3, @CliePAN, @Email,
+    @Mobil, @BankName, @AccNo, @NEFTCode, @IsKYCDone, @IsBSEOffline, strftime('%Y-%m-%d %H:%M:%S', 'now')
+WHERE IFNULL(@CustRegi, 0) = 0 AND @Taken = 0;
+SET @CustRegi = CASE WHEN @Taken > 0 THEN 0 WHEN IFNULL(@CustRegi, 0) = 0 THEN last_insert_rowid()
+    ELSE (SELECT CustRegiID FROM BSECustRegi WHERE CustRegiID = @CustRegi) END;
+GO
+-- Client status.
+CREATE PROCEDURE spUpdateBSEClientRegiStatus @ClientCode, @Status AS
+UPDATE BSECustRegi SET RegiStat = @Status WHERE ClieCode = @ClientCode;
+GO
+-- @ClieCode: the client codes (one column).
+CREATE PROCEDURE Usp_UpdateCustRegiDetail @IsRegiStatus, @ClieCode AS
+UPDATE BSECustRegi SET RegiStat = @IsRegiStatus WHERE ClieCode IN (SELECT c1 FROM temp.ClieCode);
+GO
+-- @ClieCode: client code and its status, by row.
+CREATE PROCEDURE spBulkUpdateCustRegiDetail @ClieCode AS
+UPDATE BSECustRegi SET RegiStat = (SELECT c2 FROM temp.ClieCode WHERE c1 = BSECustRegi.ClieCode)
+WHERE ClieCode IN (SELECT c1 FROM temp.ClieCode);
+GO
+CREATE PROCEDURE spGetMaxClieCode AS
+SELECT MAX(ClieCode) FROM BSECustRegi WHERE IsBSEOffline = 1;
+GO
+CREATE PROCEDURE spGetBSEStateCode @StateId AS
+SELECT BSEStateCode FROM BSEStateMapp WHERE StateID = @StateId;
+GO
+CREATE PROCEDURE spGetBSEStateMappID @BSEStateCode AS
+SELECT StateID FROM BSEStateMapp WHERE BSEStateCode = @BSEStateCode;
+GO
+CREATE PROCEDURE GetCustRegiId @clientID AS
+SELECT CustRegiID FROM BSECustRegi WHERE ClieCode = @clientID;
+GO
+CREATE PROCEDURE spGetClientEmailIfo @ClieOrderNo AS
+SELECT c.ClieCode, c.ClieApplName1, c.Email FROM PurchaseOrder o JOIN BSECustRegi c ON c.CustRegiID = o.CustRegiID WHERE o.ClieOrderID = @ClieOrderNo;
+GO
+-- Member import. A member whose PAN another member has is not imported again.
+CREATE PROCEDURE spIsImportCustomerExistsBSE @NLLogId, @NLTypeId, @IsUnmap, @Message OUTPUT, @PANNumb, @Status AS
+SET @Message = (SELECT 'Customer already exists' FROM WEGroupMember WHERE PANNo = NULLIF(@PANNumb, '') LIMIT 1);
+GO
+CREATE PROCEDURE spNLCustomerAddrIDGet @NLLogID, @ResiAddrID OUTPUT, @OffiAddrID OUTPUT, @Mobi OUTPUT, @Emai OUTPUT, @RemarksResi OUTPUT,
+    @RemarksOffi OUTPUT, @NLTypeID AS
+SET @ResiAddrID = (SELECT ResiAddrID FROM NLCustomer WHERE NLLogID = @NLLogID AND NLTypeID = @NLTypeID);
+SET @OffiAddrID = (SELECT OffiAddrID FROM NLCustomer WHERE NLLogID = @NLLogID AND NLTypeID = @NLTypeID);
+SET @Mobi = (SELECT Mobi FROM NLCustomer WHERE NLLogID = @NLLogID AND NLTypeID = @NLTypeID);
+SET @Emai = (SELECT Emai FROM NLCustomer WHERE NLLogID = @NLLogID AND NLTypeID = @NLTypeID);
+SET @RemarksResi = (SELECT RemarksResi FROM NLCustomer WHERE NLLogID = @NLLogID AND NLTypeID = @NLTypeID);
+SET @RemarksOffi = (SELECT RemarksOffi FROM NLCustomer WHERE NLLogID = @NLLogID AND NLTypeID = @NLTypeID);
+GO
+-- A group code another group has saves nothing: an error message and no @GrouID.
+CREATE PROCEDURE spCustomerGroupSave @GrouCode, @GrouName, @RefeBy, @CateID, @RatiID, @IsCorp, @ModiBy, @ResiAddrId, @OffiAddrID, @CommAddrID,
+    @Mobi1, @Mobi2, @SendSMSOnMobi1, @SendSMSOnMobi2, @EmaiTo, @EmaiCC, @Remarks, @Salutation, @ErrorMessage OUTPUT, @GrouID OUTPUT AS
+SET @ErrorMessage = (SELECT 'Group code already exists' FROM WEGroup WHERE GrouCode = @GrouCode LIMIT 1);
+INSERT INTO WEGroup (GrouCode, GrouName, EmaiID, IsCorp, CommAddrID, Mobi1, SendSMSOnMobi1, Remarks)
+SELECT @GrouCode, @GrouName, @EmaiTo, @IsCorp, @CommAddrID, @Mobi1, @SendSMSOnMobi1, @Remarks WHERE @ErrorMessage IS NULL;
+SET @GrouID = CASE WHEN @ErrorMessage IS NULL THEN last_insert_rowid() END;
+GO
+CREATE PROCEDURE spCheckGroupMemberShortNameUnique @GrouID, @MembID, @ShorName, @IsShortNameUnique OUTPUT AS
+SET @IsShortNameUnique = NOT EXISTS (SELECT 1 FROM WEGroupMember WHERE GrouID = @GrouID AND ShortName = @ShorName AND MembID <> @MembID);
+GO
+CREATE PROCEDURE spBSEAutoCreateCustomerSave @NLLogID, @GroupID, @FirstName, @MiddleName, @LastName, @ShortName,
+    @ResiAddrID, @OffiAddrID, @userID, @InvokedFrom, @MemberID OUTPUT, @NLTypeID, @IsGroupHead, @DOB, @Mobile, @PAN,
+    @EMAIL, @ResiAddress1, @ResiAddress2, @ResiAddress3, @ResiCity, @ResiPinCode, @ResiSTATE, @bankName1, @bankBran1,
+    @City1, @bankAccoType1, @bankAccoNumb1, @MICRNumb1, @IFSCCode1, @KYC, @KYCAddress1, @KYCAddress2, @KYCAddress3,
+    @KYCCity, @KYCPinCode, @KYCSTATE, @OffiAddress1, @OffiAddress2, @OffiAddress3, @OffiCity, @OffiPinCode, @OffiSTATE,
+    @Gender, @GrouCode, @bankName2, @bankBran2, @City2, @bankAccoType2, @bankAccoNumb2, @MICRNumb2, @IFSCCode2,
+    @bankName3, @bankBran3, @City3, @bankAccoType3, @bankAccoNumb3, @MICRNumb3, @IFSCCode3, @bankName4, @bankBran4,
+    @City4, @bankAccoType4, @bankAccoNumb4, @MICRNumb4, @IFSCCode4, @bankName5, @bankBran5, @City5, @bankAccoType5,
+    @bankAccoNumb5, @MICRNumb5, @IFSCCode5, @GuardPAN, @TaxStatus AS
+INSERT INTO WEGroupMember (GrouID, MembName, PANNo, ShortName)
+VALUES (@GroupID, TRIM(REPLACE(@FirstName || ' ' || @MiddleName || ' ' || @LastName, '  ', ' ')), @PAN, @ShortName);
+SET @MemberID = last_insert_rowid();
+GO
+CREATE PROCEDURE spImportGroupHeadUpdate @GroupID, @MembID AS
+UPDATE WEGroup SET HeadMembID = @MembID WHERE GrouID = @GroupID;
+GO
+CREATE PROCEDURE spLookupGroup @searchStr AS
+SELECT GrouID AS LookUpID, GrouName FROM WEGroup WHERE GrouCode = @searchStr ORDER BY GrouID;
+GO
+-- The next group code of a series: the series and the count of its codes plus one, as 'RAO003'.
+CREATE PROCEDURE spNewGroupCodeGet @series, @GroupCode OUTPUT, @modeOfInput AS
+SET @GroupCode = UPPER(@series) || printf('%03d', (SELECT COUNT(*) FROM WEGroup WHERE GrouCode LIKE @series || '%') + 1);
+GO
+-- FATCA.
+CREATE PROCEDURE spSaveBSEFatcaDetails @MembId, @TaxStatID, @PlacOfBirt, @CounOfBirt, @CounOfTaxResi, @TaxRefID,
+    @TaxRefIDType, @NetWort, @NetWortAson, @IsPoliExpo, @Incsou, @IncSlab, @TaxRefID2, @TaxRefIDType2, @CounTaxResi2,
+    @TaxRefID3, @TaxRefIDType3, @CounTaxResi3, @DATA_SRC, @ADDR_TYPE, @CORP_SERVS, @NW_DATE, @OccuCode, @OccuType,
+    @EXEMP_CODE, @FFI_DRNFE, @GIIN_NO, @SPR_ENTITY, @GIIN_NA, @GIIN_EXEMC, @NFFE_CATG, @ACT_NFE_SC, @NATURE_BUS,
+    @REL_LISTED, @EXCH_NAME, @UBO_APPL, @UBO_COUNT, @UBO_NAME, @UBO_PAN, @UBO_NATION, @UBO_ADD1, @UBO_ADD2, @UBO_ADD3,
+    @UBO_CITY, @UBO_PIN, @UBO_STATE, @UBO_CNTRY, @UBO_ADD_TY, @UBO_CTR, @UBO_TIN, @UBO_ID_TY, @UBO_COB, @UBO_DOB,
+    @UBO_GENDER, @UBO_FR_NAM, @UBO_OCC, @UBO_OCC_TY, @UBO_TEL, @UBO_MOBILE, @UBO_CODE, @UBO_HOL_PC, @SDF_FLAG, @UBO_DF,
+    @AADHAAR_RP, @NEW_CHANGE, @LOG_NAME, @CounTaxResi4, @TaxRefIDType4, @TaxRefID4, @IndiType, @RespMess, @StatusFlag AS
+INSERT INTO BSEFatca (MembID, TaxStatID, PlacOfBirt, NetWortAson, IncSlab, UBO_DOB, RespMess, StatusFlag)
+VALUES (@MembId, @TaxStatID, @PlacOfBirt, @NetWortAson, @IncSlab, @UBO_DOB, @RespMess, @StatusFlag);
+GO
+-- The member id comes as @ClientCode.
+CREATE PROCEDURE spUpdateFatca @ClientCode, @Status, @ResponseMessage, @StatFalg AS
+UPDATE BSEFatca SET Status = @Status, RespMess = @ResponseMessage, StatusFlag = @StatFalg WHERE MembID = @ClientCode;
