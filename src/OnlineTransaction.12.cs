@@ -330,9 +330,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 // KYC details. It shares the transaction with the group creation, so a failure
                 // here also undoes a group made above.
                 dataLibrary.ExecuteNonQuery(sqlTrans, CommandType.StoredProcedure, spName, parameters);
-                // The commit comes only after the member save. A new group and its member are
-                // stored together or not at all.
-                sqlTrans.Commit();
+                membID = Convert.ToInt32(parameters[10].Value);
 
                 htValue = new Hashtable();
                 // Callers read the result by the keys "GrouID" and "MembID", spelled as here.
@@ -341,7 +339,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 // parameter.
                 htValue.Add("MembID", parameters[10].Value);
 
-                // These parameters are built only when this call created the group.
+                // A group created by this call gets the new member as its head.
                 if (isNewGroup)
                 {
                     spName = DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".spImportGroupHeadUpdate";
@@ -350,7 +348,11 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                     parameters[0].Value = groupID;
                     parameters[1] = new SqlParameter("@MembID", SqlDbType.Int);
                     parameters[1].Value = membID;
+                    dataLibrary.ExecuteNonQuery(sqlTrans, CommandType.StoredProcedure, spName, parameters);
                 }
+                // The commit comes only after the member save and the head update. A new group
+                // and its member are stored together or not at all.
+                sqlTrans.Commit();
                 return htValue;
             }
             catch (SqlException)
