@@ -488,6 +488,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                     // Only a non-null, non-zero value returned in @CustRegi is taken as the new
                     // customer id. Convert.ToInt32 throws if the returned value cannot be read as
                     // an integer.
+                    intCustID = 0;
                     if (array[0].Value != DBNull.Value && Convert.ToInt32(array[0].Value) != 0)
                     {
                         intCustID = Convert.ToInt32(array[0].Value);

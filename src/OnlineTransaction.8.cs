@@ -641,15 +641,13 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
 
                     // @CustRegi is InputOutput, so after the call its Value holds what the
                     // procedure wrote back, not the row's input. A null or zero result is treated
-                    // as "nothing saved" and leaves cRegiId untouched.
+                    // as "nothing saved" and leaves cRegiId 0 for this row.
+                    cRegiId = 0;
                     if (paraArray[0].Value != DBNull.Value && Convert.ToInt32(paraArray[0].Value) != 0)
                     {
                         cRegiId = Convert.ToInt32(paraArray[0].Value);
                     }
 
-                    // cRegiId is declared outside the loop and is never reset. If a later row
-                    // returns null or zero, this check still sees the previous row's id. In that
-                    // case the login mapping runs again with that id and k is counted again.
                     if (cRegiId != 0)
                     {
                         // An empty LogiDetaID skips the mapping entirely, but the customer is
