@@ -199,22 +199,22 @@ namespace BackEnd.Tests
         [Fact]
         public void CustomersArePagedForBSESignedAndAnNSERegistrationIsDeleted()
         {
-            StandIn.Sql("DELETE FROM BSECustRegi; DELETE FROM NSE_CustRegi WHERE NSEIIN IN ('5000000605', '5000000606')");
-            StandIn.Sql("INSERT INTO BSECustRegi (CustRegiID, ClieCode, RegiStat, CreaDate) VALUES (@p0, 'R605', 1, '2024-01-05 10:00:00'), " +
-                "(@p1, 'R606', 1, '2024-01-20 10:00:00'), (@p2, 'R607', 1, '2024-02-01 10:00:00'), (@p3, 'R608', 0, '2024-01-10 10:00:00')", 605, 606, 607, 608);
-            StandIn.Sql("INSERT INTO NSE_CustRegi (MembID, NSEIIN) VALUES (605, '5000000605'), (606, '5000000606')");
+            StandIn.Sql("DELETE FROM BSECustRegi; DELETE FROM NSE_CustRegi WHERE NSEIIN IN (@p0, @p1)", "5000000605", "5000000606");
+            StandIn.Sql("INSERT INTO BSECustRegi (ClieCode, RegiStat, CreaDate) VALUES (@p0, @p1, @p2), (@p3, @p1, @p4), (@p5, @p1, @p6), (@p7, @p8, @p9)",
+                "R605", 1, "2024-01-05 10:00:00", "R606", "2024-01-20 10:00:00", "R607", "2024-02-01 10:00:00", "R608", 0, "2024-01-10 10:00:00");
+            StandIn.Sql("INSERT INTO NSE_CustRegi (MembID, NSEIIN) VALUES (@p0, @p1), (@p2, @p3)", 605, "5000000605", 606, "5000000606");
             IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
 
             Assert.Equal(new[] { "R605", "R606" }, dal.GetCustomerDataForBSE(1, 1, 10, 0, "2024-01-01", "2024-01-31").Tables[0].Rows.Cast<DataRow>().Select(r => (string)r["ClieCode"]));
             Assert.Equal(new[] { "R606" }, dal.GetCustomerDataForBSE(1, 2, 1, 0, "2024-01-01", "2024-01-31").Tables[0].Rows.Cast<DataRow>().Select(r => (string)r["ClieCode"]));
 
             Assert.True(dal.SaveUpdateCustSign("R606", "s1", "s2", null));
-            DataRow signs = StandIn.Sql("SELECT ClieAppl1Sign, ClieAppl3Sign FROM BSECustRegi WHERE ClieCode = 'R606'").Rows[0];
+            DataRow signs = StandIn.Sql("SELECT ClieAppl1Sign, ClieAppl3Sign FROM BSECustRegi WHERE ClieCode = @p0", "R606").Rows[0];
             Assert.Equal("s1", signs[0]);
             Assert.Equal(DBNull.Value, signs[1]);
 
             Assert.True(dal.DeleteNSERegistredCustomerDetails("5000000605"));
-            Assert.Equal(new[] { "5000000606" }, StandIn.Sql("SELECT NSEIIN FROM NSE_CustRegi WHERE NSEIIN IN ('5000000605', '5000000606')").Rows.Cast<DataRow>().Select(r => (string)r[0]));
+            Assert.Equal(new[] { "5000000606" }, StandIn.Sql("SELECT NSEIIN FROM NSE_CustRegi WHERE NSEIIN IN (@p0, @p1)", "5000000605", "5000000606").Rows.Cast<DataRow>().Select(r => (string)r[0]));
             Assert.Equal(4, Count("SELECT COUNT(*) FROM BSECustRegi"));
         }
     }
@@ -226,7 +226,7 @@ namespace BackEnd.Tests
         {
             StandIn.Sql("DELETE FROM BSECustRegi");
             StandIn.Sql("INSERT INTO BSECustRegi (ClieCode, MembID, CliePAN, HoldID, TaxStatus, ClieApplName2) VALUES " +
-                "('R611', 611, 'PANPA6110A', 'SI', '01', NULL), ('R612', 611, 'PANPA6110A', 'JO', '01', 'Sita')");
+                "(@p0, @p1, @p2, @p3, @p4, NULL), (@p5, @p1, @p2, @p6, @p4, @p7)", "R611", 611, "PANPA6110A", "SI", "01", "R612", "JO", "Sita");
             IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
 
             Assert.True(dal.CheckDuplicatePanNo("PANPA6110A", 612));
@@ -250,7 +250,7 @@ namespace BackEnd.Tests
         public void BSEClientsAreSavedAndCountedOnlyWhenTheirSaveGivesAnId()
         {
             StandIn.Sql("DELETE FROM BSECustRegi");
-            StandIn.Sql("INSERT INTO BSECustRegi (ClieCode, MembID) VALUES ('R621', 620)");
+            StandIn.Sql("INSERT INTO BSECustRegi (ClieCode, MembID) VALUES (@p0, @p1)", "R621", 620);
             IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
             object[][] rows =
             {
@@ -261,10 +261,10 @@ namespace BackEnd.Tests
 
             // The second row's client code is taken: its save gives no id, so it is not counted.
             Assert.Equal("2", dal.SaveBSECustomer(Rows(BSECustomer, rows), "", 5));
-            Assert.Equal("PANPA6220A", StandIn.Sql("SELECT CliePAN FROM BSECustRegi WHERE ClieCode = 'R622'").Rows[0][0]);
-            Assert.Equal(620, Convert.ToInt32(StandIn.Sql("SELECT MembID FROM BSECustRegi WHERE ClieCode = 'R621'").Rows[0][0]));
+            Assert.Equal("PANPA6220A", StandIn.Sql("SELECT CliePAN FROM BSECustRegi WHERE ClieCode = @p0", "R622").Rows[0][0]);
+            Assert.Equal(620, Convert.ToInt32(StandIn.Sql("SELECT MembID FROM BSECustRegi WHERE ClieCode = @p0", "R621").Rows[0][0]));
 
-            StandIn.Sql("DELETE FROM BSECustRegi WHERE ClieCode IN ('R622', 'R623')");
+            StandIn.Sql("DELETE FROM BSECustRegi WHERE ClieCode IN (@p0, @p1)", "R622", "R623");
             Assert.Equal("2", dal.SaveBSECustomerNew(Rows(BSECustomerNew, rows), "", 5));
             Assert.Equal(3, Count("SELECT COUNT(*) FROM BSECustRegi"));
         }
@@ -273,7 +273,8 @@ namespace BackEnd.Tests
         public void ClientStatusesAreUpdatedSingleListedAndInBulk()
         {
             StandIn.Sql("DELETE FROM BSECustRegi");
-            StandIn.Sql("INSERT INTO BSECustRegi (CustRegiID, ClieCode, IsBSEOffline) VALUES (631, 'R631', 1), (632, 'R632', 1), (633, 'R633', 0)");
+            StandIn.Sql("INSERT INTO BSECustRegi (CustRegiID, ClieCode, IsBSEOffline) VALUES (@p0, @p1, @p6), (@p2, @p3, @p6), (@p4, @p5, @p7)",
+                631, "R631", 632, "R632", 633, "R633", true, false);
             IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
             Func<string, int?> status = code => StandIn.Sql("SELECT RegiStat FROM BSECustRegi WHERE ClieCode = @p0", code).Rows[0][0] as int?;
 
@@ -295,10 +296,10 @@ namespace BackEnd.Tests
         [Fact]
         public void StateCodesAndTheClientEmailOfAnOrderAreLookedUp()
         {
-            StandIn.Sql("DELETE FROM BSEStateMapp; DELETE FROM BSECustRegi; DELETE FROM PurchaseOrder WHERE ClieOrderID LIKE 'R64%'");
-            StandIn.Sql("INSERT INTO BSEStateMapp (StateID, BSEStateCode) VALUES (27, 'MA'), (29, 'KA')");
-            StandIn.Sql("INSERT INTO BSECustRegi (CustRegiID, ClieCode, Email) VALUES (641, 'R641', 'r641@example.com')");
-            StandIn.Sql("INSERT INTO PurchaseOrder (ClieOrderID, CustRegiID) VALUES ('R64100000001', 641)");
+            StandIn.Sql("DELETE FROM BSEStateMapp; DELETE FROM BSECustRegi; DELETE FROM PurchaseOrder WHERE ClieOrderID = @p0", "R64100000001");
+            StandIn.Sql("INSERT INTO BSEStateMapp (StateID, BSEStateCode) VALUES (@p0, @p1), (@p2, @p3)", 27, "MA", 29, "KA");
+            StandIn.Sql("INSERT INTO BSECustRegi (CustRegiID, ClieCode, Email) VALUES (@p0, @p1, @p2)", 641, "R641", "r641@example.com");
+            StandIn.Sql("INSERT INTO PurchaseOrder (ClieOrderID, CustRegiID) VALUES (@p0, @p1)", "R64100000001", 641);
             IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
 
             Assert.Equal("KA", dal.GetBSEStateCode(29));
@@ -318,8 +319,8 @@ namespace BackEnd.Tests
 
         private static void Clear()
         {
-            StandIn.Sql("DELETE FROM WEGroupMember WHERE GrouID IN (SELECT GrouID FROM WEGroup WHERE GrouCode LIKE 'IM%'); " +
-                "DELETE FROM WEGroup WHERE GrouCode LIKE 'IM%'; DELETE FROM WEGroupMember WHERE PANNo LIKE 'IMPAN%'; DELETE FROM NLCustomer");
+            StandIn.Sql("DELETE FROM WEGroupMember WHERE GrouID IN (SELECT GrouID FROM WEGroup WHERE GrouCode LIKE @p0) OR PANNo LIKE @p1; " +
+                "DELETE FROM WEGroup WHERE GrouCode LIKE @p0; DELETE FROM NLCustomer", "IM%", "IMPAN%");
         }
 
         [Fact]
@@ -327,7 +328,7 @@ namespace BackEnd.Tests
         {
             Clear();
             StandIn.Sql("INSERT INTO NLCustomer (NLLogID, NLTypeID, ResiAddrID, OffiAddrID, Mobi, Emai, RemarksResi, RemarksOffi) " +
-                "VALUES (651, 1, NULL, 12, '9800000651', 'im651@example.com', 'Near park,', 'Tower B,')");
+                "VALUES (@p0, @p1, NULL, @p2, @p3, @p4, @p5, @p6)", 651, 1, 12, "9800000651", "im651@example.com", "Near park,", "Tower B,");
             IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
 
             string code = dal.GetNewGroupCode("Imran");
@@ -348,15 +349,15 @@ namespace BackEnd.Tests
         public void AMemberJoinsTheGroupItsCodeNamesUnderAShortNameOfItsOwn()
         {
             Clear();
-            StandIn.Sql("INSERT INTO WEGroup (GrouID, GrouCode, GrouName) VALUES (652, 'IMS001', 'Shah')");
-            StandIn.Sql("INSERT INTO WEGroupMember (GrouID, MembName, PANNo, ShortName) VALUES (652, 'Ravi Shah', 'IMPAN0652A', 'RAVI')");
+            StandIn.Sql("INSERT INTO WEGroup (GrouID, GrouCode, GrouName) VALUES (@p0, @p1, @p2)", 652, "IMS001", "Shah");
+            StandIn.Sql("INSERT INTO WEGroupMember (GrouID, MembName, PANNo, ShortName) VALUES (@p0, @p1, @p2, @p3)", 652, "Ravi Shah", "IMPAN0652A", "RAVI");
             IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
 
             Hashtable saved = dal.AutoCreateMember(652, 1, 5, 0, "", new[] { "Ravi", "", "Shah", "RAVI" }, 1, 0, 0, Upload("IMPAN0652B", "IMS001", ""));
 
             Assert.Equal(652, Convert.ToInt32(saved["GrouID"]));
             Assert.Matches("^RAVI[0-9]{4}$", (string)StandIn.Sql("SELECT ShortName FROM WEGroupMember WHERE MembID = @p0", Convert.ToInt32(saved["MembID"])).Rows[0][0]);
-            Assert.Equal(DBNull.Value, StandIn.Sql("SELECT HeadMembID FROM WEGroup WHERE GrouID = 652").Rows[0][0]);
+            Assert.Equal(DBNull.Value, StandIn.Sql("SELECT HeadMembID FROM WEGroup WHERE GrouID = @p0", 652).Rows[0][0]);
 
             using (IDbConnection connection = StandIn.DataLib().GetConnection())
             using (IDbTransaction transaction = connection.BeginTransaction())
@@ -371,9 +372,9 @@ namespace BackEnd.Tests
         public void AKnownPANAnUnknownGroupCodeOrATakenNewCodeImportsNothing()
         {
             Clear();
-            StandIn.Sql("INSERT INTO WEGroup (GrouID, GrouCode, GrouName) VALUES (653, 'IMT001', 'Taken')");
-            StandIn.Sql("INSERT INTO WEGroupMember (GrouID, MembName, PANNo, ShortName) VALUES (653, 'Old', 'IMPAN0653A', 'OLD')");
-            StandIn.Sql("INSERT INTO NLCustomer (NLLogID, NLTypeID, ResiAddrID) VALUES (653, 1, 3)");
+            StandIn.Sql("INSERT INTO WEGroup (GrouID, GrouCode, GrouName) VALUES (@p0, @p1, @p2)", 653, "IMT001", "Taken");
+            StandIn.Sql("INSERT INTO WEGroupMember (GrouID, MembName, PANNo, ShortName) VALUES (@p0, @p1, @p2, @p3)", 653, "Old", "IMPAN0653A", "OLD");
+            StandIn.Sql("INSERT INTO NLCustomer (NLLogID, NLTypeID, ResiAddrID) VALUES (@p0, @p1, @p2)", 653, 1, 3);
             IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
             string[] name = { "New", "", "Member", "NEW" };
 
@@ -381,21 +382,21 @@ namespace BackEnd.Tests
             Assert.Null(dal.AutoCreateMember(653, 1, 5, 0, "", name, 1, 1, 0, Upload("IMPAN0653B", "IMT009", "")));
             Assert.Null(dal.AutoCreateMember(653, 1, 5, 0, "IMT001", name, 1, 1, 0, Upload("IMPAN0653B", "", "")));
 
-            Assert.Equal(1, Count("SELECT COUNT(*) FROM WEGroup WHERE GrouCode LIKE 'IM%'"));
-            Assert.Equal(1, Count("SELECT COUNT(*) FROM WEGroupMember WHERE PANNo LIKE 'IMPAN%'"));
+            Assert.Equal(1, Count("SELECT COUNT(*) FROM WEGroup WHERE GrouCode LIKE @p0", "IM%"));
+            Assert.Equal(1, Count("SELECT COUNT(*) FROM WEGroupMember WHERE PANNo LIKE @p0", "IMPAN%"));
         }
 
         [Fact]
         public void AFailureAfterTheGroupIsSavedLeavesNeitherGroupNorMember()
         {
             Clear();
-            StandIn.Sql("INSERT INTO NLCustomer (NLLogID, NLTypeID, ResiAddrID) VALUES (654, 1, 4)");
+            StandIn.Sql("INSERT INTO NLCustomer (NLLogID, NLTypeID, ResiAddrID) VALUES (@p0, @p1, @p2)", 654, 1, 4);
             IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
 
             Assert.Throws<FormatException>(() => dal.AutoCreateMember(654, 1, 5, 0, "IMU001", new[] { "Uma", "", "Iyer", "UMA" }, 1, 1, 0, Upload("IMPAN0654A", "", "not a date")));
 
-            Assert.Equal(0, Count("SELECT COUNT(*) FROM WEGroup WHERE GrouCode = 'IMU001'"));
-            Assert.Equal(0, Count("SELECT COUNT(*) FROM WEGroupMember WHERE PANNo = 'IMPAN0654A'"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM WEGroup WHERE GrouCode = @p0", "IMU001"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM WEGroupMember WHERE PANNo = @p0", "IMPAN0654A"));
             Assert.NotNull(dal.AutoCreateMember(654, 1, 5, 0, "IMU001", new[] { "Uma", "", "Iyer", "UMA" }, 1, 1, 0, Upload("IMPAN0654A", "", "")));
         }
     }
@@ -420,7 +421,7 @@ namespace BackEnd.Tests
 
             Assert.True(dal.UpdateFatcaDetailStatus("662", "Y", "Accepted", 1));
             Assert.Equal(new object[] { DBNull.Value, "Y" }, StandIn.Sql("SELECT Status FROM BSEFatca ORDER BY MembID").Rows.Cast<DataRow>().Select(r => r[0]).ToArray());
-            Assert.Equal("Accepted", StandIn.Sql("SELECT RespMess FROM BSEFatca WHERE MembID = 662").Rows[0][0]);
+            Assert.Equal("Accepted", StandIn.Sql("SELECT RespMess FROM BSEFatca WHERE MembID = @p0", 662).Rows[0][0]);
         }
     }
 }

@@ -20,10 +20,10 @@ CREATE TABLE BSEFatca (FatcaID INTEGER PRIMARY KEY, MembID INT, TaxStatID INT, P
 -- mobile, email and remarks read for a new group.
 CREATE TABLE NLCustomer (NLLogID INT, NLTypeID INT, ResiAddrID INT, OffiAddrID INT, Mobi VARCHAR(25), Emai VARCHAR(75), RemarksResi VARCHAR(100),
     RemarksOffi VARCHAR(100));
--- Investor groups and members belong to the site area (site.sql, which the logins area also
--- creates "if not exists"); the same tables, with the columns member import needs: a group's
--- code, its head member, IsCorp, communication address, first mobile, SMS flag and remarks, and a
--- member's short name unique within its group.
+-- Investor groups and members belong to the site area (site.sql; the logins area creates the
+-- members too if not there yet): the same tables, with the columns member import needs, a
+-- group's code, head member, IsCorp, communication address, first mobile, SMS flag and remarks,
+-- and a member's short name, unique within its group.
 CREATE TABLE IF NOT EXISTS WEGroup (GrouID INTEGER PRIMARY KEY, GrouName VARCHAR(60), LogiName VARCHAR(30), Password VARCHAR(75), EmaiID VARCHAR(100),
     DefaView INT, GrouCode VARCHAR(6), HeadMembID INT, IsCorp BIT, CommAddrID INT, Mobi1 VARCHAR(25), SendSMSOnMobi1 BIT, Remarks VARCHAR(100));
 CREATE TABLE IF NOT EXISTS WEGroupMember (MembID INTEGER PRIMARY KEY, GrouID INT, MembName VARCHAR(100), PANNo VARCHAR(30), ShortName VARCHAR(21));
@@ -128,6 +128,7 @@ SELECT CustRegiID, ClieCode, MembID, HoldID, TaxStatus, ClieApplName1, ClieApplN
 FROM BSECustRegi WHERE CustRegiID = @RegiID;
 SELECT CustRegiDocuID, CustDoc, CustType, DocType, Status FROM BSECustRegiDocu WHERE CustRegiID = @RegiID ORDER BY CustRegiDocuID;
 GO
+-- @Type comes only from a caller's table that has a Type column; it is not kept.
 CREATE PROCEDURE spUpdateBSECustDocument @CustRegiID, @CustDoc, @Status, @CustRegiDocuID, @Type = NULL AS
 UPDATE BSECustRegiDocu SET CustDoc = @CustDoc, Status = @Status WHERE CustRegiDocuID = @CustRegiDocuID AND CustRegiID = @CustRegiID;
 GO
@@ -255,6 +256,7 @@ CREATE PROCEDURE spBulkUpdateCustRegiDetail @ClieCode AS
 UPDATE BSECustRegi SET RegiStat = (SELECT c2 FROM temp.ClieCode WHERE c1 = BSECustRegi.ClieCode)
 WHERE ClieCode IN (SELECT c1 FROM temp.ClieCode);
 GO
+-- The highest client code of the customers registered in BSE offline mode.
 CREATE PROCEDURE spGetMaxClieCode AS
 SELECT MAX(ClieCode) FROM BSECustRegi WHERE IsBSEOffline = 1;
 GO
