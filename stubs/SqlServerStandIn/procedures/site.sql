@@ -3,8 +3,9 @@
 -- support details, documents, NAVs and the client portfolio by asset class.
 -- An investor group: its login, password, mail address and default page. Groups and members
 -- serve the registration area too: add its columns here.
-CREATE TABLE WEGroup (GrouID INTEGER PRIMARY KEY, GrouName VARCHAR(60), LogiName VARCHAR(30), Password VARCHAR(75), EmaiID VARCHAR(100), DefaView INT);
-CREATE TABLE WEGroupMember (MembID INTEGER PRIMARY KEY, GrouID INT, MembName VARCHAR(100), PANNo VARCHAR(30));
+CREATE TABLE WEGroup (GrouID INTEGER PRIMARY KEY, GrouName VARCHAR(60), LogiName VARCHAR(30), Password VARCHAR(75), EmaiID VARCHAR(100), DefaView INT,
+    GrouCode VARCHAR(6), HeadMembID INT, IsCorp BIT, CommAddrID INT, Mobi1 VARCHAR(25), SendSMSOnMobi1 BIT, Remarks VARCHAR(100));
+CREATE TABLE WEGroupMember (MembID INTEGER PRIMARY KEY, GrouID INT, MembName VARCHAR(100), PANNo VARCHAR(30), ShortName VARCHAR(21));
 CREATE TABLE WELoginLog (LogID INTEGER PRIMARY KEY, GrouID INT, LoginType VARCHAR(1), IsECR BIT, IPAddress VARCHAR(15), Token VARCHAR(1000), LogiTime DATETIME);
 CREATE TABLE WEForgPassImagMapp (ImagMappID INTEGER PRIMARY KEY, ImagFileName VARCHAR(100));
 -- Distributors by domain; CustomerDatabase is encrypted with the row's EmaiID, dbkey names its
