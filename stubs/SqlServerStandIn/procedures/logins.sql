@@ -80,7 +80,7 @@ CREATE PROCEDURE spUpdateBSEDocuStatLogiMap @CustRegiID, @LogiDetaID, @DocuStatu
 UPDATE BSECustLogiDetaMap SET DocuStatus = @DocuStatus, DocuUploDate = @DocuUploDate WHERE CustRegiID = @CustRegiID AND LogiDetaID = @LogiDetaID;
 GO
 -- Counts the customers mapped to the login.
-CREATE PROCEDURE spCheckBSELogiDetaID @LogiDetaID, @Result OUTPUT AS
+CREATE PROCEDURE spCheckBSELogiDetaID @LogiDetaID, @Result = NULL OUTPUT AS
 SET @Result = (SELECT COUNT(*) FROM BSECustLogiDetaMap WHERE LogiDetaID = @LogiDetaID);
 GO
 CREATE PROCEDURE spCheckDuplicateBSECustLogiDetaMap @custmID, @BselogD AS
@@ -99,7 +99,7 @@ UPDATE BSECustRegi SET CAMStatus = @CAMStatus, CAMSRemark = @CAMSRemark WHERE Cl
 GO
 -- The ARN under which the customer's orders go through the login: that of the login's distributor,
 -- NULL when the customer is not mapped to the login.
-CREATE PROCEDURE spCheckARNEntry @LogiDetaID, @CustRegiID, @Message OUTPUT AS
+CREATE PROCEDURE spCheckARNEntry @LogiDetaID, @CustRegiID, @Message = NULL OUTPUT AS
 SET @Message = (SELECT a.ARNCode FROM BSECustLogiDetaMap m JOIN BSELogiDeta l ON l.LogiDetaID = m.LogiDetaID JOIN ARNMast a ON a.DistID = l.DistID
     WHERE m.LogiDetaID = @LogiDetaID AND m.CustRegiID = @CustRegiID ORDER BY a.ARNID LIMIT 1);
 GO

@@ -18,7 +18,7 @@ CREATE TABLE BSECustMandDocu (MandDocuID INTEGER PRIMARY KEY, MandRegiID INT);
 -- The IFSC master (VMGSys): bank and branch of an IFSC, and whether the bank takes mandates.
 CREATE TABLE IFSCMast (IFSC VARCHAR(11) PRIMARY KEY, BankName VARCHAR(100), BankBranch VARCHAR(100), MicrCode VARCHAR(9), IsMandate BIT);
 GO
-CREATE PROCEDURE spSaveBSECustMandate @MandRegiID OUTPUT, @BSEClieCode, @MandAmou, @IFAID, @BankName, @BankIFSC, @AmouInword, @Phone,
+CREATE PROCEDURE spSaveBSECustMandate @MandRegiID = NULL OUTPUT, @BSEClieCode, @MandAmou, @IFAID, @BankName, @BankIFSC, @AmouInword, @Phone,
     @AccNo, @MicrCode, @AccountType, @EmailID, @CashCredLimit, @MandateType, @PeriodFrom, @PeriodTo, @MembId, @BankBranch, @HoldPatt,
     @regType, @IsOffline, @BSEMandRefNo, @LogiDetaID, @SponserBankCode, @UtilityCode AS
 UPDATE BSECustMand SET BSEClieCode = @BSEClieCode, MandAmou = @MandAmou, IFAID = @IFAID, BankName = @BankName, BankIFSC = @BankIFSC,
@@ -40,7 +40,7 @@ CREATE PROCEDURE spSaveCustMandDocu @MandRegiID AS
 INSERT INTO BSECustMandDocu (MandRegiID) VALUES (@MandRegiID);
 GO
 CREATE PROCEDURE spSaveBSEMandate @MANDATECODE, @CLIENTCODE, @CLIENTNAME, @MEMBERCODE, @BANKNAME, @AMOUNT, @REGNDATE, @STATUS, @UMRNNO,
-    @REMARKS, @APPROVEDDATE, @BANKACCOUNTNUMBER, @MANDATETYPE, @DATEOFUPLOAD, @BANKBRANCH, @ifaid, @SaveRemark OUTPUT, @LogiDetaID,
+    @REMARKS, @APPROVEDDATE, @BANKACCOUNTNUMBER, @MANDATETYPE, @DATEOFUPLOAD, @BANKBRANCH, @ifaid, @SaveRemark = NULL OUTPUT, @LogiDetaID,
     @IFSCCode AS
 SET @SaveRemark = CASE WHEN (SELECT COUNT(*) FROM BSECustRegi WHERE ClieCode = @CLIENTCODE) = 0 THEN 'Client Code not available'
     WHEN (SELECT COUNT(*) FROM BSECustMand WHERE BSEMandRefNo = @MANDATECODE) > 0 THEN 'Mandate updated' ELSE 'Mandate saved' END;
@@ -53,7 +53,7 @@ SELECT @MANDATECODE, @CLIENTCODE, (SELECT MembID FROM BSECustRegi WHERE ClieCode
 WHERE @SaveRemark = 'Mandate saved';
 GO
 CREATE PROCEDURE spCheckBSEMandate @MANDATECODE, @CLIENTCODE, @CLIENTNAME, @MEMBERCODE, @BANKNAME, @AMOUNT, @REGNDATE, @STATUS, @UMRNNO,
-    @REMARKS, @APPROVEDDATE, @BANKACCOUNTNUMBER, @MANDATETYPE, @DATEOFUPLOAD, @BANKBRANCH, @ifaid, @SaveRemark OUTPUT, @IFSCCode OUTPUT AS
+    @REMARKS, @APPROVEDDATE, @BANKACCOUNTNUMBER, @MANDATETYPE, @DATEOFUPLOAD, @BANKBRANCH, @ifaid, @SaveRemark = NULL OUTPUT, @IFSCCode = NULL OUTPUT AS
 SET @SaveRemark = CASE WHEN (SELECT COUNT(*) FROM BSECustRegi WHERE ClieCode = @CLIENTCODE) = 0 THEN 'Client Code not available'
     WHEN (SELECT COUNT(*) FROM BSECustMand WHERE BSEMandRefNo = @MANDATECODE) > 0 THEN 'Mandate already saved' END;
 SET @IFSCCode = (SELECT BankIFSC FROM BSECustMand WHERE BSEClieCode = @CLIENTCODE AND AccNo = @BANKACCOUNTNUMBER AND BankIFSC <> ''

@@ -17,7 +17,7 @@ GO
 CREATE PROCEDURE spClieBODStru_Delete @StruID AS
 DELETE FROM ClieBODStru WHERE StruID = @StruID;
 GO
-CREATE PROCEDURE spClieLedgMast_Save @ClieCode, @OpenBal, @Credits, @Debits, @ClosBal, @UnMappedClientCount OUTPUT AS
+CREATE PROCEDURE spClieLedgMast_Save @ClieCode, @OpenBal, @Credits, @Debits, @ClosBal, @UnMappedClientCount = NULL OUTPUT AS
 INSERT INTO ClieLedgMast (ClieCode, CustRegiID, OpenBal, Credits, Debits, ClosBal)
 VALUES (@ClieCode, (SELECT MAX(CustRegiID) FROM BSECustRegi WHERE ClieCode = @ClieCode), @OpenBal, @Credits, @Debits, @ClosBal);
 SET @UnMappedClientCount = (SELECT COUNT(*) FROM ClieLedgMast WHERE CustRegiID IS NULL);
@@ -29,7 +29,7 @@ CREATE PROCEDURE spClieLedgMast_Delete @LedgID AS
 DELETE FROM ClieLedgMast WHERE LedgID = @LedgID;
 GO
 -- The first row of an upload (@IsDelete = 0) clears the pending log before it is saved.
-CREATE PROCEDURE spClieLedgMast_Save_PendingLog @ClieCode, @OpenBal, @IsDelete, @UnMappedClientCount OUTPUT AS
+CREATE PROCEDURE spClieLedgMast_Save_PendingLog @ClieCode, @OpenBal, @IsDelete, @UnMappedClientCount = NULL OUTPUT AS
 DELETE FROM ClieLedgPendLog WHERE @IsDelete = 0;
 INSERT INTO ClieLedgPendLog (ClieCode, CustRegiID, OpenBal)
 VALUES (@ClieCode, (SELECT MAX(CustRegiID) FROM BSECustRegi WHERE ClieCode = @ClieCode), @OpenBal);
@@ -52,5 +52,5 @@ GO
 CREATE PROCEDURE spGetLedgerAmountByCustRegiID @CustRegiID AS
 SELECT @CustRegiID AS CustRegiID, IFNULL((SELECT LedgerAmount FROM ClieLedgAmount WHERE CustRegiID = @CustRegiID), 0) AS LedgerAmount;
 GO
-CREATE PROCEDURE spValidateMFIOrder @CustRegiID, @PurchaseAmount, @Result OUTPUT AS
+CREATE PROCEDURE spValidateMFIOrder @CustRegiID, @PurchaseAmount, @Result = NULL OUTPUT AS
 SET @Result = IFNULL((SELECT LedgerAmount FROM ClieLedgAmount WHERE CustRegiID = CAST(@CustRegiID AS INTEGER)), 0) >= @PurchaseAmount;

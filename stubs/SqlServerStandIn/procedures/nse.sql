@@ -55,7 +55,7 @@ CREATE PROCEDURE spNSECustRegiSave @MembID, @SecondMembID, @ThirdMembID, @TaxSta
     @Nomi1Name, @Nomi1RelaCode, @Nomi1DOB, @Nomi1PAN, @Nomi1Gard, @Nomi1Addr, @Nomi1City, @Nomi1Stat, @Nomi1PIN, @Nomi1Prop,
     @Nomi2Name, @Nomi2RelaCode, @Nomi2DOB, @Nomi2PAN, @Nomi2Gard, @Nomi2Addr, @Nomi2City, @Nomi2Stat, @Nomi2PIN, @Nomi2Prop,
     @Nomi3Name, @Nomi3RelaCode, @Nomi3DOB, @Nomi3PAN, @Nomi3Gard, @Nomi3Addr, @Nomi3City, @Nomi3Stat, @Nomi3PIN, @Nomi3Prop,
-    @RegiStat, @DocuUploStat, @NSECustRegiID OUTPUT, @NSEIIN, @IsImport, @Jh1pan, @Jh2pan, @PAN, @CreaOn, @CreaBy, @ModiOn,
+    @RegiStat, @DocuUploStat, @NSECustRegiID = NULL OUTPUT, @NSEIIN, @IsImport, @Jh1pan, @Jh2pan, @PAN, @CreaOn, @CreaBy, @ModiOn,
     @ModiBy, @Jh1_name, @Jh2_name, @TaxStatus AS
 REPLACE INTO NSE_CustRegi (NSECustRegiID, MembID, SecondMembID, ThirdMembID, TaxStatID, HoldPattID, FathName, MothName,
     GuardName, GuardPan, AddlModeOfTrxn, AddrCity, BankName, IFSCCode, BranName, BranAddr, AccoTypeID, AccoNo,
@@ -74,7 +74,7 @@ GO
 CREATE PROCEDURE spNSECustomerDetailsGet @NSECustRegiID AS
 SELECT * FROM NSE_CustRegi WHERE NSECustRegiID = @NSECustRegiID;
 GO
-CREATE PROCEDURE spCheckExistINN @INN, @IsExists OUTPUT AS
+CREATE PROCEDURE spCheckExistINN @INN, @IsExists = NULL OUTPUT AS
 SET @IsExists = (SELECT COUNT(*) > 0 FROM NSE_CustRegi WHERE NSEIIN = @INN);
 GO
 CREATE PROCEDURE spGETIIN AS
@@ -121,7 +121,7 @@ VALUES (@membId, @bankAccoNumb, @bankAccoType, @MICRNumb, @NEFTNumb, @IFSCCode, 
     @Addr1, @Addr2, @Addr3, @Addr4, @PinCode, @isDefa);
 GO
 -- ACH mandates. A save with the key of a mandate replaces it; with 0 it adds one.
-CREATE PROCEDURE spSaveNSEACHCustMandate @MandRegiID OUTPUT, @NSEIIN, @MandAmou, @BankName, @BankIFSC, @AccNo, @MicrCode,
+CREATE PROCEDURE spSaveNSEACHCustMandate @MandRegiID = NULL OUTPUT, @NSEIIN, @MandAmou, @BankName, @BankIFSC, @AccNo, @MicrCode,
     @AccountType, @MandateType, @PeriodFrom, @PeriodTo, @MembId, @BankBranch, @MandStatus, @MandRemark, @UniqueRefNo AS
 REPLACE INTO NSE_ACHCustMandate (MandRegiID, NSEIIN, MandAmou, BankName, IFSCCode, AccNo, MicrCode, AccountType, MandateType,
     PeriodFrom, PeriodTo, MembId, BankBranch, MandStat, MandRemark, UniqueRefNo)
@@ -143,7 +143,7 @@ GO
 CREATE PROCEDURE SpGetNSEAMCList @CallFrom, @DistID AS
 SELECT AMCCode, AMCName FROM NSE_AMCList WHERE DistID = @DistID AND ListType = @CallFrom ORDER BY AMCName;
 GO
-CREATE PROCEDURE spSaveNSEOrderMaster @NSEOrderID OUTPUT, @NSEIIN, @EUIN, @Remark, @ARN_CODE, @SALES_CHAN_CODE, @PayMode,
+CREATE PROCEDURE spSaveNSEOrderMaster @NSEOrderID = NULL OUTPUT, @NSEIIN, @EUIN, @Remark, @ARN_CODE, @SALES_CHAN_CODE, @PayMode,
     @BankAcco, @ChequeNo, @ChequeDate, @BankBranch, @UMRN, @OrderSource, @Subbroker_ARN_Code, @RTGSCode, @BankCode AS
 REPLACE INTO NSE_OrderMast (NSEOrderID, NSEIIN, EUIN, Remark, ARN_CODE, SALES_CHAN_CODE, PayMode, BankAcco, ChequeNo,
     ChequeDate, BankBranch, UMRN, OrderSource, Subbroker_ARN_Code, RTGSCode, BankName)
@@ -151,7 +151,7 @@ VALUES (NULLIF(@NSEOrderID, 0), @NSEIIN, @EUIN, @Remark, @ARN_CODE, @SALES_CHAN_
     @ChequeDate, @BankBranch, @UMRN, @OrderSource, @Subbroker_ARN_Code, @RTGSCode, @BankCode);
 SET @NSEOrderID = last_insert_rowid();
 GO
-CREATE PROCEDURE spSaveNSEOrderDetail @NSEOrderID OUTPUT, @AMCID, @FoliNumb, @SCHEME_CODE, @AmountInvested, @FundID,
+CREATE PROCEDURE spSaveNSEOrderDetail @NSEOrderID = NULL OUTPUT, @AMCID, @FoliNumb, @SCHEME_CODE, @AmountInvested, @FundID,
     @DiviOptionType, @SIPStartDate, @SIPEndDate, @SIPAmount, @SIPFrequency, @SIPDays, @Remark, @Status, @NSEOrdeRefID,
     @TranType, @AdviCharge, @OrderDetaID, @REINVEST_TAG, @RedeemType, @Redeemby, @Units, @TargetProdCode, @NoOfInst AS
 REPLACE INTO NSE_OrderDeta (OrderDetaID, NSEOrderID, AMCID, FoliNumb, SCHEME_CODE, AmountInvested, FundID, DiviOptionType,

@@ -37,7 +37,7 @@ SELECT o.OrderID, o.ClieOrderID, d.OrderDetaID, o.CustRegiID, c.ClieCode, c.Memb
     d.SubBrokerARNCode, d.SubOrderType, d.OrderRemarks, d.PaymentStatus, d.PaymentRemarks
 FROM PurchaseOrder o JOIN PurchaseDetails d ON d.OrderID = o.OrderID LEFT JOIN BSECustRegi c ON c.CustRegiID = o.CustRegiID;
 GO
-CREATE PROCEDURE InsertPurchaseOrder @OrderID OUTPUT, @CreaBy, @ModiBy, @CustRegiID, @EUIN, @PurchaseType, @ClieOrderId OUTPUT, @OrderSource, @Mode, @LogiDetaID, @BankAccountNo AS
+CREATE PROCEDURE InsertPurchaseOrder @OrderID = NULL OUTPUT, @CreaBy, @ModiBy, @CustRegiID, @EUIN, @PurchaseType, @ClieOrderId = NULL OUTPUT, @OrderSource, @Mode, @LogiDetaID, @BankAccountNo AS
 INSERT INTO PurchaseOrder (CustRegiID, CreaBy, ModiBy, EUIN, PurchaseType, OrderSource, Mode, LogiDetaID, BankAccountNo, CreaDate)
 VALUES (@CustRegiID, @CreaBy, @ModiBy, @EUIN, @PurchaseType, @OrderSource, @Mode, @LogiDetaID, @BankAccountNo, datetime('now', 'localtime'));
 SET @OrderID = last_insert_rowid();
@@ -48,7 +48,7 @@ CREATE PROCEDURE DelecteRecordsByCustID @OrderID AS
 DELETE FROM PurchaseDetails WHERE OrderID = @OrderID;
 GO
 CREATE PROCEDURE InsertPurchaseDetails @OrderID, @CustRegiID, @CreaBy, @ModiBy, @OrderDetaID, @AMCID, @FundID, @DiviOptionID, @FoliNumb, @SweepFundID,
-    @AmountInvested, @SchemeCode, @EUIN, @PurchaseType, @ClieOrderId OUTPUT, @Units, @OldSchemeName, @AllRedeem = NULL, @UniqNo, @SaleChanID, @DistID,
+    @AmountInvested, @SchemeCode, @EUIN, @PurchaseType, @ClieOrderId = NULL OUTPUT, @Units, @OldSchemeName, @AllRedeem = NULL, @UniqNo, @SaleChanID, @DistID,
     @EditedSubBrokCode, @EditedSubBrokARN, @PrevDayNav AS
 INSERT INTO PurchaseDetails (OrderID, CustRegiID, CreaBy, ModiBy, AMCID, FundID, DiviOptionID, FoliNumb, SweepFundID, AmountInvested, SchemeCode, EUIN,
     PurchaseType, Units, OldSchemeName, AllRedeem, UniqNo, SaleChanID, DistID, EditedSubBrokCode, EditedSubBrokARN, PrevDayNav)

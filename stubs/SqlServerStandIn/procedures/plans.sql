@@ -64,7 +64,7 @@ DELETE FROM BSEXSIPRegi WHERE XSIPID = @XsipID;
 GO
 
 -- ISIP
-CREATE PROCEDURE InsertBSESIPOrder @OrderID OUTPUT, @CreaBy, @ModiBy, @EUIN, @RegiType, @ClieOrderId OUTPUT, @OrderSource AS
+CREATE PROCEDURE InsertBSESIPOrder @OrderID = NULL OUTPUT, @CreaBy, @ModiBy, @EUIN, @RegiType, @ClieOrderId = NULL OUTPUT, @OrderSource AS
 INSERT INTO BSESIPOrder (CreaBy, ModiBy, EUIN, RegiType, OrderSource) VALUES (@CreaBy, @ModiBy, @EUIN, @RegiType, @OrderSource);
 SET @OrderID = last_insert_rowid();
 SET @ClieOrderId = CAST(@OrderID AS TEXT);

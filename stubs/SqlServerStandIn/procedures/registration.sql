@@ -28,7 +28,7 @@ GO
 -- Registration. @CustRegi 0 (or NULL) saves a new customer and gives back its id; another id
 -- saves over that customer. A BSE client code that another customer holds saves nothing and
 -- gives back 0.
-CREATE PROCEDURE InsertCustdetails @CustRegi OUTPUT, @HoldID, @TaxStatus, @OccuCode, @Clieapplname1, @Clieapplname2,
+CREATE PROCEDURE InsertCustdetails @CustRegi = NULL OUTPUT, @HoldID, @TaxStatus, @OccuCode, @Clieapplname1, @Clieapplname2,
     @Clieapplname3, @ClieDOB, @ClieGend, @ClieFatherHusbend, @CliePAN, @Nominee, @NomineeRela, @GuardianPAN, @DefaTDP,
     @CDSLDPID, @CDSLCLTID, @NSDLDPID, @NSDLCLTID, @BankName, @BankBranch, @BankCity, @Acctype, @AccNo, @MCIRNO,
     @NEFTCode, @CheqName, @ClienAddr1, @ClienAddr2, @ClienAddr3, @ClienCity, @ClienState, @PinCode, @Country,
@@ -58,7 +58,7 @@ WHERE IFNULL(@CustRegi, 0) = 0 AND @Taken = 0;
 SET @CustRegi = CASE WHEN @Taken > 0 THEN 0 WHEN IFNULL(@CustRegi, 0) = 0 THEN last_insert_rowid()
     ELSE (SELECT CustRegiID FROM BSECustRegi WHERE CustRegiID = @CustRegi) END;
 GO
-CREATE PROCEDURE InsertCustdetailsNew @CustRegi OUTPUT, @HoldID, @TaxStatus, @OccuCode, @Clieapplname1, @Clieapplname2,
+CREATE PROCEDURE InsertCustdetailsNew @CustRegi = NULL OUTPUT, @HoldID, @TaxStatus, @OccuCode, @Clieapplname1, @Clieapplname2,
     @Clieapplname3, @ClieDOB, @ClieGend, @ClieFatherHusbend, @CliePAN, @Nominee, @NomineeRela, @GuardianPAN, @DefaTDP,
     @CDSLDPID, @CDSLCLTID, @NSDLDPID, @NSDLCLTID, @BankName, @BankBranch, @BankCity, @Acctype, @AccNo, @MCIRNO,
     @NEFTCode, @CheqName, @ClienAddr1, @ClienAddr2, @ClienAddr3, @ClienCity, @ClienState, @PinCode, @Country,
@@ -156,7 +156,7 @@ SELECT CustRegiID, ClieCode, ClieApplName1, CliePAN, CreaDate FROM (
     WHERE IFNULL(RegiStat, 0) = @Regitype AND substr(CreaDate, 1, 10) BETWEEN @FromDate AND @Todate)
 WHERE RowNo > (@StartPage - 1) * @PageSize AND RowNo <= @StartPage * @PageSize ORDER BY RowNo;
 GO
-CREATE PROCEDURE EditupdateSign @clientcode, @sign1, @sign2, @sign3 AS
+CREATE PROCEDURE EditupdateSign @clientcode, @sign1, @sign2 = NULL, @sign3 = NULL AS
 UPDATE BSECustRegi SET ClieAppl1Sign = @sign1, ClieAppl2Sign = @sign2, ClieAppl3Sign = @sign3 WHERE ClieCode = @clientcode;
 GO
 -- Duplicate checks.
@@ -171,13 +171,13 @@ CREATE PROCEDURE spCheckDuplicateBSEClientCode @BSEClieCode AS
 SELECT COUNT(*) FROM BSECustRegi WHERE ClieCode = @BSEClieCode;
 GO
 -- Registrations of the member with this holding, tax status and joint holders.
-CREATE PROCEDURE spCheckDuplicateHoldingPattern @HoldID, @TaxStatus, @MembID, @ClieApplName2, @ClieApplName3, @Exist OUTPUT AS
+CREATE PROCEDURE spCheckDuplicateHoldingPattern @HoldID, @TaxStatus, @MembID, @ClieApplName2 = NULL, @ClieApplName3 = NULL, @Exist = NULL OUTPUT AS
 SET @Exist = (SELECT COUNT(*) FROM BSECustRegi WHERE MembID = @MembID AND HoldID = @HoldID AND TaxStatus = @TaxStatus
     AND IFNULL(ClieApplName2, '') = IFNULL(@ClieApplName2, '') AND IFNULL(ClieApplName3, '') = IFNULL(@ClieApplName3, ''));
 GO
 -- BSE client save, as registration: @CustRegi 0 saves a new customer, another id saves over it,
 -- a BSE client code another customer holds saves nothing and gives back 0.
-CREATE PROCEDURE spSaveBSEClientDetails @CustRegi OUTPUT, @HoldID, @TaxStatus, @OccuCode, @Clieapplname1,
+CREATE PROCEDURE spSaveBSEClientDetails @CustRegi = NULL OUTPUT, @HoldID, @TaxStatus, @OccuCode, @Clieapplname1,
     @Clieapplname2, @Clieapplname3, @ClieDOB, @ClieGend, @ClieFatherHusbend, @CliePAN, @Nominee, @NomineeRela,
     @GuardianPAN, @DefaTDP, @CDSLDPID, @CDSLCLTID, @NSDLDPID, @NSDLCLTID, @BankName, @BankBranch, @BankCity, @Acctype,
     @AccNo, @MCIRNO, @NEFTCode, @CheqName, @ClienAddr1, @ClienAddr2, @ClienAddr3, @ClienCity, @ClienState, @PinCode,
@@ -203,7 +203,7 @@ WHERE IFNULL(@CustRegi, 0) = 0 AND @Taken = 0;
 SET @CustRegi = CASE WHEN @Taken > 0 THEN 0 WHEN IFNULL(@CustRegi, 0) = 0 THEN last_insert_rowid()
     ELSE (SELECT CustRegiID FROM BSECustRegi WHERE CustRegiID = @CustRegi) END;
 GO
-CREATE PROCEDURE spSaveBSEClientDetailsNew @CustRegi OUTPUT, @HoldID, @TaxStatus, @OccuCode, @Clieapplname1,
+CREATE PROCEDURE spSaveBSEClientDetailsNew @CustRegi = NULL OUTPUT, @HoldID, @TaxStatus, @OccuCode, @Clieapplname1,
     @Clieapplname2, @Clieapplname3, @ClieDOB, @ClieGend, @ClieFatherHusbend, @CliePAN, @Nominee, @NomineeRela,
     @GuardianPAN, @DefaTDP, @CDSLDPID, @CDSLCLTID, @NSDLDPID, @NSDLCLTID, @BankName, @BankBranch, @BankCity, @Acctype,
     @AccNo, @MCIRNO, @NEFTCode, @CheqName, @ClienAddr1, @ClienAddr2, @ClienAddr3, @ClienCity, @ClienState, @PinCode,
@@ -266,11 +266,11 @@ CREATE PROCEDURE spGetClientEmailIfo @ClieOrderNo AS
 SELECT c.ClieCode, c.ClieApplName1, c.Email FROM PurchaseOrder o JOIN BSECustRegi c ON c.CustRegiID = o.CustRegiID WHERE o.ClieOrderID = @ClieOrderNo;
 GO
 -- Member import. A member whose PAN another member has is not imported again.
-CREATE PROCEDURE spIsImportCustomerExistsBSE @NLLogId, @NLTypeId, @IsUnmap, @Message OUTPUT, @PANNumb, @Status AS
+CREATE PROCEDURE spIsImportCustomerExistsBSE @NLLogId, @NLTypeId, @IsUnmap, @Message = NULL OUTPUT, @PANNumb, @Status AS
 SET @Message = (SELECT 'Customer already exists' FROM WEGroupMember WHERE PANNo = NULLIF(@PANNumb, '') LIMIT 1);
 GO
-CREATE PROCEDURE spNLCustomerAddrIDGet @NLLogID, @ResiAddrID OUTPUT, @OffiAddrID OUTPUT, @Mobi OUTPUT, @Emai OUTPUT, @RemarksResi OUTPUT,
-    @RemarksOffi OUTPUT, @NLTypeID AS
+CREATE PROCEDURE spNLCustomerAddrIDGet @NLLogID, @ResiAddrID = NULL OUTPUT, @OffiAddrID = NULL OUTPUT, @Mobi = NULL OUTPUT, @Emai = NULL OUTPUT, @RemarksResi = NULL OUTPUT,
+    @RemarksOffi = NULL OUTPUT, @NLTypeID AS
 SET @ResiAddrID = (SELECT ResiAddrID FROM NLCustomer WHERE NLLogID = @NLLogID AND NLTypeID = @NLTypeID);
 SET @OffiAddrID = (SELECT OffiAddrID FROM NLCustomer WHERE NLLogID = @NLLogID AND NLTypeID = @NLTypeID);
 SET @Mobi = (SELECT Mobi FROM NLCustomer WHERE NLLogID = @NLLogID AND NLTypeID = @NLTypeID);
@@ -280,17 +280,17 @@ SET @RemarksOffi = (SELECT RemarksOffi FROM NLCustomer WHERE NLLogID = @NLLogID 
 GO
 -- A group code another group has saves nothing: an error message and no @GrouID.
 CREATE PROCEDURE spCustomerGroupSave @GrouCode, @GrouName, @RefeBy, @CateID, @RatiID, @IsCorp, @ModiBy, @ResiAddrId, @OffiAddrID, @CommAddrID,
-    @Mobi1, @Mobi2, @SendSMSOnMobi1, @SendSMSOnMobi2, @EmaiTo, @EmaiCC, @Remarks, @Salutation, @ErrorMessage OUTPUT, @GrouID OUTPUT AS
+    @Mobi1, @Mobi2, @SendSMSOnMobi1, @SendSMSOnMobi2, @EmaiTo, @EmaiCC, @Remarks, @Salutation, @ErrorMessage = NULL OUTPUT, @GrouID = NULL OUTPUT AS
 SET @ErrorMessage = (SELECT 'Group code already exists' FROM WEGroup WHERE GrouCode = @GrouCode LIMIT 1);
 INSERT INTO WEGroup (GrouCode, GrouName, EmaiID, IsCorp, CommAddrID, Mobi1, SendSMSOnMobi1, Remarks)
 SELECT @GrouCode, @GrouName, @EmaiTo, @IsCorp, @CommAddrID, @Mobi1, @SendSMSOnMobi1, @Remarks WHERE @ErrorMessage IS NULL;
 SET @GrouID = CASE WHEN @ErrorMessage IS NULL THEN last_insert_rowid() END;
 GO
-CREATE PROCEDURE spCheckGroupMemberShortNameUnique @GrouID, @MembID, @ShorName, @IsShortNameUnique OUTPUT AS
+CREATE PROCEDURE spCheckGroupMemberShortNameUnique @GrouID, @MembID, @ShorName, @IsShortNameUnique = NULL OUTPUT AS
 SET @IsShortNameUnique = NOT EXISTS (SELECT 1 FROM WEGroupMember WHERE GrouID = @GrouID AND ShortName = @ShorName AND MembID <> @MembID);
 GO
 CREATE PROCEDURE spBSEAutoCreateCustomerSave @NLLogID, @GroupID, @FirstName, @MiddleName, @LastName, @ShortName,
-    @ResiAddrID, @OffiAddrID, @userID, @InvokedFrom, @MemberID OUTPUT, @NLTypeID, @IsGroupHead, @DOB, @Mobile, @PAN,
+    @ResiAddrID, @OffiAddrID, @userID, @InvokedFrom, @MemberID = NULL OUTPUT, @NLTypeID, @IsGroupHead, @DOB, @Mobile, @PAN,
     @EMAIL, @ResiAddress1, @ResiAddress2, @ResiAddress3, @ResiCity, @ResiPinCode, @ResiSTATE, @bankName1, @bankBran1,
     @City1, @bankAccoType1, @bankAccoNumb1, @MICRNumb1, @IFSCCode1, @KYC, @KYCAddress1, @KYCAddress2, @KYCAddress3,
     @KYCCity, @KYCPinCode, @KYCSTATE, @OffiAddress1, @OffiAddress2, @OffiAddress3, @OffiCity, @OffiPinCode, @OffiSTATE,
@@ -309,7 +309,7 @@ CREATE PROCEDURE spLookupGroup @searchStr AS
 SELECT GrouID AS LookUpID, GrouName FROM WEGroup WHERE GrouCode = @searchStr ORDER BY GrouID;
 GO
 -- The next group code of a series: the series and the count of its codes plus one, as 'RAO003'.
-CREATE PROCEDURE spNewGroupCodeGet @series, @GroupCode OUTPUT, @modeOfInput AS
+CREATE PROCEDURE spNewGroupCodeGet @series, @GroupCode = NULL OUTPUT, @modeOfInput AS
 SET @GroupCode = UPPER(@series) || printf('%03d', (SELECT COUNT(*) FROM WEGroup WHERE GrouCode LIKE @series || '%') + 1);
 GO
 -- FATCA.

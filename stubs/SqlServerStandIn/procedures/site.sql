@@ -37,12 +37,12 @@ CREATE TABLE LifeInsuPolicy (GrouID INT, MembID INT, SumAssured DECIMAL(18,2));
 CREATE TABLE NLInsuPolicy (GrouID INT, MembID INT, IsHealth BIT, SumInsured DECIMAL(18,2));
 GO
 -- Investor login: a match logs the login and gives its group.
-CREATE PROCEDURE spWEValidateLogin @loginID, @password, @groupID OUTPUT, @isECR, @LoginType, @IPAddress, @Token AS
+CREATE PROCEDURE spWEValidateLogin @loginID, @password, @groupID = NULL OUTPUT, @isECR, @LoginType, @IPAddress, @Token AS
 SET @groupID = (SELECT GrouID FROM WEGroup WHERE LogiName = @loginID AND Password = @password);
 INSERT INTO WELoginLog (GrouID, LoginType, IsECR, IPAddress, Token, LogiTime)
 SELECT @groupID, @LoginType, @isECR, @IPAddress, @Token, strftime('%Y-%m-%d %H:%M:%S', 'now') WHERE @groupID IS NOT NULL;
 GO
-CREATE PROCEDURE spWEValidatePANLogin @panno, @groupID OUTPUT, @isECR, @LoginType, @IPAddress, @Token AS
+CREATE PROCEDURE spWEValidatePANLogin @panno, @groupID = NULL OUTPUT, @isECR, @LoginType, @IPAddress, @Token AS
 SET @groupID = (SELECT GrouID FROM WEGroupMember WHERE PANNo = @panno ORDER BY MembID LIMIT 1);
 INSERT INTO WELoginLog (GrouID, LoginType, IsECR, IPAddress, Token, LogiTime)
 SELECT @groupID, @LoginType, @isECR, @IPAddress, @Token, strftime('%Y-%m-%d %H:%M:%S', 'now') WHERE @groupID IS NOT NULL;
@@ -64,7 +64,7 @@ GO
 CREATE PROCEDURE spWEForgPassImagMappGet AS
 SELECT ImagFileName FROM WEForgPassImagMapp ORDER BY ImagMappID;
 GO
-CREATE PROCEDURE spWEValidatePassword @password, @groupID, @LogiName OUTPUT AS
+CREATE PROCEDURE spWEValidatePassword @password, @groupID, @LogiName = NULL OUTPUT AS
 SET @LogiName = (SELECT LogiName FROM WEGroup WHERE GrouID = @groupID AND Password = @password);
 GO
 CREATE PROCEDURE spWEChangePwdUpdate @groupID, @password AS
@@ -72,12 +72,12 @@ UPDATE WEGroup SET Password = @password WHERE GrouID = @groupID;
 GO
 -- A new login name taken by another group, or an old one that is not the group's, is refused
 -- with a message; a change gives no message.
-CREATE PROCEDURE spWELoginChangeUpdate @grouID, @oldLogin, @newLogin, @message OUTPUT AS
+CREATE PROCEDURE spWELoginChangeUpdate @grouID, @oldLogin, @newLogin, @message = NULL OUTPUT AS
 SET @message = CASE WHEN EXISTS (SELECT 1 FROM WEGroup WHERE LogiName = @newLogin AND GrouID <> @grouID) THEN 'Login name already exists'
     WHEN NOT EXISTS (SELECT 1 FROM WEGroup WHERE GrouID = @grouID AND LogiName = @oldLogin) THEN 'Old login name is not correct' END;
 UPDATE WEGroup SET LogiName = @newLogin WHERE GrouID = @grouID AND LogiName = @oldLogin AND @message IS NULL;
 GO
-CREATE PROCEDURE spWELoginNameGet @grouID, @loginName OUTPUT AS
+CREATE PROCEDURE spWELoginNameGet @grouID, @loginName = NULL OUTPUT AS
 SET @loginName = (SELECT LogiName FROM WEGroup WHERE GrouID = @grouID);
 GO
 -- Distributor site.
@@ -97,7 +97,7 @@ CREATE PROCEDURE spInvestorLoginGetDocuList @MembID, @GrouID AS
 SELECT DocuID, DocuName, FileName FROM InvestorDocument WHERE MembID = @MembID AND GrouID = @GrouID ORDER BY DocuID;
 GO
 -- Admin login.
-CREATE PROCEDURE spWEValidateAdminLogin @subDomaName, @password, @result OUTPUT AS
+CREATE PROCEDURE spWEValidateAdminLogin @subDomaName, @password, @result = NULL OUTPUT AS
 SET @result = (SELECT COUNT(*) FROM WEAdminLogin WHERE SubDomain = @subDomaName AND Password = @password);
 GO
 CREATE PROCEDURE spWEAdminPasswordGet @subDomain, @logiID AS
@@ -107,7 +107,7 @@ CREATE PROCEDURE spWEAdminLoginUpdate @subDomain, @password AS
 UPDATE WEAdminLogin SET Password = @password WHERE SubDomain = @subDomain;
 GO
 -- Group settings and page header.
-CREATE PROCEDURE spWEGroupNameGet @groupID, @groupName OUTPUT AS
+CREATE PROCEDURE spWEGroupNameGet @groupID, @groupName = NULL OUTPUT AS
 SET @groupName = (SELECT GrouName FROM WEGroup WHERE GrouID = @groupID);
 GO
 -- The group's active schemes: the funds its folios hold units of.
@@ -115,13 +115,13 @@ CREATE PROCEDURE spWEGroupDetailsGet @groupID AS
 SELECT DISTINCT f.FundID, f.FundName FROM CustFolio c JOIN FolioFund ff ON ff.FoliID = c.FoliID JOIN FundMast f ON f.FundID = ff.FundID
 WHERE c.GrouID = @groupID AND ff.Units > 0 ORDER BY f.FundID;
 GO
-CREATE PROCEDURE spWEDefaViewGet @grouID, @defaView OUTPUT AS
+CREATE PROCEDURE spWEDefaViewGet @grouID, @defaView = NULL OUTPUT AS
 SET @defaView = (SELECT DefaView FROM WEGroup WHERE GrouID = @grouID);
 GO
 CREATE PROCEDURE spWEDefaViewUpdate @grouID, @defaView AS
 UPDATE WEGroup SET DefaView = @defaView WHERE GrouID = @grouID;
 GO
-CREATE PROCEDURE spWECheckDefualtPageGet @pageIndex, @grouID, @result OUTPUT AS
+CREATE PROCEDURE spWECheckDefualtPageGet @pageIndex, @grouID, @result = NULL OUTPUT AS
 SET @result = (SELECT COUNT(*) FROM WEGroup WHERE GrouID = @grouID AND DefaView = @pageIndex);
 GO
 CREATE PROCEDURE spWEHeaderInfoUpdate @custTele, @custFax, @custEmail, @custWeb, @custAddress, @custNote AS
