@@ -133,7 +133,8 @@ namespace BackEnd.Tests
         public void KycFlagsAndVideoKycSettingsAreSavedAndRead()
         {
             StandIn.Sql("DELETE FROM BSECustRegi; DELETE FROM VideoKyc");
-            StandIn.Sql("INSERT INTO BSECustRegi (CustRegiID, ClieCode, MembID, IsKYCDone) VALUES (91, 'C091', 9, 0), (92, 'C092', 9, 0), (93, 'C093', 10, 0)");
+            StandIn.Sql("INSERT INTO BSECustRegi (CustRegiID, ClieCode, MembID, IsKYCDone) VALUES (@p0, @p1, @p2, @p3), (@p4, @p5, @p6, @p7), (@p8, @p9, @p10, @p11)",
+                91, "C091", 9, 0, 92, "C092", 9, 0, 93, "C093", 10, 0);
 
             Assert.True(dal.UpdateKyc(9, 91, true));
             Assert.True(dal.UpdateKyc(10, 92, true));
@@ -154,7 +155,8 @@ namespace BackEnd.Tests
         public void RiskAppetiteIsReadForTheGroupMember()
         {
             StandIn.Sql("DELETE FROM MembRiskApp");
-            StandIn.Sql("INSERT INTO MembRiskApp (GroupId, MembID, RiskAppetite) VALUES (1, 11, 'Moderate'), (1, 12, 'Aggressive'), (2, 11, 'Conservative')");
+            StandIn.Sql("INSERT INTO MembRiskApp (GroupId, MembID, RiskAppetite) VALUES (@p0, @p1, @p2), (@p3, @p4, @p5), (@p6, @p7, @p8)",
+                1, 11, "Moderate", 1, 12, "Aggressive", 2, 11, "Conservative");
 
             DataTable risk = dal.GetRiskAppetiteData(StandIn.Table(new[] { "GroupId", "MembID" }, new object[] { "1", "12" })).Tables[0];
 

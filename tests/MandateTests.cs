@@ -152,7 +152,8 @@ namespace BackEnd.Tests
             int second = dal.SaveMandateRegistration(MandateForm(0, "C722", 721, "12", 2, "", "JO"), null);
             int third = dal.SaveMandateRegistration(MandateForm(0, "C721", 721, "13", 1, "", "JO"), null);
             dal.SaveMandateRegistration(MandateForm(0, "C724", 724, "14", 1, "BSE724"), null);
-            StandIn.Sql("INSERT INTO BSECustRegi (CustRegiID, ClieCode, MembID, GrouID) VALUES (721, 'C721', 721, 72), (722, 'C722', 721, 72), (724, 'C724', 724, 74)");
+            StandIn.Sql("INSERT INTO BSECustRegi (CustRegiID, ClieCode, MembID, GrouID) VALUES (@p0, @p1, @p2, @p3), (@p4, @p5, @p6, @p7), (@p8, @p9, @p10, @p11)",
+                721, "C721", 721, 72, 722, "C722", 721, 72, 724, "C724", 724, 74);
 
             Assert.Equal(new[] { first, second, third }, Ids(dal.GetMandateList(721)));
             Assert.Equal(new[] { first, third }, Ids(dal.GetMandateList("C721", 1)));
@@ -167,7 +168,7 @@ namespace BackEnd.Tests
         public void MandatesAreDeletedAndTheirStatusIsUpdatedInBulk()
         {
             Clear();
-            StandIn.Sql("DELETE FROM NSE_ACHCustMandate; INSERT INTO NSE_ACHCustMandate (MandRegiID, NSEIIN) VALUES (731, 'I731'), (732, 'I732')");
+            StandIn.Sql("DELETE FROM NSE_ACHCustMandate; INSERT INTO NSE_ACHCustMandate (MandRegiID, NSEIIN) VALUES (@p0, @p1), (@p2, @p3)", 731, "I731", 732, "I732");
             IOnlineTransactionDAL dal = Dal();
             DataTable documents = StandIn.Table(new[] { "DocuName" }, new object[] { "form.pdf" });
             int first = dal.SaveMandateRegistration(MandateForm(0, "C731", 731, "31", 1, "BSE731"), documents);
@@ -188,8 +189,8 @@ namespace BackEnd.Tests
         [Fact]
         public void BankLookupsByIFSCAndTheOrdersAMandateIsFor()
         {
-            StandIn.Sql("DELETE FROM IFSCMast; INSERT INTO IFSCMast (IFSC, BankName, BankBranch, MicrCode, IsMandate) VALUES (@p0, 'HDFC Bank', 'Fort', '400240002', 1), (@p1, 'Small Bank', 'Pune', '411000000', 0)",
-                "HDFC0000001", "SMAL0000002");
+            StandIn.Sql("DELETE FROM IFSCMast; INSERT INTO IFSCMast (IFSC, BankName, BankBranch, MicrCode, IsMandate) VALUES (@p0, @p1, @p2, @p3, @p4), (@p5, @p6, @p7, @p8, @p9)",
+                "HDFC0000001", "HDFC Bank", "Fort", "400240002", 1, "SMAL0000002", "Small Bank", "Pune", "411000000", 0);
             IOnlineTransactionDAL dal = Dal();
 
             Assert.Equal(1, dal.CheckMandateIFSCCode("HDFC0000001").Tables[0].Rows[0][0]);
@@ -197,9 +198,10 @@ namespace BackEnd.Tests
             Assert.Equal(new object[] { "SMAL0000002", "Small Bank", "Pune", "411000000" }, dal.GetIFSCBank("SMAL0000002").Rows[0].ItemArray);
             Assert.Empty(dal.GetIFSCBank("NONE0000000").Rows.Cast<DataRow>());
 
-            StandIn.Sql("DELETE FROM PurchaseOrder WHERE OrderID IN (741, 742); DELETE FROM PurchaseDetails WHERE OrderID IN (741, 742)");
-            StandIn.Sql("INSERT INTO PurchaseOrder (OrderID, ClieOrderID, CustRegiID) VALUES (741, '741', 741), (742, '742', 742)");
-            StandIn.Sql("INSERT INTO PurchaseDetails (OrderID, SchemeCode, AmountInvested) VALUES (741, 'S1', 1000), (741, 'S2', 2000), (742, 'S3', 3000)");
+            StandIn.Sql("DELETE FROM PurchaseOrder WHERE OrderID IN (@p0, @p1); DELETE FROM PurchaseDetails WHERE OrderID IN (@p0, @p1)", 741, 742);
+            StandIn.Sql("INSERT INTO PurchaseOrder (OrderID, ClieOrderID, CustRegiID) VALUES (@p0, @p1, @p2), (@p3, @p4, @p5)", 741, "741", 741, 742, "742", 742);
+            StandIn.Sql("INSERT INTO PurchaseDetails (OrderID, SchemeCode, AmountInvested) VALUES (@p0, @p1, @p2), (@p3, @p4, @p5), (@p6, @p7, @p8)",
+                741, "S1", 1000, 741, "S2", 2000, 742, "S3", 3000);
             DataTable lines = dal.GetPurchaseDetailsForMandate(741, "741", "Mandate").Tables[0];
             Assert.Equal(new[] { "S1", "S2" }, lines.Rows.Cast<DataRow>().Select(r => (string)r["SCHEME_CODE"]));
             Assert.Equal(3000m, lines.Rows.Cast<DataRow>().Sum(r => (decimal)r["AmountInvested"]));

@@ -295,7 +295,7 @@ namespace BackEnd.Tests
             IOnlineTransactionNSEDAL dal = Dal();
             string first = dal.SaveNSEOrderDeta(Order("0", "5019000001", Detail("GF", "5000", "1", null, null)));
             dal.SaveNSEOrderDeta(Order("0", "5019000002", Detail("LQ", "6000", "1", null, null)));
-            StandIn.Sql("UPDATE NSE_OrderDeta SET IsStatusUpdated = 1");
+            StandIn.Sql("UPDATE NSE_OrderDeta SET IsStatusUpdated = @p0", 1);
 
             DataTable one = dal.GetNSEPurchaseDetails(StandIn.Parameters("MembID", 1901, "GroupID", 1, "CustRegiId", 0, "CallFrom", "WEB", "IIN", "5019000002")).Tables[0];
             Assert.Equal(new[] { "LQ" }, one.Rows.Cast<DataRow>().Select(r => (string)r["SCHEME_CODE"]));

@@ -92,7 +92,7 @@ namespace BackEnd.Tests
             DataRow line = dal.GetPurchaseDetailsByOrderID(orderID).Tables[0].Rows.Cast<DataRow>().Single();
             Assert.Equal("HDI-GR", line["SCHEME_CODE"]);
             Assert.Equal(3000m, line["AmountInvested"]);
-            Assert.Single(StandIn.Sql("SELECT OrderID FROM PurchaseOrder WHERE CustRegiID = 802").Rows.Cast<DataRow>());
+            Assert.Single(StandIn.Sql("SELECT OrderID FROM PurchaseOrder WHERE CustRegiID = @p0", 802).Rows.Cast<DataRow>());
         }
 
         [Fact]
@@ -144,7 +144,9 @@ namespace BackEnd.Tests
             IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
             foreach (int custRegiID in new[] { 805, 805, 805, 806 })
                 dal.SavePuchaseDetails(StandIn.Table(PurchaseColumns, Line("0", custRegiID, 1, 1, "0", "HDFC_MF", 21, 100m, 11, "HDFC Growth", "HDG-GR")));
-            StandIn.Sql("UPDATE PurchaseOrder SET CreaDate = '2025-01-0' || (OrderID - (SELECT MIN(OrderID) FROM PurchaseOrder) + 1) || ' 10:00:00'");
+            DataTable orders = StandIn.Sql("SELECT OrderID FROM PurchaseOrder ORDER BY OrderID");
+            for (int i = 0; i < orders.Rows.Count; i++)
+                StandIn.Sql("UPDATE PurchaseOrder SET CreaDate = @p0 WHERE OrderID = @p1", string.Format("2025-01-{0:00} 10:00:00", i + 1), orders.Rows[i][0]);
 
             Func<DataSet, int[]> days = ds => ds.Tables[0].Rows.Cast<DataRow>().Select(r => Convert.ToDateTime(r["CreaDate"]).Day).ToArray();
             Assert.Equal(new[] { 1, 2 }, days(dal.GetCustomerOrderList(85, 1, 2, null, null)));
@@ -158,8 +160,8 @@ namespace BackEnd.Tests
         {
             ClearOrders();
             Customer(807, "C807", 80, 8);
-            StandIn.Sql("DELETE FROM NSE_OrderDeta; DELETE FROM NSE_OrderMast; INSERT INTO NSE_OrderMast (NSEOrderID, NSEIIN) VALUES (901, 'I1'), (902, 'I2');"
-                + "INSERT INTO NSE_OrderDeta (NSEOrderID, AMCID) VALUES (901, 'A'), (901, 'B'), (902, 'C')");
+            StandIn.Sql("DELETE FROM NSE_OrderDeta; DELETE FROM NSE_OrderMast; INSERT INTO NSE_OrderMast (NSEOrderID, NSEIIN) VALUES (@p0, @p1), (@p2, @p3);"
+                + "INSERT INTO NSE_OrderDeta (NSEOrderID, AMCID) VALUES (@p4, @p5), (@p6, @p7), (@p8, @p9)", 901, "I1", 902, "I2", 901, "A", 901, "B", 902, "C");
             IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
             dal.SavePuchaseDetails(StandIn.Table(PurchaseColumns, Line("0", 807, 1, 1, "0", "HDFC_MF", 21, 100m, 11, "HDFC Growth", "HDG-GR")));
 
@@ -307,15 +309,25 @@ namespace BackEnd.Tests
         private static void Masters()
         {
             StandIn.Sql("DELETE FROM BSESchemeMast; DELETE FROM BSEAMCMast; DELETE FROM BSESIPMast; DELETE FROM NSESIPDates");
-            StandIn.Sql("INSERT INTO BSESchemeMast (SCHEME_CODE, SchemeName, TranType, AMCCode, UNIQUE_NO, MinAmount, MaxAmount, FundID, ISIN, RTASchemeCode, DiviReinvFlag) VALUES "
-                + "('HDG-GR', 'HDFC Growth', 'P', 'HDFC_MF', 11, 500, 200000, 21, 'INF1', 'H01', 'Z'), ('HDG-L1', 'HDFC Growth', 'P', 'HDFC_MF', 11, 200001, NULL, 21, 'INF1', 'H01', 'Z'),"
-                + "('HDG-RD', 'HDFC Growth', 'R', 'HDFC_MF', 11, 0, NULL, 21, 'INF1', 'H01', 'Z'), ('HDG-SW', 'HDFC Growth', 'SWITCH', 'HDFC_MF', 11, 1000, NULL, 21, 'INF1', 'H01', 'Z'),"
-                + "('TAT-DR', 'Tata''s Tax Saver', 'P', 'TATA_MF', 41, 1000, NULL, 22, 'INF2', 'T07', 'Y'), ('TAT-DP', 'Tata''s Tax Saver', 'P', 'TATA_MF', 42, 1000, NULL, 22, 'INF3', 'T07', 'N')");
-            StandIn.Sql("INSERT INTO BSEAMCMast (AMCID, AMCCode, AMCName, RegiCode) VALUES (1, 'HDFC_MF', 'HDFC Mutual Fund', 'H'), (2, 'TATA_MF', 'Tata Mutual Fund', NULL), (3, 'AXIS_MF', 'Axis Mutual Fund', 'K')");
-            StandIn.Sql("INSERT INTO BSESIPMast (PlanType, AMCCode, SCHEME_CODE, UNIQUE_NO, Frequency, SIPDates, MinAmount, MaxAmount, MinInstallments) VALUES "
-                + "('SIP', 'HDFC_MF', 'HDG-GR', 11, 'MONTHLY', '1,5,10', 500, 99999, 6), ('SIP', 'HDFC_MF', 'HDG-GR', 11, 'QUARTERLY', '1', 1500, 99999, 4),"
-                + "('SIP', 'TATA_MF', 'TAT-DR', 41, 'MONTHLY', '7', 1000, NULL, 12), ('STP', 'HDFC_MF', 'HDG-GR', 11, 'WEEKLY', '2,3', 1000, NULL, 6)");
-            StandIn.Sql("INSERT INTO NSESIPDates (AMC_Code, Product_Code, SIPDates) VALUES ('H', 'HDGR', '1,15'), ('H', 'HDDV', '20')");
+            foreach (object[] scheme in new[] {
+                new object[] { "HDG-GR", "HDFC Growth", "P", "HDFC_MF", 11, 500, 200000, 21, "INF1", "H01", "Z" },
+                new object[] { "HDG-L1", "HDFC Growth", "P", "HDFC_MF", 11, 200001, null, 21, "INF1", "H01", "Z" },
+                new object[] { "HDG-RD", "HDFC Growth", "R", "HDFC_MF", 11, 0, null, 21, "INF1", "H01", "Z" },
+                new object[] { "HDG-SW", "HDFC Growth", "SWITCH", "HDFC_MF", 11, 1000, null, 21, "INF1", "H01", "Z" },
+                new object[] { "TAT-DR", "Tata's Tax Saver", "P", "TATA_MF", 41, 1000, null, 22, "INF2", "T07", "Y" },
+                new object[] { "TAT-DP", "Tata's Tax Saver", "P", "TATA_MF", 42, 1000, null, 22, "INF3", "T07", "N" } })
+                StandIn.Sql("INSERT INTO BSESchemeMast (SCHEME_CODE, SchemeName, TranType, AMCCode, UNIQUE_NO, MinAmount, MaxAmount, FundID, ISIN, RTASchemeCode, DiviReinvFlag) "
+                    + "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10)", scheme);
+            StandIn.Sql("INSERT INTO BSEAMCMast (AMCID, AMCCode, AMCName, RegiCode) VALUES (@p0, @p1, @p2, @p3), (@p4, @p5, @p6, @p7), (@p8, @p9, @p10, @p11)",
+                1, "HDFC_MF", "HDFC Mutual Fund", "H", 2, "TATA_MF", "Tata Mutual Fund", null, 3, "AXIS_MF", "Axis Mutual Fund", "K");
+            foreach (object[] plan in new[] {
+                new object[] { "SIP", "HDFC_MF", "HDG-GR", 11, "MONTHLY", "1,5,10", 500, 99999, 6 },
+                new object[] { "SIP", "HDFC_MF", "HDG-GR", 11, "QUARTERLY", "1", 1500, 99999, 4 },
+                new object[] { "SIP", "TATA_MF", "TAT-DR", 41, "MONTHLY", "7", 1000, null, 12 },
+                new object[] { "STP", "HDFC_MF", "HDG-GR", 11, "WEEKLY", "2,3", 1000, null, 6 } })
+                StandIn.Sql("INSERT INTO BSESIPMast (PlanType, AMCCode, SCHEME_CODE, UNIQUE_NO, Frequency, SIPDates, MinAmount, MaxAmount, MinInstallments) "
+                    + "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8)", plan);
+            StandIn.Sql("INSERT INTO NSESIPDates (AMC_Code, Product_Code, SIPDates) VALUES (@p0, @p1, @p2), (@p3, @p4, @p5)", "H", "HDGR", "1,15", "H", "HDDV", "20");
         }
 
         [Fact]
@@ -393,11 +405,11 @@ namespace BackEnd.Tests
         [Fact]
         public void FundValuesComeFromTheLatestNAV()
         {
-            StandIn.Sql("DELETE FROM FundNAV WHERE FundID IN (61, 62); DELETE FROM FundMast WHERE FundID IN (61, 62); DELETE FROM FolioFund WHERE FoliID IN (71, 72)");
-            StandIn.Sql("INSERT INTO FundMast (FundID, FundName) VALUES (61, 'HDFC Growth'), (62, 'Axis Value')");
-            StandIn.Sql("INSERT INTO FundNAV (FundID, NAVDate, NAV) VALUES (61, '2024-03-01 00:00:00', 80), (61, '2024-03-06 00:00:00', 90), (61, '2025-03-04 00:00:00', 99),"
-                + " (61, '2025-03-05 00:00:00', 100), (62, '2025-03-05 00:00:00', 20)");
-            StandIn.Sql("INSERT INTO FolioFund (FoliID, FundID, Units) VALUES (71, 61, 10), (71, 62, 5), (72, 61, 2)");
+            StandIn.Sql("DELETE FROM FundNAV WHERE FundID IN (@p0, @p1); DELETE FROM FundMast WHERE FundID IN (@p0, @p1); DELETE FROM FolioFund WHERE FoliID IN (@p2, @p3)", 61, 62, 71, 72);
+            StandIn.Sql("INSERT INTO FundMast (FundID, FundName) VALUES (@p0, @p1), (@p2, @p3)", 61, "HDFC Growth", 62, "Axis Value");
+            StandIn.Sql("INSERT INTO FundNAV (FundID, NAVDate, NAV) VALUES (@p0, @p1, @p2), (@p3, @p4, @p5), (@p6, @p7, @p8), (@p9, @p10, @p11), (@p12, @p13, @p14)",
+                61, "2024-03-01 00:00:00", 80, 61, "2024-03-06 00:00:00", 90, 61, "2025-03-04 00:00:00", 99, 61, "2025-03-05 00:00:00", 100, 62, "2025-03-05 00:00:00", 20);
+            StandIn.Sql("INSERT INTO FolioFund (FoliID, FundID, Units) VALUES (@p0, @p1, @p2), (@p3, @p4, @p5), (@p6, @p7, @p8)", 71, 61, 10, 71, 62, 5, 72, 61, 2);
             IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
 
             DataRow nav = dal.Getnavbyfundid(61).Rows.Cast<DataRow>().Single();

@@ -36,8 +36,9 @@ namespace BackEnd.Tests
             // The SIP codes of two funds of one AMC, and a lump-sum code of the first that a SIP must not take.
             StandIn.Sql("DELETE FROM BSESchemeMast WHERE AMCCode = @p0", Amc);
             StandIn.Sql("INSERT INTO BSESchemeMast (SCHEME_CODE, SchemeName, TranType, AMCCode, UNIQUE_NO, MinAmount) VALUES "
-                + "('PL-501-L', 'Plan Equity Fund', 'P', @p0, 501, 100), ('PL-501-I', 'Plan Equity Fund', 'I', @p0, 501, 500), "
-                + "('PL-502-I', 'Plan Debt Fund', 'I', @p0, 502, 1000)", Amc);
+                + "(@p0, @p1, @p2, @p3, @p4, @p5), (@p6, @p7, @p8, @p9, @p10, @p11), (@p12, @p13, @p14, @p15, @p16, @p17)",
+                "PL-501-L", "Plan Equity Fund", "P", Amc, 501, 100, "PL-501-I", "Plan Equity Fund", "I", Amc, 501, 500,
+                "PL-502-I", "Plan Debt Fund", "I", Amc, 502, 1000);
         }
 
         private static object[] Xsip(string name, string amount, string uniqNo, string schemeCode)

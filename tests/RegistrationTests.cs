@@ -226,7 +226,7 @@ namespace BackEnd.Tests
         {
             StandIn.Sql("DELETE FROM BSECustRegi");
             StandIn.Sql("INSERT INTO BSECustRegi (ClieCode, MembID, CliePAN, HoldID, TaxStatus, ClieApplName2) VALUES " +
-                "(@p0, @p1, @p2, @p3, @p4, NULL), (@p5, @p1, @p2, @p6, @p4, @p7)", "R611", 611, "PANPA6110A", "SI", "01", "R612", "JO", "Sita");
+                "(@p0, @p1, @p2, @p3, @p4, @p5), (@p6, @p1, @p2, @p7, @p4, @p8)", "R611", 611, "PANPA6110A", "SI", "01", null, "R612", "JO", "Sita");
             IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
 
             Assert.True(dal.CheckDuplicatePanNo("PANPA6110A", 612));
@@ -328,7 +328,7 @@ namespace BackEnd.Tests
         {
             Clear();
             StandIn.Sql("INSERT INTO NLCustomer (NLLogID, NLTypeID, ResiAddrID, OffiAddrID, Mobi, Emai, RemarksResi, RemarksOffi) " +
-                "VALUES (@p0, @p1, NULL, @p2, @p3, @p4, @p5, @p6)", 651, 1, 12, "9800000651", "im651@example.com", "Near park,", "Tower B,");
+                "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7)", 651, 1, null, 12, "9800000651", "im651@example.com", "Near park,", "Tower B,");
             IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
 
             string code = dal.GetNewGroupCode("Imran");
