@@ -59,7 +59,13 @@ namespace BackEnd.Tests
             DataTable documents = StandIn.Table(new[] { "DocuName" }, new object[] { "form.pdf" }, new object[] { "cheque.jpg" });
 
             int first = dal.SaveMandateRegistration(MandateForm(0, "C701", 701, "111", 1), documents);
-            int second = dal.SaveMandateRegistration(MandateForm(0, "C702", 702, "222", 1), null);
+            StandIn.Sql("INSERT INTO BSECustRegi (ClieCode) VALUES (@p0)", "C702");
+            DataTable signed = MandateForm(0, "C702", 702, "222", 1);
+            foreach (string column in new[] { "ClieApp1Sign", "ClieApp2Sign", "ClieApp3Sign" })
+                signed.Columns.Add(column);
+            signed.Rows[0]["ClieApp1Sign"] = "sign-702";
+            int second = dal.SaveMandateRegistration(signed, null);
+            Assert.Equal("sign-702", StandIn.Sql("SELECT ClieAppl1Sign FROM BSECustRegi WHERE ClieCode = @p0", "C702").Rows[0][0]);
             Assert.NotEqual(0, first);
             Assert.NotEqual(first, second);
             Assert.Equal(2, Convert.ToInt32(StandIn.Sql("SELECT COUNT(*) FROM BSECustMandDocu WHERE MandRegiID = @p0", first).Rows[0][0]));

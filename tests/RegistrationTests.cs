@@ -259,8 +259,11 @@ namespace BackEnd.Tests
                 Row("CustRegi", 0, "MembId", "623", "IFAID", 1, "BSEClieCode", "R623")
             };
 
-            // The second row's client code is taken: its save gives no id, so it is not counted.
-            Assert.Equal("2", dal.SaveBSECustomer(Rows(BSECustomer, rows), "", 5));
+            // The second row's client code is taken: its save gives no id, so it is not counted
+            // and its logins are not mapped to the customer saved before it.
+            StandIn.Sql("DELETE FROM BSECustLogiDetaMap");
+            Assert.Equal("2", dal.SaveBSECustomer(Rows(BSECustomer, rows), "71,72", 5));
+            Assert.Equal("R622:71|R622:72|R623:71|R623:72", string.Join("|", StandIn.Sql("SELECT c.ClieCode || ':' || m.LogiDetaID FROM BSECustLogiDetaMap m JOIN BSECustRegi c ON c.CustRegiID = m.CustRegiID ORDER BY 1").Rows.Cast<DataRow>().Select(r => r[0])));
             Assert.Equal("PANPA6220A", StandIn.Sql("SELECT CliePAN FROM BSECustRegi WHERE ClieCode = @p0", "R622").Rows[0][0]);
             Assert.Equal(620, Convert.ToInt32(StandIn.Sql("SELECT MembID FROM BSECustRegi WHERE ClieCode = @p0", "R621").Rows[0][0]));
 
