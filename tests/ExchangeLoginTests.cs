@@ -242,8 +242,8 @@ namespace BackEnd.Tests
                 new object[] { 2003, "C2003", "c@x.in" });
             IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
 
-            DataTable page = dal.GetBrokarageDetail(2, 3, 1, 5, "FundName ASC");
-            Assert.Equal(new[] { "F2:0.75", "F4:1.25" }, page.Rows.Cast<DataRow>().Select(r => r["FundName"] + ":" + Convert.ToDecimal(r["BrokRate"]).ToString(System.Globalization.CultureInfo.InvariantCulture)));
+            DataTable page = dal.GetBrokarageDetail(2, 3, 1, 5, "BrokRate DESC");
+            Assert.Equal(new[] { "F2:0.75", "F1:0.50" }, page.Rows.Cast<DataRow>().Select(r => r["FundName"] + ":" + Convert.ToDecimal(r["BrokRate"]).ToString(System.Globalization.CultureInfo.InvariantCulture)));
             Assert.Equal("Nominee", dal.GetServiceRequestMF(32).Rows[0]["ServType"]);
             Assert.Equal(new[] { "a@x.in", "c@x.in" }, dal.GetBSEEmailList("2001,2003", "Registration").Rows.Cast<DataRow>().Select(r => (string)r["Email"]));
             Assert.Equal(new[] { "Asha", "Ravi" }, dal.GetGroupMembData(3002).Rows.Cast<DataRow>().Select(r => (string)r["MembName"]));

@@ -229,6 +229,8 @@ namespace BackEnd.Tests
             Assert.Equal(new object[] { DBNull.Value, "PAID" }, status.Rows.Cast<DataRow>().Select(r => r["PaymentStatus"]));
             Assert.Empty(dal.GetBSEPendingOrderDeta().Rows.Cast<DataRow>());
             Assert.Equal(new[] { "B9002" }, dal.GetBSEInvestorOrderDeta(9, 2, 2, "", "").Rows.Cast<DataRow>().Select(r => (string)r["BSEOrderID"]));
+            Assert.Equal(new[] { "B9002", "B9001" }, dal.GetBSEInvestorOrderDeta(9, 1, 10, " AND ClieCode = 'C811'", "OrderDetaID DESC").Rows.Cast<DataRow>().Select(r => (string)r["BSEOrderID"]));
+            Assert.Equal(new[] { "B9001" }, dal.GetBSEInvestorOrderDeta(9, 1, 10, " AND OrderStatus = 'VALID'", "").Rows.Cast<DataRow>().Select(r => (string)r["BSEOrderID"]));
         }
 
         [Fact]
@@ -314,8 +316,8 @@ namespace BackEnd.Tests
                 new object[] { "HDG-L1", "HDFC Growth", "P", "HDFC_MF", 11, 200001, null, 21, "INF1", "H01", "Z" },
                 new object[] { "HDG-RD", "HDFC Growth", "R", "HDFC_MF", 11, 0, null, 21, "INF1", "H01", "Z" },
                 new object[] { "HDG-SW", "HDFC Growth", "SWITCH", "HDFC_MF", 11, 1000, null, 21, "INF1", "H01", "Z" },
-                new object[] { "TAT-DR", "Tata's Tax Saver", "P", "TATA_MF", 41, 1000, null, 22, "INF2", "T07", "Y" },
-                new object[] { "TAT-DP", "Tata's Tax Saver", "P", "TATA_MF", 42, 1000, null, 22, "INF3", "T07", "N" } })
+                new object[] { "TAT-DR", "Tata's Tax Saver – Growth", "P", "TATA_MF", 41, 1000, null, 22, "INF2", "T07", "Y" },
+                new object[] { "TAT-DP", "Tata's Tax Saver – Growth", "P", "TATA_MF", 42, 1000, null, 22, "INF3", "T07", "N" } })
                 StandIn.Sql("INSERT INTO BSESchemeMast (SCHEME_CODE, SchemeName, TranType, AMCCode, UNIQUE_NO, MinAmount, MaxAmount, FundID, ISIN, RTASchemeCode, DiviReinvFlag) "
                     + "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10)", scheme);
             StandIn.Sql("INSERT INTO BSEAMCMast (AMCID, AMCCode, AMCName, RegiCode) VALUES (@p0, @p1, @p2, @p3), (@p4, @p5, @p6, @p7), (@p8, @p9, @p10, @p11)",
@@ -337,20 +339,20 @@ namespace BackEnd.Tests
             IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
 
             Assert.Equal(new[] { "HDG-L1" }, dal.GetBSESchemeCode("HDFC Growth", 250000m).Rows.Cast<DataRow>().Select(r => (string)r["SCHEME_CODE"]));
-            Assert.Equal(new[] { "TAT-DR", "TAT-DP" }, dal.GetBSESchemeCode("Tata's Tax Saver", 1000.50m).Rows.Cast<DataRow>().Select(r => (string)r["SCHEME_CODE"]));
+            Assert.Equal(new[] { "TAT-DR", "TAT-DP" }, dal.GetBSESchemeCode("Tata's Tax Saver – Growth", 1000.50m).Rows.Cast<DataRow>().Select(r => (string)r["SCHEME_CODE"]));
             Assert.Empty(dal.GetBSESchemeCode("HDFC Growth", 100m).Rows.Cast<DataRow>());
             Assert.Equal("HDG-RD", dal.GetSchemeCodeForRedem("R", "HDFC_MF", "11", "10").Rows.Cast<DataRow>().Single()["SCHEME_CODE"]);
             Assert.Equal("HDG-GR", dal.GetSchemeCodeForRedem("P", "HDFC_MF", "011", "1500.75", true).Rows.Cast<DataRow>().Single()["SCHEME_CODE"]);
             Assert.Equal("HDG-SW", dal.GetSwitchShcemeCode("SWITCH", "HDFC_MF", "0011", "2500").Rows.Cast<DataRow>().Single()["SCHEME_CODE"]);
             Assert.Empty(dal.GetSwitchShcemeCode("SWITCH", "HDFC_MF", "11", "999").Rows.Cast<DataRow>());
-            Assert.Equal(41, dal.GetUniqNo("Tata's Tax Saver", "TATA_MF"));
-            Assert.Equal(0, dal.GetUniqNo("Tata's Tax Saver", "HDFC_MF"));
+            Assert.Equal(41, dal.GetUniqNo("Tata's Tax Saver – Growth", "TATA_MF"));
+            Assert.Equal(0, dal.GetUniqNo("Tata's Tax Saver – Growth", "HDFC_MF"));
 
             DataRow limits = dal.GetFundMaxMinAmount("HDG-GR").Rows[0];
             Assert.Equal(new[] { 500m, 200000m }, new[] { (decimal)limits["MinAmount"], (decimal)limits["MaxAmount"] });
-            Assert.Equal(new[] { "Y", "N" }, dal.GetReinvesttag("Tata's Tax Saver").Rows.Cast<DataRow>().Select(r => (string)r["DiviReinvFlag"]));
+            Assert.Equal(new[] { "Y", "N" }, dal.GetReinvesttag("Tata's Tax Saver – Growth").Rows.Cast<DataRow>().Select(r => (string)r["DiviReinvFlag"]));
             Assert.Equal(new[] { "INF2", "INF3" }, dal.GetISINDetails("22").Rows.Cast<DataRow>().Select(r => (string)r["ISIN"]));
-            Assert.Equal("Tata's Tax Saver", dal.GetFundName(22, "T07", "N"));
+            Assert.Equal("Tata's Tax Saver – Growth", dal.GetFundName(22, "T07", "N"));
             Assert.Equal("", dal.GetFundName(22, "T07", "Z"));
         }
 

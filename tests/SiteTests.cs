@@ -271,14 +271,14 @@ namespace BackEnd.Tests
             SiteRows.Folio(43002, 430, 4302, 43001, "F-2");
             SiteRows.Fund(43001, "Alpha Equity", "2012-03-01 00:00:00", 11m);
             SiteRows.Fund(43001, "Alpha Equity", "2012-03-05 00:00:00", 12m);
-            SiteRows.Fund(43002, "Alpha Debt", "2012-03-05 00:00:00", 20m);
+            SiteRows.Fund(43002, "Alpha Debt", "2012-03-05 00:00:00", 52.87m);
             SiteRows.Units(43001, 43001, 10m);
-            SiteRows.Units(43001, 43002, 5m);
+            SiteRows.Units(43001, 43002, 150.5m);
             SiteRows.Units(43002, 43001, 2m);
             IClientPortfolioDAL portfolio = new ClientPortfolio(dataLib);
 
             DataTable holdings = portfolio.GetClientPortfolioData("MFWE", 430);
-            Assert.Equal(new[] { 120d, 100d, 24d }, holdings.Rows.Cast<DataRow>().Select(r => Convert.ToDouble(r["MarketValue"])));
+            Assert.Equal(new object[] { 120m, 7956.935m, 24m }, holdings.Rows.Cast<DataRow>().Select(r => r["MarketValue"]));
             Assert.Equal(new[] { 4301, 4302 }, portfolio.GetMembData("MFWE", 430).Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["MembID"])));
             Assert.Equal("F-2", Assert.Single(portfolio.GetFolioData("MFWE", 430, 4302).Rows.Cast<DataRow>())["FoliNo"]);
             Assert.Equal("Alpha AMC", portfolio.GetAMCData("MFWE", 43002).Rows[0]["AMCName"]);

@@ -1,6 +1,9 @@
 // Part of the SQL Server stand-in (see Program.cs): a result set read from SQLite and the SQL
 // Server type each column goes out in.
+using System.Data;
+using System.Text.RegularExpressions;
 using Microsoft.Data.Sqlite;
+using SQLitePCL;
 
 namespace SqlServerStandIn
 {
@@ -18,7 +21,12 @@ namespace SqlServerStandIn
         public List<TypeInfo> Types = new List<TypeInfo>();
         public List<object[]> Rows = new List<object[]>();
 
-        public static ResultSet Read(SqliteDataReader reader)
+        /// <summary>
+        /// The rows, and each column's type from its table's whole declaration. A computed column
+        /// has none: its numbers that are not whole go out as DECIMAL, as SQL Server's arithmetic
+        /// on decimals gives.
+        /// </summary>
+        public static ResultSet Read(SqliteDataReader reader, SqliteConnection db)
         {
             ResultSet result = new ResultSet();
             string[] declared = new string[reader.FieldCount];
@@ -33,12 +41,29 @@ namespace SqlServerStandIn
                 }
                 result.Rows.Add(row);
             }
+            DataTable schema = reader.GetSchemaTable();
             for (int i = 0; i < reader.FieldCount; i++)
             {
                 result.Names.Add(reader.GetName(i));
-                result.Types.Add(ColumnType(declared[i] ?? "", result.Rows.Select(r => r[i]).Where(v => v != null).ToList()));
+                List<object> values = result.Rows.Select(r => r[i]).Where(v => v != null).ToList();
+                if (schema.Rows[i]["BaseTableName"] is string)
+                    result.Types.Add(ColumnType(Declared(db, schema.Rows[i]) ?? declared[i] ?? "", values));
+                else if (values.Any(v => v is double && (double)v != Math.Floor((double)v)))
+                    result.Types.Add(DecimalType(values, -1));
+                else
+                    result.Types.Add(ColumnType(declared[i] ?? "", values));
             }
             return result;
+        }
+
+        /// <summary>The whole declared type of a table's column, such as DECIMAL(18,2).</summary>
+        private static string Declared(SqliteConnection db, DataRow column)
+        {
+            string type, collation;
+            int notNull, primaryKey, autoIncrement;
+            raw.sqlite3_table_column_metadata(db.Handle, (string)column["BaseCatalogName"], (string)column["BaseTableName"], (string)column["BaseColumnName"],
+                out type, out collation, out notNull, out primaryKey, out autoIncrement);
+            return type;
         }
 
         /// <summary>
@@ -53,7 +78,10 @@ namespace SqlServerStandIn
             if (declared.Contains("INT"))
                 return IntegerType(values, declared.Contains("BIGINT"));
             if (declared.Contains("DEC") || declared.Contains("NUMERIC") || declared.Contains("MONEY"))
-                return All(values, v => TdsTypes.ToDecimal(v) == TdsTypes.ToDecimal(v)) ? DecimalType(values) : TextType;
+            {
+                Match scale = Regex.Match(declared, @"\(\s*\d+\s*,\s*(\d+)\s*\)");
+                return All(values, v => TdsTypes.ToDecimal(v) == TdsTypes.ToDecimal(v)) ? DecimalType(values, scale.Success ? int.Parse(scale.Groups[1].Value) : -1) : TextType;
+            }
             if (declared.Contains("FLOAT") || declared.Contains("REAL") || declared.Contains("DOUBLE"))
                 return All(values, v => TdsTypes.ToDouble(v) == TdsTypes.ToDouble(v)) ? FloatType : TextType;
             if (declared.Contains("DATE") || declared.Contains("TIME"))
@@ -76,9 +104,11 @@ namespace SqlServerStandIn
             return big || values.Any(v => TdsTypes.ToInt64(v) > int.MaxValue || TdsTypes.ToInt64(v) < int.MinValue) ? BigIntType : IntType;
         }
 
-        private static TypeInfo DecimalType(List<object> values)
+        /// <summary>DECIMAL in the declared scale, or where none is declared (-1) the scale its values need.</summary>
+        private static TypeInfo DecimalType(List<object> values, int scale)
         {
-            int scale = values.Select(v => (decimal.GetBits(TdsTypes.ToDecimal(v))[3] >> 16) & 0xFF).DefaultIfEmpty(0).Max();
+            if (scale < 0)
+                scale = values.Select(v => (decimal.GetBits(TdsTypes.ToDecimal(v))[3] >> 16) & 0xFF).DefaultIfEmpty(0).Max();
             return TypeInfo.Of(0x6A, 17, 38, (byte)Math.Min(scale, 10));
         }
 

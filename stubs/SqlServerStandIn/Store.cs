@@ -8,10 +8,12 @@
 // The parameter list gives the order of positional arguments; a default makes a parameter optional.
 // An RPC parameter that SqlClient flags as default (its Value is null) counts as not supplied.
 // In a body, "SET @x = expr" keeps the value of "SELECT expr", "RETURN expr" sets the return status
-// and ends the call, and any other statement runs in SQLite with the values bound: one that returns
-// columns adds a result set, an INSERT, UPDATE, DELETE or REPLACE adds its row count. A table-valued
-// parameter @rows is the temporary table "rows" with columns c1, c2, ... by position. Database and
-// owner parts of a name are ignored; names compare case-insensitively.
+// and ends the call, "EXEC (expr)" runs the text that "SELECT expr" gives as statements of the body
+// (as SQL Server's EXEC (@sql) runs SQL that a procedure built), and any other statement runs in
+// SQLite with the values bound: one that returns columns adds a result set, an INSERT, UPDATE,
+// DELETE or REPLACE adds its row count. A table-valued parameter @rows is the temporary table
+// "rows" with columns c1, c2, ... by position. Database and owner parts of a name are ignored;
+// names compare case-insensitively.
 using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -27,6 +29,7 @@ namespace SqlServerStandIn
         private static readonly Regex CallPattern = new Regex(@"^(?<exec>EXEC(?:UTE)?\s+)?(?<name>(?:\[[^\]]*\]|[\w#$]*)(?:\s*\.\s*(?:\[[^\]]*\]|[\w#$]*))*)(?<args>(?:\s.*)?)$", Options);
         private static readonly Regex SetPattern = new Regex(@"^\s*SET\s+(?<name>@\w+)\s*=(?<expr>.*)$", Options);
         private static readonly Regex ReturnPattern = new Regex(@"^\s*RETURN\b(?<expr>.*)$", Options);
+        private static readonly Regex ExecTextPattern = new Regex(@"^\s*EXEC(?:UTE)?\s*\((?<expr>.*)\)\s*$", Options);
         private static readonly Regex ChangePattern = new Regex(@"^\s*(INSERT|UPDATE|DELETE|REPLACE)\b", Options);
         private static readonly Regex VariablePattern = new Regex(@"(?<!@)@\w+", Options);
         private static readonly HashSet<string> SqlKeywords = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
@@ -256,6 +259,16 @@ namespace SqlServerStandIn
                     variables.ReturnStatus = (int)TdsTypes.ToInt64(Evaluate(returnMatch.Groups["expr"].Value, variables) ?? 0L);
                 return false;
             }
+            Match execText = ExecTextPattern.Match(statement);
+            if (execText.Success)
+            {
+                foreach (string built in SplitTopLevel(TdsTypes.ToText(Evaluate(execText.Groups["expr"].Value, variables)) ?? "", ';'))
+                {
+                    if (Mask(built).Trim().Length > 0 && !RunStatement(built, variables, reply, doneToken))
+                        return false;
+                }
+                return true;
+            }
             try
             {
                 using (SqliteCommand command = Command(statement, variables))
@@ -263,7 +276,7 @@ namespace SqlServerStandIn
                 {
                     if (reader.FieldCount > 0)
                     {
-                        ResultSet result = ResultSet.Read(reader);
+                        ResultSet result = ResultSet.Read(reader, db);
                         reply.ResultSet(result);
                         reply.Done(doneToken, 0x11, result.Rows.Count, 0xC1);
                     }

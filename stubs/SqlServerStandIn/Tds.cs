@@ -151,9 +151,10 @@ namespace SqlServerStandIn
     /// <summary>TDS types: reading parameters, converting values and writing them back.</summary>
     internal static class TdsTypes
     {
+        // SQL_Latin1_General_CP1_CI_AS: non-Unicode text goes both ways in its code page, 1252.
         public static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
         private static readonly DateTime SqlEpoch = new DateTime(1900, 1, 1);
-        private static readonly Encoding Latin1 = Encoding.Latin1;
+        private static readonly Encoding CodePage = CodePagesEncodingProvider.Instance.GetEncoding(1252);
 
         public static RpcParameter ReadParameter(TdsReader reader)
         {
@@ -342,7 +343,7 @@ namespace SqlServerStandIn
                 case 0xA5: case 0xAD: case 0x22:
                     return bytes;
                 default:
-                    return info.IsUnicode || info.Type == 0xF1 ? Encoding.Unicode.GetString(bytes) : Latin1.GetString(bytes);
+                    return info.IsUnicode || info.Type == 0xF1 ? Encoding.Unicode.GetString(bytes) : CodePage.GetString(bytes);
             }
         }
 
@@ -421,7 +422,7 @@ namespace SqlServerStandIn
             }
             if (!info.UShortLength && info.Type != 0xF1)
                 throw new StandInException(50000, "TDS type 0x" + info.Type.ToString("X2") + " can't be sent back by the stand-in.");
-            byte[] bytes = value == null ? null : value as byte[] ?? (info.IsUnicode ? Encoding.Unicode : Latin1).GetBytes(ToText(value));
+            byte[] bytes = value == null ? null : value as byte[] ?? (info.IsUnicode ? Encoding.Unicode : CodePage).GetBytes(ToText(value));
             if (info.IsPlp)
             {
                 if (bytes == null) { writer.Write(ulong.MaxValue); return; }

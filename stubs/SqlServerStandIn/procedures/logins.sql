@@ -142,11 +142,11 @@ CREATE PROCEDURE spgetArninfo AS
 SELECT ARNID, ARNCode, ARNName FROM ARNMast ORDER BY ARNCode;
 GO
 -- Rows @FromPage to @TillPage (by row number) of one ARN's brokerage in one fund category. The
--- sort text is not SQL the stand-in runs; rows go in brokerage id order.
-CREATE PROCEDURE spGetBrokarageDetail @FromPage, @TillPage, @ARNID, @FundCateID, @OrderByClaus AS
-SELECT BrokID, FundName, BrokRate FROM (
-    SELECT BrokID, FundName, BrokRate, ROW_NUMBER() OVER (ORDER BY BrokID) AS RowNo FROM BrokDeta WHERE ARNID = @ARNID AND FundCateID = @FundCateID)
-WHERE RowNo BETWEEN @FromPage AND @TillPage ORDER BY RowNo;
+-- caller's sort text orders the numbers (brokerage id when empty), in the SELECT the procedure builds.
+CREATE PROCEDURE spGetBrokarageDetail @FromPage, @TillPage, @ARNID, @FundCateID, @OrderByClaus = NULL AS
+EXEC ('SELECT BrokID, FundName, BrokRate FROM (SELECT BrokID, FundName, BrokRate, ROW_NUMBER() OVER (ORDER BY '
+    || COALESCE(NULLIF(TRIM(@OrderByClaus), ''), 'BrokID') || ') AS RowNo FROM BrokDeta WHERE ARNID = @ARNID AND FundCateID = @FundCateID)'
+    || ' WHERE RowNo BETWEEN @FromPage AND @TillPage ORDER BY RowNo');
 GO
 CREATE PROCEDURE spServiceTypeMFDetail @ReqID AS
 SELECT RequID, ServType, FoliNo FROM ServRequMF WHERE RequID = @ReqID;

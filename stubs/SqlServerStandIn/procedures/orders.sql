@@ -94,11 +94,13 @@ CREATE PROCEDURE spBSEOrderGet @GroupID, @MembID, @Status, @Type = NULL AS
 SELECT * FROM PurchaseLines WHERE GrouID = @GroupID AND MembID = @MembID AND ClieOrderStatus = @Status AND (@Type IS NULL OR PurchaseType = @Type)
 ORDER BY OrderID, OrderDetaID;
 GO
--- The lines of a group's orders numbered from 1, those from fromPage to tillPage. The filter and
--- order-by texts are SQL Server text the stand-in does not run.
-CREATE PROCEDURE spGetBSEOrderByInvestor @GrouID, @fromPage, @tillPage, @FilertCondition, @Orderbyclause AS
-SELECT * FROM (SELECT ROW_NUMBER() OVER (ORDER BY OrderID, OrderDetaID) AS RowNo, * FROM PurchaseLines WHERE GrouID = @GrouID)
-WHERE RowNo BETWEEN @fromPage AND @tillPage ORDER BY RowNo;
+-- The lines of a group's orders numbered from 1, those from fromPage to tillPage. The caller's
+-- filter text (" AND ...") joins the WHERE and its order-by text orders the numbers (order and
+-- line ids when empty), in the SELECT that the procedure builds.
+CREATE PROCEDURE spGetBSEOrderByInvestor @GrouID, @fromPage, @tillPage, @FilertCondition = NULL, @Orderbyclause = NULL AS
+EXEC ('SELECT * FROM (SELECT ROW_NUMBER() OVER (ORDER BY ' || COALESCE(NULLIF(TRIM(@Orderbyclause), ''), 'OrderID, OrderDetaID')
+    || ') AS RowNo, * FROM PurchaseLines WHERE GrouID = @GrouID' || COALESCE(@FilertCondition, '')
+    || ') WHERE RowNo BETWEEN @fromPage AND @tillPage ORDER BY RowNo');
 GO
 CREATE PROCEDURE spGetBSEOrderStatus @ClientOrderNo AS
 SELECT ClieOrderID, OrderDetaID, ClieOrderStatus, BSEStatus, BSEOrderID, BSERemark, OrderStatus, PaymentStatus FROM PurchaseLines
