@@ -639,7 +639,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 mParam[1].Value = regType;
                 mParam[1].Direction = ParameterDirection.Input;
 
-                string mStrSql = "EXEC " + dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spGetMandateList @BSEClieCode = @BSEClieCode, @RegType = @regType";
+                string mStrSql = "EXEC " + dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spGetMandateList @BSEClieCode, @regType";
                 DataTable dt = dataLibrary.ExecuteDataset(CommandType.Text, mStrSql, mParam).Tables[0];
                 return dt;
             }

@@ -99,6 +99,9 @@ namespace BackEnd.Tests
             Assert.Equal(new object[] { "223", 5000m }, StandIn.Sql("SELECT AccNo, MandAmou FROM BSECustMand WHERE MandRegiID = @p0", second).Rows[0].ItemArray);
             Assert.Equal(new[] { first, second }, Ids(StandIn.Sql("SELECT MandRegiID FROM BSECustMand ORDER BY MandRegiID")));
             Assert.Equal(2, Convert.ToInt32(StandIn.Sql("SELECT COUNT(*) FROM BSECustMandDocu WHERE MandRegiID = @p0", second).Rows[0][0]));
+            // An id no mandate has saves nothing and gives none back, so no document is filed under it.
+            Assert.Equal(0, dal.SaveMandateRegistration(MandateForm(9999, "C702", 702, "224", 1), documents));
+            Assert.Empty(StandIn.Sql("SELECT MandDocuID FROM BSECustMandDocu WHERE MandRegiID = @p0", 9999).Rows.Cast<DataRow>());
         }
 
         /// <summary>The BSE mandate report, one row a mandate, as the back office reads it in.</summary>
@@ -208,6 +211,8 @@ namespace BackEnd.Tests
             StandIn.Sql("INSERT INTO PurchaseOrder (OrderID, ClieOrderID, CustRegiID) VALUES (@p0, @p1, @p2), (@p3, @p4, @p5)", 741, "741", 741, 742, "742", 742);
             StandIn.Sql("INSERT INTO PurchaseDetails (OrderID, SchemeCode, AmountInvested) VALUES (@p0, @p1, @p2), (@p3, @p4, @p5), (@p6, @p7, @p8)",
                 741, "S1", 1000, 741, "S2", 2000, 742, "S3", 3000);
+            OrderTests.Customer(741, "C741", 741, 74);
+            Assert.Empty(dal.GetPurchaseDetailsForMandate(742, "741", "Mandate").Tables[0].Rows.Cast<DataRow>());
             DataTable lines = dal.GetPurchaseDetailsForMandate(741, "741", "Mandate").Tables[0];
             Assert.Equal(new[] { "S1", "S2" }, lines.Rows.Cast<DataRow>().Select(r => (string)r["SCHEME_CODE"]));
             Assert.Equal(3000m, lines.Rows.Cast<DataRow>().Sum(r => (decimal)r["AmountInvested"]));

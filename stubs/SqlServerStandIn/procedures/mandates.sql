@@ -2,8 +2,8 @@
 -- One row per BSE mandate of a client: saved from the mandate form (SaveMandateRegistration) or
 -- from the BSE mandate report (SaveBSEMandate, matched on the BSE mandate ID BSEMandRefNo).
 -- Clients are BSECustRegi (registration.sql); the NSE ACH mandates that spDeleteNSEMandate deletes
--- are NSE_ACHCustMandate (nse.sql); the purchase orders are PurchaseOrder and PurchaseDetails
--- (orders.sql).
+-- are NSE_ACHCustMandate (nse.sql); the purchase orders are PurchaseOrder and PurchaseDetails,
+-- read through PurchaseLines (orders.sql).
 -- A mandate is pending (spGetBSEPendingMandateData) until it has its BSE mandate ID, then waits for
 -- the bank (MandateStatus) until the report brings its UMRN. Status is the status BSE gives;
 -- DocuUploaded is set when the signed form is uploaded, DocuStatus when it has gone to BSE.
@@ -18,6 +18,8 @@ CREATE TABLE BSECustMandDocu (MandDocuID INTEGER PRIMARY KEY, MandRegiID INT);
 -- The IFSC master (VMGSys): bank and branch of an IFSC, and whether the bank takes mandates.
 CREATE TABLE IFSCMast (IFSC VARCHAR(11) PRIMARY KEY, BankName VARCHAR(100), BankBranch VARCHAR(100), MicrCode VARCHAR(9), IsMandate BIT);
 GO
+-- @MandRegiID 0 saves a new mandate and gives back its id; another id saves over that mandate
+-- and gives it back, or gives back none when no mandate has it.
 CREATE PROCEDURE spSaveBSECustMandate @MandRegiID = NULL OUTPUT, @BSEClieCode, @MandAmou, @IFAID, @BankName, @BankIFSC, @AmouInword, @Phone,
     @AccNo, @MicrCode, @AccountType, @EmailID, @CashCredLimit, @MandateType, @PeriodFrom, @PeriodTo, @MembId, @BankBranch, @HoldPatt,
     @regType, @IsOffline, @BSEMandRefNo, @LogiDetaID, @SponserBankCode, @UtilityCode AS
@@ -34,7 +36,7 @@ SELECT @BSEClieCode, @MandAmou, @IFAID, @BankName, @BankIFSC, @AmouInword, @Phon
     @CashCredLimit, @MandateType, @PeriodFrom, @PeriodTo, @MembId, @BankBranch, @HoldPatt, @regType, @IsOffline, @BSEMandRefNo,
     @LogiDetaID, @SponserBankCode, @UtilityCode
 WHERE @MandRegiID = 0;
-SET @MandRegiID = CASE WHEN @MandRegiID = 0 THEN last_insert_rowid() ELSE @MandRegiID END;
+SET @MandRegiID = CASE WHEN @MandRegiID = 0 THEN last_insert_rowid() ELSE (SELECT MandRegiID FROM BSECustMand WHERE MandRegiID = @MandRegiID) END;
 GO
 CREATE PROCEDURE spSaveCustMandDocu @MandRegiID AS
 INSERT INTO BSECustMandDocu (MandRegiID) VALUES (@MandRegiID);
@@ -94,10 +96,11 @@ GO
 CREATE PROCEDURE spCheckDuplicateMandateID @MandateID AS
 SELECT COUNT(*) FROM BSECustMand WHERE BSEMandRefNo = @MandateID;
 GO
-CREATE PROCEDURE spGetMandateList @MembID = NULL, @RegType = NULL, @ECRWealth = 0, @BSEClieCode = NULL AS
+-- The first argument is the member id or, from GetMandateList by client code, the client's BSE
+-- code; then the registration type and the ECR flag.
+CREATE PROCEDURE spGetMandateList @MembID = NULL, @RegType = NULL, @ECRWealth = 0 AS
 SELECT MandRegiID, BSEClieCode, MembID, RegType, BSEMandRefNo, UMRNNo, MandAmou, BankName, AccNo, Status FROM BSECustMand
-WHERE (@MembID IS NULL OR MembID = @MembID) AND (@RegType IS NULL OR RegType = @RegType)
-    AND (@BSEClieCode IS NULL OR BSEClieCode = @BSEClieCode) ORDER BY MandRegiID;
+WHERE (@MembID IS NULL OR MembID = @MembID OR BSEClieCode = @MembID) AND (@RegType IS NULL OR RegType = @RegType) ORDER BY MandRegiID;
 GO
 CREATE PROCEDURE spGetMandateListMyWealth @MembID, @RegType, @EcrWealth = 0, @HoldID = NULL, @BSEClieCode = NULL AS
 SELECT MandRegiID, BSEClieCode, MembID, RegType, HoldPatt, BSEMandRefNo, UMRNNo, MandAmou, BankName, AccNo, Status FROM BSECustMand
@@ -125,7 +128,7 @@ GO
 CREATE PROCEDURE spDeleteNSEMandate @MandRegiId AS
 DELETE FROM NSE_ACHCustMandate WHERE MandRegiID = @MandRegiId;
 GO
--- The order lines of a customer, to be paid through a mandate.
+-- The order lines of a member's customer, to be paid through a mandate.
 CREATE PROCEDURE GetPurchaseDetailsMandate @CustRegiId, @MembiD, @CallFrom AS
-SELECT o.OrderID, o.ClieOrderID, d.OrderDetaID, o.CustRegiID, d.SchemeCode AS SCHEME_CODE, d.AmountInvested FROM PurchaseOrder o
-JOIN PurchaseDetails d ON d.OrderID = o.OrderID WHERE o.CustRegiID = @CustRegiId ORDER BY o.OrderID, d.OrderDetaID;
+SELECT OrderID, ClieOrderID, OrderDetaID, CustRegiID, SCHEME_CODE, AmountInvested FROM PurchaseLines
+WHERE CustRegiID = @CustRegiId AND MembID = @MembiD ORDER BY OrderID, OrderDetaID;
