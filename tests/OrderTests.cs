@@ -58,6 +58,11 @@ namespace BackEnd.Tests
             Assert.Equal(new[] { "HDG-GR", "AXV-GR" }, lines.Rows.Cast<DataRow>().Select(r => (string)r["SCHEME_CODE"]));
             Assert.Equal(new[] { 1000m, 2500m }, lines.Rows.Cast<DataRow>().Select(r => (decimal)r["AmountInvested"]));
             Assert.Equal(2, dal.GetPurchaseDetails(StandIn.Parameters("MembID", 80, "GroupID", 8, "CustRegiId", "801", "CallFrom", "Web")).Tables[0].Rows.Count);
+            // Another member's (or group's) read gets none of this customer's lines.
+            Assert.Empty(dal.GetPurchaseDetails(91, "801", "Web").Tables[0].Rows.Cast<DataRow>());
+            Assert.Empty(dal.GetPurchaseDetails(StandIn.Parameters("MembID", 80, "GroupID", 9, "CustRegiId", "801", "CallFrom", "Web")).Tables[0].Rows.Cast<DataRow>());
+            Assert.Empty(dal.GetPurchaseDetailsWmpro(StandIn.Parameters("MembID", 91, "GroupID", 8, "CustRegiId", "801", "CallFrom", "Web", "ClieCode", "C801")).Tables[0].Rows.Cast<DataRow>());
+            Assert.Empty(dal.GetPurchaseDetailsHistory(91, "801", 0).Tables[0].Rows.Cast<DataRow>());
             Assert.Equal(2, dal.GetPurchaseDetailsWmpro(StandIn.Parameters("MembID", 80, "GroupID", 8, "CustRegiId", "801", "CallFrom", "Web", "ClieCode", "C801")).Tables[0].Rows.Count);
             Assert.Empty(dal.GetPurchaseDetailsWmpro(StandIn.Parameters("MembID", 80, "GroupID", 8, "CustRegiId", "801", "CallFrom", "Web", "ClieCode", "C999")).Tables[0].Rows.Cast<DataRow>());
             Assert.Equal(2, dal.GetPurchaseDetailsByOrderID(orderID.ToString()).Tables[0].Rows.Count);
@@ -341,6 +346,7 @@ namespace BackEnd.Tests
             Assert.Empty(dal.GetBSESchemeCode("HDFC Growth", 100m).Rows.Cast<DataRow>());
             Assert.Equal("HDG-RD", dal.GetSchemeCodeForRedem("R", "HDFC_MF", "11", "10").Rows.Cast<DataRow>().Single()["SCHEME_CODE"]);
             Assert.Equal("HDG-GR", dal.GetSchemeCodeForRedem("P", "HDFC_MF", "011", "1500.75", true).Rows.Cast<DataRow>().Single()["SCHEME_CODE"]);
+            Assert.Equal("HDG-L1", dal.GetSchemeCodeForRedem("P", "HDFC_MF", "11", "250000").Rows.Cast<DataRow>().Single()["SCHEME_CODE"]);
             Assert.Equal("HDG-SW", dal.GetSwitchShcemeCode("SWITCH", "HDFC_MF", "0011", "2500").Rows.Cast<DataRow>().Single()["SCHEME_CODE"]);
             Assert.Empty(dal.GetSwitchShcemeCode("SWITCH", "HDFC_MF", "11", "999").Rows.Cast<DataRow>());
             Assert.Equal(41, dal.GetUniqNo("Tata's Tax Saver", "TATA_MF"));
@@ -395,6 +401,7 @@ namespace BackEnd.Tests
             DataRow sip = dal.GetSipFundDetails(21, 11).Rows.Cast<DataRow>().Single();
             Assert.Equal("1,5,10", sip["SIPDates"]);
             Assert.Equal(6, sip["MinInstallments"]);
+            Assert.Empty(dal.GetSipFundDetails(22, 11).Rows.Cast<DataRow>());
             Assert.Equal(2, dal.GetSipdays(1).Tables[0].Rows.Count);
             Assert.Equal(new[] { "1" }, dal.GetSipdays(1, 21, "QUARTERLY").Tables[0].Rows.Cast<DataRow>().Select(r => (string)r["SIPDates"]));
             Assert.Empty(dal.GetSipdays(1, 22).Tables[0].Rows.Cast<DataRow>());

@@ -6,9 +6,11 @@
 CREATE TABLE BSESchemeMast (SchemeID INTEGER PRIMARY KEY, SCHEME_CODE VARCHAR(50), SchemeName VARCHAR(500), TranType VARCHAR(10), AMCCode VARCHAR(100), UNIQUE_NO INT, MinAmount DECIMAL(18,2),
     MaxAmount DECIMAL(18,2), FundID INT, ISIN VARCHAR(20), RTASchemeCode VARCHAR(100), DiviReinvFlag VARCHAR(5));
 GO
+-- The schemes of that type and unique number whose amount range holds the amount.
 CREATE PROCEDURE spGetBSESchemeDetails @Type, @BSEAMCCode, @UniqueNo, @Amount, @ConsiderPrevDayNav = 0 AS
 SELECT SCHEME_CODE, SchemeName, UNIQUE_NO, MinAmount FROM BSESchemeMast
 WHERE TranType = @Type AND AMCCode = @BSEAMCCode AND UNIQUE_NO = CAST(@UniqueNo AS INTEGER) AND MinAmount <= CAST(@Amount AS REAL)
+    AND (MaxAmount IS NULL OR CAST(@Amount AS REAL) <= MaxAmount)
 ORDER BY SchemeID;
 GO
 CREATE PROCEDURE SpGetBSEFundUniqID @SchemeName, @AMCCode AS
@@ -56,18 +58,22 @@ VALUES (@OrderID, @CustRegiID, @CreaBy, @ModiBy, @AMCID, @FundID, @DiviOptionID,
     @PurchaseType, @Units, @OldSchemeName, @AllRedeem, @UniqNo, @SaleChanID, @DistID, @EditedSubBrokCode, @EditedSubBrokARN, @PrevDayNav);
 SET @ClieOrderId = (SELECT ClieOrderID FROM PurchaseOrder WHERE OrderID = @OrderID);
 GO
+-- The lines of a member's customer; GroupID, when given, is the customer's group.
 CREATE PROCEDURE GetPurchaseDetails @CustRegiId, @MembiD, @CallFrom, @GroupID = NULL AS
-SELECT * FROM PurchaseLines WHERE CustRegiID = @CustRegiId ORDER BY OrderID, OrderDetaID;
+SELECT * FROM PurchaseLines WHERE CustRegiID = @CustRegiId AND MembID = @MembiD AND (@GroupID IS NULL OR GrouID = @GroupID)
+ORDER BY OrderID, OrderDetaID;
 GO
 CREATE PROCEDURE GetPurchaseDetailsWmpro @CustRegiId, @MembiD, @CallFrom, @GroupID, @ClieCode AS
-SELECT * FROM PurchaseLines WHERE CustRegiID = @CustRegiId AND ClieCode = @ClieCode ORDER BY OrderID, OrderDetaID;
+SELECT * FROM PurchaseLines WHERE CustRegiID = @CustRegiId AND MembID = @MembiD AND GrouID = @GroupID AND ClieCode = @ClieCode
+ORDER BY OrderID, OrderDetaID;
 GO
 CREATE PROCEDURE GetPurchaseDetailsByOrderID @OrderID AS
 SELECT * FROM PurchaseLines WHERE OrderID = @OrderID ORDER BY OrderDetaID;
 GO
--- OrderId 0 gives every order of the customer.
+-- OrderId 0 gives every order of the member's customer.
 CREATE PROCEDURE GetPurchaseDetailsHistory @CustRegiID, @MembiD, @OrderId AS
-SELECT * FROM PurchaseLines WHERE CustRegiID = @CustRegiID AND (@OrderId = 0 OR OrderID = @OrderId) ORDER BY OrderID, OrderDetaID;
+SELECT * FROM PurchaseLines WHERE CustRegiID = @CustRegiID AND MembID = @MembiD AND (@OrderId = 0 OR OrderID = @OrderId)
+ORDER BY OrderID, OrderDetaID;
 GO
 -- A page (from 1) of the orders of a member's customers; an empty date is no bound.
 CREATE PROCEDURE GetPurchaseOrderList @MembID, @StartPage, @PageSize, @FromDate, @Todate AS
@@ -221,7 +227,8 @@ SELECT MinAmount FROM BSESIPMast WHERE PlanType = 'STP' AND UNIQUE_NO = @Unique_
 GO
 CREATE PROCEDURE spGetSipFundDetails @Unique_No, @Frequency, @FundID AS
 SELECT SCHEME_CODE, UNIQUE_NO, Frequency, SIPDates, MinAmount, MaxAmount, MinInstallments FROM BSESIPMast
-WHERE PlanType = 'SIP' AND UNIQUE_NO = @Unique_No AND Frequency = @Frequency;
+WHERE PlanType = 'SIP' AND UNIQUE_NO = @Unique_No AND Frequency = @Frequency
+    AND UNIQUE_NO IN (SELECT UNIQUE_NO FROM BSESchemeMast WHERE FundID = @FundID);
 GO
 -- fundid 0 and an empty Frequency are no filter.
 CREATE PROCEDURE spGetSipDays @AmcId, @fundid, @Frequency AS
