@@ -50,6 +50,13 @@ namespace BackEnd.Tests
             Assert.Equal(3500m, Convert.ToDecimal(dal.GetLedgerAmountByCustRegiID(71).Rows[0]["LedgerAmount"]));
             Assert.True(dal.ValidateMFIOrder(StandIn.Parameters("CustRegiID", "71", "PurchaseAmount", 3500m)));
             Assert.False(dal.ValidateMFIOrder(StandIn.Parameters("CustRegiID", "72", "PurchaseAmount", 3500m)));
+            // A new upload replaces the client's opening balance: 8000.50, then 12000, with a 1500 credit is 13500.00.
+            dal.SaveClientLimitUploadFile(StandIn.Table(columns, new object[] { "C072", 8000.50m }), ref output);
+            dal.SaveClientLimitUploadFile(StandIn.Table(columns, new object[] { "C072", 12000m }), ref output);
+            dal.SaveClieLedgEntry(StandIn.Parameters("TranType", 2, "TranAmou", 1500m, "IsCredit", true, "Remarks", "Receipt", "RefeID", "R2",
+                "CustRegiID", 72, "IsOrderPlaced", 0, "IsSuccess", 1));
+            Assert.Equal(13500.00m, Convert.ToDecimal(dal.GetLedgerAmountByCustRegiID(72).Rows[0]["LedgerAmount"]));
+            Assert.False(dal.ValidateMFIOrder(StandIn.Parameters("CustRegiID", "72", "PurchaseAmount", 20000m)));
 
             Assert.True(dal.DeleteClientUploadLimitData(ledgID));
             Assert.Empty(dal.GetDetailsData(StandIn.Parameters("LedgID", ledgID)).Rows.Cast<DataRow>());

@@ -17,9 +17,14 @@ GO
 CREATE PROCEDURE spClieBODStru_Delete @StruID AS
 DELETE FROM ClieBODStru WHERE StruID = @StruID;
 GO
+-- One master row a client code: a new upload replaces that client's row.
 CREATE PROCEDURE spClieLedgMast_Save @ClieCode, @OpenBal, @Credits, @Debits, @ClosBal, @UnMappedClientCount = NULL OUTPUT AS
+UPDATE ClieLedgMast SET CustRegiID = (SELECT MAX(CustRegiID) FROM BSECustRegi WHERE ClieCode = @ClieCode), OpenBal = @OpenBal, Credits = @Credits,
+    Debits = @Debits, ClosBal = @ClosBal
+WHERE ClieCode = @ClieCode;
 INSERT INTO ClieLedgMast (ClieCode, CustRegiID, OpenBal, Credits, Debits, ClosBal)
-VALUES (@ClieCode, (SELECT MAX(CustRegiID) FROM BSECustRegi WHERE ClieCode = @ClieCode), @OpenBal, @Credits, @Debits, @ClosBal);
+SELECT @ClieCode, (SELECT MAX(CustRegiID) FROM BSECustRegi WHERE ClieCode = @ClieCode), @OpenBal, @Credits, @Debits, @ClosBal
+WHERE NOT EXISTS (SELECT 1 FROM ClieLedgMast WHERE ClieCode = @ClieCode);
 SET @UnMappedClientCount = (SELECT COUNT(*) FROM ClieLedgMast WHERE CustRegiID IS NULL);
 GO
 CREATE PROCEDURE spGetClieLedgMastByID @LedgID AS
