@@ -214,6 +214,9 @@ namespace BackEnd.Tests
             Assert.True(dal.UpdateNSECustomerOrderConfirmation(orderID, 1));
             int lineID = Convert.ToInt32(StandIn.Sql("SELECT OrderDetaID FROM NSE_OrderDeta WHERE SCHEME_CODE = @p0 AND NSEOrderID = @p1", "GF", orderID).Rows[0][0]);
             dal.UpdateNSEOrderStatus(orderID, "5015000001", "Placed", "R-9", "ok", "T-9", lineID.ToString(), "https://pay/9");
+            // The second line's answer brings no link; the order keeps the first one's.
+            string secondLineID = StandIn.Sql("SELECT OrderDetaID FROM NSE_OrderDeta WHERE SCHEME_CODE = @p0 AND NSEOrderID = @p1", "LQ", orderID).Rows[0][0].ToString();
+            dal.UpdateNSEOrderStatus(orderID, "5015000001", "Pending", null, "wait", null, secondLineID, null);
             Assert.True(dal.UpdateNSEPaymentInfo(int.Parse(orderID), lineID, "PAY-9"));
 
             DataRow master = dal.GetNSEPurchaseMasterRow(1501, orderID, 1).Tables[0].Rows[0];

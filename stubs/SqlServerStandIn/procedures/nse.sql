@@ -167,12 +167,13 @@ SELECT * FROM NSE_OrderMast
 WHERE NSEOrderID = @NSERefID AND NSEIIN IN (SELECT NSEIIN FROM NSE_CustRegi WHERE MembID = @MembID);
 GO
 -- NSE's answer to a placed order line: its reference, status, remark and transaction; the
--- payment link goes on the order. What an answer may lack (a null string) is optional.
+-- payment link goes on the order, which keeps its link when none is sent. What an answer may lack
+-- (a null string) is optional.
 CREATE PROCEDURE spUpdateNSEOrderStatus @NSEIIN = NULL, @NSEREFID = NULL, @NSEStatus, @NSEOrderID, @nseTranID = NULL,
     @NSERemark = NULL, @NSEOrderDetailID, @paymentURL = NULL, @Isotp, @FromOTP AS
 UPDATE NSE_OrderDeta SET NSEOrdeRefID = @NSEREFID, Status = @NSEStatus, Remark = @NSERemark, NSETranID = @nseTranID
 WHERE NSEOrderID = @NSEOrderID AND OrderDetaID = @NSEOrderDetailID;
-UPDATE NSE_OrderMast SET PaymentURL = @paymentURL WHERE NSEOrderID = @NSEOrderID;
+UPDATE NSE_OrderMast SET PaymentURL = COALESCE(@paymentURL, PaymentURL) WHERE NSEOrderID = @NSEOrderID;
 GO
 -- The status file: NSE's order number and status for every line of the order.
 CREATE PROCEDURE spNSEOrderUpdateStatus @NSEOrderID, @NSEOrderNo, @Status, @IsStatusUpdated AS
