@@ -118,12 +118,13 @@ namespace BackEnd.Tests
         [Fact]
         public void ARegistrationIsSavedWithItsDocumentsReadAndDeleted()
         {
-            StandIn.Sql("DELETE FROM BSECustRegi; DELETE FROM BSECustRegiDocu; DELETE FROM MembBankDeta");
+            StandIn.Sql("DELETE FROM BSECustRegi; DELETE FROM BSECustRegiDocu; DELETE FROM MembBankDeta; " +
+                "DELETE FROM WEGroupMember WHERE MembID = @p0; INSERT INTO WEGroupMember (MembID, GrouID) VALUES (@p0, @p1)", 601, 60);
             IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
 
             string saved = dal.SaveRegistration(Rows(Registration, Row("CustRegi", 0, "MembId", "601", "IFAID", 1, "BSEClieCode", "R601",
                 "HoldID", "SI", "TaxStatus", "01", "Clieapplname1", "Asha Rao", "Clieapplname2", "", "CliePAN", "ABCDE1234F",
-                "BankName", "SBI", "AccNo", "6011", "NEFTCode", "SBIN0000601", "ClieAppl1Sign", "sign-1")),
+                "BankName", "SBI", "AccNo", "6011", "NEFTCode", "SBIN0000601", "ClieAppl1Sign", "sign-1", "ClieDOB", "15/08/1980", "ClienCity", "Chennai")),
                 Documents(Row("id", 0, "Filename", "pan.jpg", "CustType", "1", "DocType", "P", "Status", "Pending"),
                     Row("id", 0, "Filename", "cheque.jpg", "CustType", "1", "DocType", "C", "Status", "Uploded")));
 
@@ -133,6 +134,7 @@ namespace BackEnd.Tests
             Assert.Equal("R601", customer["ClieCode"]);
             Assert.Equal(601, Convert.ToInt32(customer["MembID"]));
             Assert.Equal(DBNull.Value, customer["ClieApplName2"]);
+            Assert.Equal(new object[] { "Chennai", 60 }, new[] { customer["ClienCity"], customer["GrouID"] });
             Assert.Equal(new[] { "pan.jpg:0", "cheque.jpg:1" }, details.Tables[1].Rows.Cast<DataRow>().Select(r => r["CustDoc"] + ":" + r["Status"]));
             Assert.Equal("6011", StandIn.Sql("SELECT AccNo FROM MembBankDeta WHERE MembID = @p0", 601).Rows[0][0]);
 
@@ -142,7 +144,7 @@ namespace BackEnd.Tests
             Assert.Equal("cheque2.jpg:Re", dal.GetRegistredCustomerDetailsNew(regiID).Tables[1].Rows.Cast<DataRow>().Select(r => r["CustDoc"] + ":" + r["Status"]).Last());
 
             Assert.Equal(new[] { regiID }, dal.GetPendingBSERegistration().Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["CustRegiID"])));
-            Assert.Equal("ABCDE1234F", dal.GetBSEPendingRegistrationData(regiID, 1).Rows[0]["CliePAN"]);
+            Assert.Equal("15/08/1980", dal.GetBSEPendingRegistrationData(regiID, 1).Rows[0]["ClieDOB"]);
 
             Assert.True(dal.DeleteRegistredCustomerDetails(saved));
             Assert.Empty(dal.GetRegistredCustomerDetails(regiID).Tables[0].Rows.Cast<DataRow>());
@@ -191,8 +193,9 @@ namespace BackEnd.Tests
 
             // The customer's own id saves over the customer.
             Assert.Equal(regiID.ToString(), dal.SaveRegistration(Rows(Registration, Row("CustRegi", regiID, "MembId", "603", "IFAID", 1,
-                "BSEClieCode", "R603", "Email", "new@example.com")), null));
+                "BSEClieCode", "R603", "Email", "new@example.com", "PAN2", "PANPB6030B")), null));
             Assert.Equal("new@example.com", dal.GetRegistredCustomerDetails(regiID).Tables[0].Rows[0]["Email"]);
+            Assert.Equal("PANPB6030B", dal.GetRegistredCustomerDetails(regiID).Tables[0].Rows[0]["PAN2"]);
             Assert.Equal(1, Count("SELECT COUNT(*) FROM BSECustRegi"));
         }
 
