@@ -118,7 +118,7 @@ namespace BackEnd.Tests
         [Fact]
         public void ARegistrationIsSavedWithItsDocumentsReadAndDeleted()
         {
-            StandIn.Sql("DELETE FROM BSECustRegi; DELETE FROM BSECustRegiDocu; DELETE FROM MembBankDeta; " +
+            StandIn.Sql("DELETE FROM BSECustRegi; DELETE FROM BSECustRegiDocu; DELETE FROM MembBankDeta; DELETE FROM BSECustLogiDetaMap; " +
                 "DELETE FROM WEGroupMember WHERE MembID = @p0; INSERT INTO WEGroupMember (MembID, GrouID) VALUES (@p0, @p1)", 601, 60);
             IOnlineTransactionDAL dal = new OnlineTransaction(dataLib);
 
@@ -144,7 +144,9 @@ namespace BackEnd.Tests
             Assert.Equal("cheque2.jpg:Re", dal.GetRegistredCustomerDetailsNew(regiID).Tables[1].Rows.Cast<DataRow>().Select(r => r["CustDoc"] + ":" + r["Status"]).Last());
 
             Assert.Equal(new[] { regiID }, dal.GetPendingBSERegistration().Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["CustRegiID"])));
+            Assert.True(dal.SaveBSECustLogiDetaMap(regiID, 1, 5, "", null));
             Assert.Equal("15/08/1980", dal.GetBSEPendingRegistrationData(regiID, 1).Rows[0]["ClieDOB"]);
+            Assert.Empty(dal.GetBSEPendingRegistrationData(regiID, 999).Rows.Cast<DataRow>());
 
             Assert.True(dal.DeleteRegistredCustomerDetails(saved));
             Assert.Empty(dal.GetRegistredCustomerDetails(regiID).Tables[0].Rows.Cast<DataRow>());
@@ -169,6 +171,7 @@ namespace BackEnd.Tests
             Assert.Equal("JO", customer["HoldID"]);
             Assert.Equal("6021", StandIn.Sql("SELECT AccNo FROM MembBankDeta WHERE MembID = @p0", 602).Rows[0][0]);
 
+            Assert.True(dal.SaveBSECustLogiDetaMap(regiID, 1, 5, "", null));
             Assert.Equal(regiID, Convert.ToInt32(dal.GetBSEPendingRegistrationDataNew(regiID, 1).Rows[0]["CustRegiID"]));
             Assert.Equal("R602", dal.GetBSEPendingRegistrationDataUsingMembID(602).Rows[0]["ClieCode"]);
             dal.UpdateBSECustRegiStatus("R602", "1");

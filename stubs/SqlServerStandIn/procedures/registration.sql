@@ -281,12 +281,15 @@ GO
 CREATE PROCEDURE spGetBSERegistrationPendingData AS
 SELECT CustRegiID, ClieCode, MembID, ClieApplName1, CliePAN FROM BSECustRegi WHERE IFNULL(RegiStat, 0) = 0 ORDER BY CustRegiID;
 GO
--- The data BSE registers a pending customer with; the login it goes through is the caller's.
+-- The data BSE registers a pending customer with, when the customer is mapped to the login
+-- (BSECustLogiDetaMap) it goes through.
 CREATE PROCEDURE spGetBSECustDataForService @CustRegiID, @LogiDetaID AS
-SELECT * FROM BSECustRegi WHERE CustRegiID = @CustRegiID AND IFNULL(RegiStat, 0) = 0;
+SELECT * FROM BSECustRegi WHERE CustRegiID = @CustRegiID AND IFNULL(RegiStat, 0) = 0
+    AND CustRegiID IN (SELECT CustRegiID FROM BSECustLogiDetaMap WHERE LogiDetaID = @LogiDetaID);
 GO
 CREATE PROCEDURE spGetBSECustDataForServiceNew @CustRegiID, @LogiDetaID AS
-SELECT * FROM BSECustRegi WHERE CustRegiID = @CustRegiID AND IFNULL(RegiStat, 0) = 0;
+SELECT * FROM BSECustRegi WHERE CustRegiID = @CustRegiID AND IFNULL(RegiStat, 0) = 0
+    AND CustRegiID IN (SELECT CustRegiID FROM BSECustLogiDetaMap WHERE LogiDetaID = @LogiDetaID);
 GO
 CREATE PROCEDURE spGetBSECustDataForServiceUsingMembID @MembID AS
 SELECT CustRegiID, ClieCode, HoldID, TaxStatus, ClieApplName1, ClieApplName2, ClieApplName3, CliePAN, Email, Mobile, BankName, AccNo, NEFTCode
