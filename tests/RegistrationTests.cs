@@ -243,6 +243,8 @@ namespace BackEnd.Tests
             Assert.True(dal.CheckDuplicateBSEClientCode("R612"));
             Assert.False(dal.CheckDuplicateBSEClientCode("R613"));
 
+            // A second registration with the same holding still counts as one match.
+            StandIn.Sql("INSERT INTO BSECustRegi (ClieCode, MembID, HoldID, TaxStatus, ClieApplName2) VALUES (@p0, @p1, @p2, @p3, @p4)", "R614", 611, "JO", "01", "Sita");
             Assert.True(dal.CheckDuplicateHoldingPattern("JO", "01", 611, "Sita", null));
             Assert.True(dal.CheckDuplicateHoldingPattern("SI", "01", 611, "", ""));
             Assert.False(dal.CheckDuplicateHoldingPattern("JO", "01", 611, "Gita", null));

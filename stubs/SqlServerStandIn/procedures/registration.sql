@@ -317,9 +317,9 @@ GO
 CREATE PROCEDURE spCheckDuplicateBSEClientCode @BSEClieCode AS
 SELECT COUNT(*) FROM BSECustRegi WHERE ClieCode = @BSEClieCode;
 GO
--- Registrations of the member with this holding, tax status and joint holders.
+-- 1 when the member has a registration with this holding, tax status and joint holders, else 0.
 CREATE PROCEDURE spCheckDuplicateHoldingPattern @HoldID, @TaxStatus, @MembID, @ClieApplName2 = NULL, @ClieApplName3 = NULL, @Exist = NULL OUTPUT AS
-SET @Exist = (SELECT COUNT(*) FROM BSECustRegi WHERE MembID = @MembID AND HoldID = @HoldID AND TaxStatus = @TaxStatus
+SET @Exist = EXISTS (SELECT 1 FROM BSECustRegi WHERE MembID = @MembID AND HoldID = @HoldID AND TaxStatus = @TaxStatus
     AND IFNULL(ClieApplName2, '') = IFNULL(@ClieApplName2, '') AND IFNULL(ClieApplName3, '') = IFNULL(@ClieApplName3, ''));
 GO
 -- BSE client save, as registration: @CustRegi 0 saves a new customer, another id saves over it,
