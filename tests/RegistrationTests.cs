@@ -354,6 +354,8 @@ namespace BackEnd.Tests
             DataRow member = StandIn.Sql("SELECT GrouID, MembName, ShortName FROM WEGroupMember WHERE MembID = @p0", membID).Rows[0];
             Assert.Equal(new object[] { grouID, "Imran Khan HUF", "IMRAN" }, member.ItemArray);
             Assert.Equal("IMR002", dal.GetNewGroupCode("Imran"));
+            StandIn.Sql("INSERT INTO WEGroup (GrouCode) VALUES (@p0)", "IMR005");
+            Assert.Equal("IMR006", dal.GetNewGroupCode("Imran"));
         }
 
         [Fact]

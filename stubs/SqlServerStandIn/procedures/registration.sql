@@ -564,9 +564,11 @@ GO
 CREATE PROCEDURE spLookupGroup @searchStr AS
 SELECT GrouID AS LookUpID, GrouName FROM WEGroup WHERE GrouCode = @searchStr ORDER BY GrouID;
 GO
--- The next group code of a series: the series and the count of its codes plus one, as 'RAO003'.
+-- The next group code of a series: the series and one past the highest number of its codes, as
+-- 'RAO003'.
 CREATE PROCEDURE spNewGroupCodeGet @series, @GroupCode = NULL OUTPUT, @modeOfInput AS
-SET @GroupCode = UPPER(@series) || printf('%03d', (SELECT COUNT(*) FROM WEGroup WHERE GrouCode LIKE @series || '%') + 1);
+SET @GroupCode = UPPER(@series) || printf('%03d',
+    (SELECT IFNULL(MAX(CAST(substr(GrouCode, length(@series) + 1) AS INTEGER)), 0) FROM WEGroup WHERE GrouCode LIKE @series || '%') + 1);
 GO
 -- FATCA.
 CREATE PROCEDURE spSaveBSEFatcaDetails @MembId, @TaxStatID, @PlacOfBirt, @CounOfBirt, @CounOfTaxResi, @TaxRefID,
