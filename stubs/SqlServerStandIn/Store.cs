@@ -200,11 +200,7 @@ namespace SqlServerStandIn
                         throw new StandInException(201, "Procedure or function '" + procedure.Name + "' expects parameter '" + formal.Name + "', which was not supplied.");
                     variables.Set(formal.Name, formal.Default);
                 }
-                foreach (string statement in SplitTopLevel(procedure.Body, ';'))
-                {
-                    if (Mask(statement).Trim().Length > 0 && !RunStatement(statement, variables, reply, Tokens.DoneInProc))
-                        break;
-                }
+                RunStatements(procedure.Body, variables, reply, Tokens.DoneInProc);
                 for (int i = 0; arguments != null && i < arguments.Count; i++)
                 {
                     if (arguments[i].IsOutput)
@@ -243,6 +239,17 @@ namespace SqlServerStandIn
             }
         }
 
+        /// <summary>Runs the statements of a body in turn, up to a RETURN; false when one was reached.</summary>
+        private bool RunStatements(string body, Variables variables, Tokens reply, byte doneToken)
+        {
+            foreach (string statement in SplitTopLevel(body, ';'))
+            {
+                if (Mask(statement).Trim().Length > 0 && !RunStatement(statement, variables, reply, doneToken))
+                    return false;
+            }
+            return true;
+        }
+
         /// <summary>Runs one statement; false when it was RETURN.</summary>
         private bool RunStatement(string statement, Variables variables, Tokens reply, byte doneToken)
         {
@@ -261,14 +268,7 @@ namespace SqlServerStandIn
             }
             Match execText = ExecTextPattern.Match(statement);
             if (execText.Success)
-            {
-                foreach (string built in SplitTopLevel(TdsTypes.ToText(Evaluate(execText.Groups["expr"].Value, variables)) ?? "", ';'))
-                {
-                    if (Mask(built).Trim().Length > 0 && !RunStatement(built, variables, reply, doneToken))
-                        return false;
-                }
-                return true;
-            }
+                return RunStatements(TdsTypes.ToText(Evaluate(execText.Groups["expr"].Value, variables)), variables, reply, doneToken);
             try
             {
                 using (SqliteCommand command = Command(statement, variables))
