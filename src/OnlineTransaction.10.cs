@@ -35,12 +35,10 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                    parms[0].Value = Convert.ToInt64(xsipRegistration.Rows[0]["OrderID"].ToString());
                    parms[0].Direction = System.Data.ParameterDirection.InputOutput;
                    parms[1] = new SqlParameter("@CreaBy", System.Data.SqlDbType.Int, 2, "CreaBy");
-                   // Convert.ToInt16 throws for user ids outside -32768..32767, although the
-                   // parameter is declared as Int.
-                   parms[1].Value = Convert.ToInt16(xsipRegistration.Rows[0]["CreaBy"]);
+                   parms[1].Value = Convert.ToInt32(xsipRegistration.Rows[0]["CreaBy"]);
                    parms[1].Direction = System.Data.ParameterDirection.Input;
                    parms[2] = new SqlParameter("@ModiBy", System.Data.SqlDbType.Int, 2, "ModiBy");
-                   parms[2].Value = Convert.ToInt16(xsipRegistration.Rows[0]["ModiBy"]);
+                   parms[2].Value = Convert.ToInt32(xsipRegistration.Rows[0]["ModiBy"]);
                    parms[2].Direction = System.Data.ParameterDirection.Input;
                    parms[3] = new SqlParameter("@EUIN", System.Data.SqlDbType.VarChar, 100, "EUIN");
                    parms[3].Value = Convert.ToString(xsipRegistration.Rows[0]["EUIN"].ToString());

@@ -302,10 +302,10 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                     // 0 sent in means "create".
                     dbparam[0].Direction = ParameterDirection.InputOutput;
                     dbparam[1] = new SqlParameter("@CreaBy", SqlDbType.Int, 2, "CreaBy");
-                    dbparam[1].Value = Convert.ToInt16(PuchaseDetails.Rows[0]["CreaBy"]);
+                    dbparam[1].Value = Convert.ToInt32(PuchaseDetails.Rows[0]["CreaBy"]);
                     dbparam[1].Direction = ParameterDirection.Input;
                     dbparam[2] = new SqlParameter("@ModiBy", SqlDbType.Int, 2, "ModiBy");
-                    dbparam[2].Value = Convert.ToInt16(PuchaseDetails.Rows[0]["ModiBy"]);
+                    dbparam[2].Value = Convert.ToInt32(PuchaseDetails.Rows[0]["ModiBy"]);
                     dbparam[2].Direction = ParameterDirection.Input;
                     dbparam[3] = new SqlParameter("@CustRegiID", SqlDbType.BigInt, 30, "CustRegiID");
                     dbparam[3].Value = Convert.ToInt64(PuchaseDetails.Rows[0]["CustRegiID"].ToString());
@@ -386,10 +386,10 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                         dbparam[1].Value = Convert.ToInt64(row["CustRegiID"]);
                         dbparam[1].Direction = ParameterDirection.Input;
                         dbparam[2] = new SqlParameter("@CreaBy", SqlDbType.Int, 2, "CreaBy");
-                        dbparam[2].Value = Convert.ToInt16(row["CreaBy"]);
+                        dbparam[2].Value = Convert.ToInt32(row["CreaBy"]);
                         dbparam[2].Direction = ParameterDirection.Input;
                         dbparam[3] = new SqlParameter("@ModiBy", SqlDbType.Int, 2, "ModiBy");
-                        dbparam[3].Value = Convert.ToInt16(row["ModiBy"]);
+                        dbparam[3].Value = Convert.ToInt32(row["ModiBy"]);
                         dbparam[3].Direction = ParameterDirection.Input;
                         dbparam[4] = new SqlParameter("@OrderDetaID", SqlDbType.BigInt, 30, "OrderDetaID");
                         dbparam[4].Value = 0;

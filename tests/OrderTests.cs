@@ -17,7 +17,7 @@ namespace BackEnd.Tests
         internal static object[] Line(object orderID, int custRegiID, int purchaseType, int orderSource, string isDelete, string amc, int fundID,
             decimal amount, int uniqNo, string scheme, string schemeCode, object allRedeem = null)
         {
-            return new object[] { orderID, 7, 7, custRegiID, "E001", purchaseType, orderSource, "P", 3, isDelete, amc, fundID, "F" + fundID, 0, amount,
+            return new object[] { orderID, 40007, 40007, custRegiID, "E001", purchaseType, orderSource, "P", 3, isDelete, amc, fundID, "F" + fundID, 0, amount,
                 uniqNo, scheme, schemeCode, 0m, allRedeem };
         }
 

@@ -105,7 +105,7 @@ namespace BackEnd.Tests
         {
             StandIn.Sql("DELETE FROM BSEXSIPRegi; DELETE FROM BSESIPOrder");
             DataTable rows = StandIn.Table(IsipColumns,
-                new object[] { "0", "5", "6", "E002", "2", "1", "0", Amc, "Plan Equity Fund", "F-501", "700", "MONTHLY", "2025-01-15", "24", "True",
+                new object[] { "0", "40005", "40006", "E002", "2", "1", "0", Amc, "Plan Equity Fund", "F-501", "700", "MONTHLY", "2025-01-15", "24", "True",
                     "SB1", "M78", "isip", "902", "C902", Amc, "FV-501", "0", "501", "" },
                 new object[] { "0", "5", "6", "E002", "2", "1", "0", Amc, "Plan Debt Fund", "F-502", "1200", "MONTHLY", "2025-01-15", "24", "False",
                     "SB1", "M78", "isip", "902", "C902", Amc, "FV-502", "0", "502", "" });
@@ -113,7 +113,7 @@ namespace BackEnd.Tests
             string clientOrderID = dal.SaveISIPRegistration(rows);
 
             DataRow order = Single(StandIn.Sql("SELECT ClieOrderId, CreaBy, ModiBy, EUIN, RegiType, OrderSource FROM BSESIPOrder"));
-            Assert.Equal(new object[] { clientOrderID, 5, 6, "E002", 2, 1 }, order.ItemArray);
+            Assert.Equal(new object[] { clientOrderID, 40005, 40006, "E002", 2, 1 }, order.ItemArray);
             DataTable saved = dal.GetBSEISIPOrderDeta(clientOrderID);
             Assert.Equal(new[] { "PL-501-I", "PL-502-I" }, saved.Rows.Cast<DataRow>().Select(r => (string)r["SchemeCode"]));
             Assert.Equal(new[] { 700m, 1200m }, saved.Rows.Cast<DataRow>().Select(r => (decimal)r["SIPAmou"]));
