@@ -808,13 +808,13 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
 
             try
             {
-                if (Convert.ToString(parameters.Item("ChequeID").Value) != "")
+                if (parameters.Item("ChequeID") != null && Convert.ToString(parameters.Item("ChequeID").Value) != "")
                     ChequeID = Convert.ToInt32(parameters.Item("ChequeID").Value);
                 
-                if (Convert.ToString(parameters.Item("ChequeGroupID").Value) != "")
+                if (parameters.Item("ChequeGroupID") != null && Convert.ToString(parameters.Item("ChequeGroupID").Value) != "")
                     ChequeGroupID = Convert.ToString(parameters.Item("ChequeGroupID").Value);
                
-                if (Convert.ToString(parameters.Item("ChequeChallanID").Value) != "")
+                if (parameters.Item("ChequeChallanID") != null && Convert.ToString(parameters.Item("ChequeChallanID").Value) != "")
                     ChequeChallanID = Convert.ToInt32(parameters.Item("ChequeChallanID").Value);
                 BSEMembID = Convert.ToString(parameters.Item("BSEMembID").Value);
                 IFSCCode = Convert.ToString(parameters.Item("IFSCCode").Value);

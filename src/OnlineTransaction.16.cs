@@ -31,10 +31,10 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
             string[] sDepositChallanNo = null;
             try
             {
-                // An empty ChequeChallanID leaves the value at 0, which is sent to the procedure
-                // as is; any other non-numeric text makes Convert.ToInt32 throw a FormatException
-                // before anything is written.
-                if (Convert.ToString(parameters.Item("ChequeChallanID").Value) != "")
+                // An empty or missing ChequeChallanID leaves the value at 0, which is sent to the
+                // procedure as is; any other non-numeric text makes Convert.ToInt32 throw a
+                // FormatException before anything is written.
+                if (parameters.Item("ChequeChallanID") != null && Convert.ToString(parameters.Item("ChequeChallanID").Value) != "")
                     ChequeChallanID = Convert.ToInt32(parameters.Item("ChequeChallanID").Value);
                 BSEMembID = Convert.ToString(parameters.Item("BSEMembID").Value);
                 UniqueID = Convert.ToString(parameters.Item("UniqueID").Value);
@@ -68,9 +68,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 // one. For example {"12","15"} becomes "12,15".
                 sqlParam[3].Value = String.Join(",",sChequeGroupIDs);
 
-                sqlParam[4] = new SqlParameter("@DepositChallanNo", SqlDbType.VarChar, 50);
-                // The challan numbers are joined the same way but sized to 50, so a longer joined
-                // list does not fit this parameter.
+                sqlParam[4] = new SqlParameter("@DepositChallanNo", SqlDbType.VarChar, 500);
+                // The challan numbers are joined the same way, within the same 500 characters.
                 sqlParam[4].Value = String.Join(",", sDepositChallanNo);
 
                 sqlParam[5] = new SqlParameter("@TotalAmount", SqlDbType.Decimal);

@@ -21,15 +21,25 @@ namespace BackEnd.Tests
 
         private static DBParameters Cheque(object chequeID, string groupID, string chequeNumber, string date, string amount, params string[] orderIDs)
         {
-            return StandIn.Parameters("ChequeID", chequeID, "ChequeGroupID", groupID, "ChequeChallanID", "", "BSEMembID", "7", "IFSCCode", "HDFC0000123",
+            DBParameters cheque = StandIn.Parameters("ChequeGroupID", groupID, "BSEMembID", "7", "IFSCCode", "HDFC0000123",
                 "AccountNumber", "50100012345", "ChequeNumber", chequeNumber, "ChequeDate", date, "ChequeAmount", amount, "DepositBank", "HDFC Fort",
                 "OrderIDs", orderIDs, "Remarks", "", "Status", "Collected", "UserID", "3");
+            // A null ID leaves the optional ChequeID and ChequeChallanID out, as a caller may.
+            if (chequeID != null)
+            {
+                cheque.Add("ChequeID", chequeID);
+                cheque.Add("ChequeChallanID", "");
+            }
+            return cheque;
         }
 
         private static DBParameters Challan(object challanID, string[] groupIDs, string[] challanNos, string total)
         {
-            return StandIn.Parameters("ChequeChallanID", challanID, "BSEMembID", "7", "UniqueID", "U-" + string.Join("", groupIDs), "TotalAmount", total,
+            DBParameters challan = StandIn.Parameters("BSEMembID", "7", "UniqueID", "U-" + string.Join("", groupIDs), "TotalAmount", total,
                 "DepositChallanNo", challanNos, "ChequeGroupIDs", groupIDs, "Remarks", "", "Status", "Deposited", "UserID", "3");
+            if (challanID != null)
+                challan.Add("ChequeChallanID", challanID);
+            return challan;
         }
 
         private static string[] Column(DataTable table, string column)
@@ -54,11 +64,12 @@ namespace BackEnd.Tests
             Assert.Equal(new[] { "101,102", "103" }, Column(collected, "OrderIDs"));
             Assert.Equal(1500.50m, collected.Rows[0]["ChequeAmount"]);
 
-            Assert.True(dal.SaveBSEChequeDepositChallan(Challan("", new[] { "G1", "G2" }, new[] { "DC1", "DC2" }, "2500.50")));
+            string[] challanNos = { "DC-2024-03-15-000111", "DC-2024-03-15-000112", "DC-2024-03-15-000113" };
+            Assert.True(dal.SaveBSEChequeDepositChallan(Challan(null, new[] { "G1", "G2" }, challanNos, "2500.50")));
             Assert.Empty(dal.GetBSEChequeCollectionDetails(StandIn.Parameters("ChequeDate", "2024-03-15")).Tables[0].Rows.Cast<DataRow>());
             DataTable challan = dal.GetBSEChequeChallanGeneration(StandIn.Parameters("ChequeDate", "2024-03-15")).Tables[0];
             Assert.Equal(new[] { "000111", "000112" }, Column(challan, "ChequeNumber"));
-            Assert.Equal("DC1,DC2", challan.Rows[0]["DepositChallanNo"]);
+            Assert.Equal(string.Join(",", challanNos), challan.Rows[0]["DepositChallanNo"]);
             Assert.Equal(2500.50m, challan.Rows[0]["TotalAmount"]);
 
             Assert.True(dal.DeleteBSEChequeDepositChallan(Convert.ToString(challan.Rows[0]["ChequeChallanID"])));

@@ -3,7 +3,7 @@
 -- A collected cheque carries the BSE orders it pays (their ids as the comma list the DAL sends),
 -- its group and, once deposited, its challan (0 until then).
 CREATE TABLE BSEChequeCollection (ChequeID INTEGER PRIMARY KEY, ChequeGroupID VARCHAR(50), ChequeChallanID INT, BSEMembID INT, IFSCCode VARCHAR(11), AccountNumber VARCHAR(20), ChequeNumber VARCHAR(6), ChequeDate VARCHAR(10), ChequeAmount DECIMAL(18,2), DepositBank VARCHAR(20), OrderIDs VARCHAR(500), Remarks VARCHAR(2000), Status VARCHAR(50), UserID INT);
-CREATE TABLE BSEChequeDepositChallan (ChequeChallanID INTEGER PRIMARY KEY, UniqueID VARCHAR(50), BSEMembID INT, DepositChallanNo VARCHAR(50), TotalAmount DECIMAL(18,2), Remarks VARCHAR(2000), Status VARCHAR(50), UserID INT);
+CREATE TABLE BSEChequeDepositChallan (ChequeChallanID INTEGER PRIMARY KEY, UniqueID VARCHAR(50), BSEMembID INT, DepositChallanNo VARCHAR(500), TotalAmount DECIMAL(18,2), Remarks VARCHAR(2000), Status VARCHAR(50), UserID INT);
 CREATE TABLE VideoKyc (IFAID INTEGER PRIMARY KEY, DistId INT, ARN VARCHAR(100), EUIN VARCHAR(100), IFAKYCFlag BIT, ICICIconKey VARCHAR(100), ICICIconSec VARCHAR(100));
 CREATE TABLE MembRiskApp (GroupId INT, MembID INT, RiskAppetite VARCHAR(50));
 CREATE TABLE FinCir (TenantId VARCHAR(150), UserID VARCHAR(250), Password VARCHAR(200));
