@@ -57,8 +57,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
             try
             {
                 // The "DetailsData" item must hold a DataTable; any other type fails the cast, and
-                // that failure is swallowed by the empty catch below, leaving an empty string as
-                // the result.
+                // that failure reaches the caller.
                 dtDetailsData = (DataTable)parameters.Item("DetailsData").Value;
 
                 // Each row is saved with its own procedure call, so rows already saved stay saved
@@ -66,8 +65,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 foreach (DataRow row in dtDetailsData.Rows)
                 {
                     // The array is sized for indexes 0 to 61; adding a parameter means growing
-                    // this size, or the new index throws an out-of-range error that the empty
-                    // catch hides.
+                    // this size, or the new index throws an out-of-range error.
                     parms = new IDbDataParameter[62];
                     parms[0] = new SqlParameter("@MembID", SqlDbType.Int);
                     // Row values go in as they are, so a DBNull in the row reaches the procedure
@@ -342,10 +340,9 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
             }
             catch
             {
-
+                throw;
             }
-            // An empty string is returned both when there were no rows and when any step threw,
-            // because the catch above discards the exception.
+            // An empty string is returned when there were no rows.
             return paramNSECustRegiID;
         }
 

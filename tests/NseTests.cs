@@ -133,7 +133,7 @@ namespace BackEnd.Tests
             DataRow row = noIIN.NewRow();
             row["MembID"] = 1202;
             noIIN.Rows.Add(row);
-            Assert.Equal("", dal.SaveData(StandIn.Parameters("DetailsData", noIIN)));
+            Assert.Throws<ArgumentException>(() => dal.SaveData(StandIn.Parameters("DetailsData", noIIN)));
             Assert.Equal(1, Convert.ToInt32(StandIn.Sql("SELECT COUNT(*) FROM NSE_CustRegi").Rows[0][0]));
         }
 
