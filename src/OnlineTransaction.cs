@@ -760,7 +760,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                         // receives for rows without an existing login detail id.
                         if (!string.IsNullOrEmpty(dtSaveBSEData.Rows[i]["LogiDetaID"].ToString()))
                         {
-                            logiid = Convert.ToInt16(dtSaveBSEData.Rows[i]["LogiDetaID"].ToString());
+                            logiid = Convert.ToInt32(dtSaveBSEData.Rows[i]["LogiDetaID"].ToString());
                         }
                         mParam[10] = new SqlParameter("@LogiDetaID", SqlDbType.Int);
                         mParam[10].Value = logiid;

@@ -59,6 +59,7 @@ namespace BackEnd.Tests
             Assert.True((bool)logins.Rows[1]["AutoUpdatePasswordFlag"]);
             Assert.Equal(new[] { "HDFC", "ICICI" }, saved.Tables[1].Rows.Cast<DataRow>().Select(r => (string)r["AMCCode"]));
 
+            StandIn.Sql("UPDATE BSELogiDeta SET LogiDetaID = 40001 WHERE MembLogiID = @p0", "10001");
             int first = LoginID("10001"), second = LoginID("10002"), third = LoginID("10005");
             Assert.True(dal.SaveBSEStarLoginData(Logins(
                 new object[] { "user1b", "10001", "secret1b", "8", "Acc One", "111", "IFSC0001", first.ToString(), "0", "False", "False" }),
