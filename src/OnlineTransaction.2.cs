@@ -571,23 +571,22 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 {
                     mandRegID = Convert.ToInt32(Params[0].Value);
 
-                    // The check passes if any one of the three signature columns exists, but all
-                    // three are then read. A table with only some of these columns throws
-                    // ArgumentException here, after the mandate row has already been saved.
+                    // The check passes if any one of the three signature columns exists; a
+                    // column the table lacks reads as an empty signature.
                     if (CustomerDetails.Columns.Contains("ClieApp1Sign") ||
                         CustomerDetails.Columns.Contains("ClieApp2Sign") || CustomerDetails.Columns.Contains("ClieApp3Sign"))
                     {
-                        string CleAppy1Sign = CustomerDetails.Rows[0]["ClieApp1Sign"].ToString();
-                        string CleAppy2Sign = CustomerDetails.Rows[0]["ClieApp2Sign"].ToString();
-                        string CleAppy3Sign = CustomerDetails.Rows[0]["ClieApp3Sign"].ToString();
+                        string CleAppy1Sign = CustomerDetails.Columns.Contains("ClieApp1Sign") ? CustomerDetails.Rows[0]["ClieApp1Sign"].ToString() : "";
+                        string CleAppy2Sign = CustomerDetails.Columns.Contains("ClieApp2Sign") ? CustomerDetails.Rows[0]["ClieApp2Sign"].ToString() : "";
+                        string CleAppy3Sign = CustomerDetails.Columns.Contains("ClieApp3Sign") ? CustomerDetails.Rows[0]["ClieApp3Sign"].ToString() : "";
                         // Signatures are saved only when at least one of them is non-empty. DBNull
                         // reads as an empty string.
                         if (CleAppy1Sign.Length > 0 || CleAppy2Sign.Length > 0 || CleAppy3Sign.Length > 0)
                         {
                             SaveUpdateCustSign(CustomerDetails.Rows[0]["BSEClieCode"].ToString(), 
-                                CustomerDetails.Rows[0]["ClieApp1Sign"].ToString(),
-                                CustomerDetails.Rows[0]["ClieApp2Sign"].ToString(),
-                                CustomerDetails.Rows[0]["ClieApp3Sign"].ToString());
+                                CleAppy1Sign,
+                                CleAppy2Sign,
+                                CleAppy3Sign);
                         }
                     }
 
