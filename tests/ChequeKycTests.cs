@@ -8,7 +8,7 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    /// <summary>Job 10: cheque collection and deposit challans.</summary>
+    /// <summary>Cheque collection and deposit challans.</summary>
     public class ChequeCollectionTests : StandInTest
     {
         private readonly IOnlineTransactionDAL dal;
@@ -128,7 +128,7 @@ namespace BackEnd.Tests
         }
     }
 
-    /// <summary>Job 11: KYC, video KYC, risk profile and financial circulars.</summary>
+    /// <summary>KYC, video KYC, risk profile and financial circulars.</summary>
     public class KycTests : StandInTest
     {
         private static readonly string[] VideoKycColumns = { "IFAID", "DistId", "ARN", "EUIN", "Kyc", "ICICIconKey", "ICICIconSec" };

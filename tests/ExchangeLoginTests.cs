@@ -18,7 +18,7 @@ namespace BackEnd.Tests
         }
     }
 
-    /// <summary>Job 25: BSE StAR and NSE logins and the mapping of clients to logins.</summary>
+    /// <summary>BSE StAR and NSE logins and the mapping of clients to logins.</summary>
     public class ExchangeLoginTests : StandInTest
     {
         private static readonly string[] LoginColumns = { "UserName", "MembLogiID", "DecryptedPasswd", "DistId", "MFIAccName", "MFIAccNo", "MFIIFSCCode",
@@ -196,7 +196,7 @@ namespace BackEnd.Tests
         }
     }
 
-    /// <summary>Job 26: sub-brokers, ARN and EUIN, and the distributor's other lookups.</summary>
+    /// <summary>Sub-brokers, ARN and EUIN, and the distributor's other lookups.</summary>
     public class DistributorHierarchyTests : StandInTest
     {
         private static void Hierarchy()

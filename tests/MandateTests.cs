@@ -7,7 +7,7 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    /// <summary>Job 17: BSE mandates (and the NSE mandate delete).</summary>
+    /// <summary>BSE mandates (and the NSE mandate delete).</summary>
     public class MandateTests : StandInTest
     {
         private IOnlineTransactionDAL Dal()

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    /// <summary>Jobs 27-30: NSE IIN registration, bank details, ACH mandates and orders.</summary>
+    /// <summary>NSE IIN registration, bank details, ACH mandates and orders.</summary>
     public class NseTests : StandInTest
     {
         private static readonly string[] RegiColumns =

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    /// <summary>Job 18: BSE lump-sum orders.</summary>
+    /// <summary>BSE lump-sum orders.</summary>
     public class OrderTests : StandInTest
     {
         internal static readonly string[] PurchaseColumns = { "OrderID", "CreaBy", "ModiBy", "CustRegiID", "EUIN", "PurchaseType", "OrderSource", "Mode",
@@ -179,7 +179,7 @@ namespace BackEnd.Tests
             Assert.Equal(new long[] { 902 }, StandIn.Sql("SELECT NSEOrderID FROM NSE_OrderDeta UNION SELECT NSEOrderID FROM NSE_OrderMast").Rows.Cast<DataRow>().Select(r => Convert.ToInt64(r[0])));
         }
     }
-    /// <summary>Job 19: order confirmation and status.</summary>
+    /// <summary>Order confirmation and status.</summary>
     public class OrderStatusTests : StandInTest
     {
         private static readonly string[] LogColumns = { "ALLUnits", "Amount", "BuySell", "BuySellType", "ClientCode", "ClientName", "DPC", "DPFolioNo", "DPTrans",
@@ -190,7 +190,7 @@ namespace BackEnd.Tests
         private static object[] LogRow(string orderNumber, string date, string status, string memberCode, object amount)
         {
             return LogColumns.Select(c => c == "OrderNumber" ? orderNumber : c == "Date" ? date : c == "OrderStatus" ? status : c == "MemberCode" ? memberCode
-                : c == "Amount" ? amount : c == "Units" ? (object)"1.5" : c == "SchemeName" ? "Scheme " + orderNumber : (object)"x").ToArray();
+                : c == "Amount" ? amount : c == "Units" ? "1.5" : c == "SchemeName" ? "Scheme " + orderNumber : "x").ToArray();
         }
 
         /// <summary>An order of two lines for customer 811 (member 81, group 9): its client order id and line ids.</summary>
@@ -310,7 +310,7 @@ namespace BackEnd.Tests
                 "Clientcode", "", "accountnumber", "", "UPIStatus", "paid")));
         }
     }
-    /// <summary>Job 20: schemes and funds.</summary>
+    /// <summary>Schemes and funds.</summary>
     public class SchemeAndFundTests : StandInTest
     {
         private static void Masters()

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    /// <summary>BSE XSIP, ISIP, SWP and STP plans (jobs 21-24).</summary>
+    /// <summary>BSE XSIP, ISIP, SWP and STP plans.</summary>
     public class PlanTests : StandInTest
     {
         private const string Amc = "PLANAMC";
