@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using Bralerio.Shared;
 using Bralerio.Shared.DataAccess;
 using Bralerio.Shared.VMGold;
-using Bralerio.Shared.Web.VMGold;
 using Bralerio.AppServices.DataAccess.IDAL.VMGold.MFWE;
 using Bralerio.AppServices.DataAccess.IDAL.VMGold;
 namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
@@ -83,8 +82,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
             IDbDataParameter[] parameters = null;
             DataSet ds = new DataSet("Distributor");
             DataTable dt = null;
-            WebLibrary webLibrary = null;
-            Security obj = null;
+            Security objSecurity = null;
             try
             {
                 parameters = new IDbDataParameter[1];
@@ -106,11 +104,11 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 {
                     foreach (DataRow dr in ds.Tables[0].Rows)
                     {
-                        obj = new Security();
+                        objSecurity = new Security();
                         // Decrypts the customer database name in place, with the row's EmaiID
                         // value as key. This must run before the check below, which tests the
                         // decrypted value rather than the stored one.
-                        dr["CustomerDatabase"] = obj.Decrypt256(dr["EmaiID"].ToString(), dr["CustomerDatabase"].ToString());
+                        dr["CustomerDatabase"] = objSecurity.Decrypt256(dr["EmaiID"].ToString(), dr["CustomerDatabase"].ToString());
                     }
 
                     // An empty decrypted name keeps the current connection. Otherwise the current
@@ -135,13 +133,13 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                     dt = GetDistributorContactDetails(dataLibrary, Convert.ToString(ds.Tables[0].Rows[0]["CustomerDatabase"]));
                     foreach (DataRow dr in dt.Rows)
                     {
-                        obj = new Security();
+                        objSecurity = new Security();
                         if (dr["CustomerName"].ToString() != "")
                         {
                             // The decrypted value is split on '~' and the third field is kept, so
                             // "a~b~Name" gives "Name". A value with fewer than three fields throws
                             // IndexOutOfRangeException.
-                            Splitted = obj.Decrypt256("DECRYPTION_KEY_PLACEHOLDER", dr["CustomerName"].ToString()).Split('~');
+                            Splitted = objSecurity.Decrypt256("DECRYPTION_KEY_PLACEHOLDER", dr["CustomerName"].ToString()).Split('~');
                             dr["CustomerName"] = Splitted[2];
                         }
                         else
@@ -221,7 +219,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters = null;
                 ds = null;
                 dt = null;
-                webLibrary = null;
             }
         }
 

@@ -181,10 +181,10 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
             {
                 string strCommand = dbName + "." + DBSettings.DBObjectOwner + ".spWEPasswordGet '" + (logiID ?? string.Empty).Replace("'", "''") + "'";
 
-                DataTable dataTable = dataLibrary.GetDataTable(strCommand);
-                if (dataTable != null && dataTable.Rows.Count > 0)
+                DataTable dtPassword = dataLibrary.GetDataTable(strCommand);
+                if (dtPassword != null && dtPassword.Rows.Count > 0)
                 {
-                    return dataTable.Rows[0];
+                    return dtPassword.Rows[0];
                 }
                 else
                     return null;
@@ -203,10 +203,10 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
             try
             {
                 string strCommand = dbName + "." + DBSettings.DBObjectOwner + ".spWEForgPassImagMappGet";
-                DataTable dataTable = dataLibrary.GetDataTable(strCommand, CommandType.StoredProcedure);
-                if (dataTable != null && dataTable.Rows.Count != 0)
+                DataTable dtImageFile = dataLibrary.GetDataTable(strCommand, CommandType.StoredProcedure);
+                if (dtImageFile != null && dtImageFile.Rows.Count != 0)
                 {
-                    return dataTable.Rows[0];
+                    return dtImageFile.Rows[0];
                 }
                 else
                     return null;

@@ -56,7 +56,7 @@ namespace Bralerio.Shared{
 			try{
 				objUtf8 = new UTF8Encoding();
 				strKey = strKey.Trim().ToUpper();
-				strKey = strKey.PadRight(8,(char)' ');
+				strKey = strKey.PadRight(8,' ');
 				strKey = strKey.Substring(0,8);
 				byteKeys = objUtf8.GetBytes(strKey);
 				return byteKeys;
