@@ -466,8 +466,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
             int groupID = 0;
             string spName = "";
             IDbDataParameter[] parameters = null;
-            IDbDataParameter[] parametersAddress = null;
-            IDbDataParameter[] parametersLink = null;
 
             int residentialAddID = 0;
             int officeAddID = 0;

@@ -41,7 +41,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                    parms[2].Value = Convert.ToInt32(xsipRegistration.Rows[0]["ModiBy"]);
                    parms[2].Direction = System.Data.ParameterDirection.Input;
                    parms[3] = new SqlParameter("@EUIN", System.Data.SqlDbType.VarChar, 100, "EUIN");
-                   parms[3].Value = Convert.ToString(xsipRegistration.Rows[0]["EUIN"].ToString());
+                   parms[3].Value = xsipRegistration.Rows[0]["EUIN"].ToString();
                    parms[3].Direction = System.Data.ParameterDirection.Input;
                    parms[4] = new SqlParameter("@RegiType", System.Data.SqlDbType.Int);
                    parms[4].Value = Convert.ToInt32(xsipRegistration.Rows[0]["regType"]);
@@ -157,11 +157,10 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                    parms[20].Value = dr["UniqNo"];
                    parms[20].Direction = System.Data.ParameterDirection.Input;
 
-                   DataTable dtScheme = new DataTable();
                    // The scheme code found for the row's AMC, unique number and amount takes
                    // precedence; the row's own SchemeCode column is used only when the lookup
                    // returns no rows.
-                   dtScheme = GetSchemeCodeForRedem("I", Convert.ToString(dr["AMCID"]), Convert.ToString(dr["UniqNo"]), Convert.ToString(dr["SIPAmou"]));
+                   DataTable dtScheme = GetSchemeCodeForRedem("I", Convert.ToString(dr["AMCID"]), Convert.ToString(dr["UniqNo"]), Convert.ToString(dr["SIPAmou"]));
                    if (dtScheme.Rows.Count > 0)
                    {
                        parms[21] = new SqlParameter("@SchemeCode", System.Data.SqlDbType.VarChar, 100, "SchemeCode");

@@ -139,7 +139,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         {
             // False is returned both when no registration status row exists for RegiID and when
             // any step throws; true only after the save procedure has run.
-            bool flag = false;
+            bool isSaved = false;
             try
             {
                 IDbDataParameter[] commandParameters = null;
@@ -212,7 +212,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                         string procName1 = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spBSECustLogiDetaMapSave";
 
                         dataLibrary.ExecuteNonQuery(CommandType.StoredProcedure, procName1, commandParameters);
-                        flag = true;
+                        isSaved = true;
                     }
                 }
                 catch
@@ -221,7 +221,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 }
             }
             catch (Exception) { }
-            return flag;
+            return isSaved;
         }
 
 
@@ -603,7 +603,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         //to save client signatures
         public bool SaveUpdateCustSign(string clientcode, string clientsign1, string clientsign2, string clientsign3)
         {
-            string message = string.Empty;
             try
             {
                 IDbDataParameter[] commandParameters = null;

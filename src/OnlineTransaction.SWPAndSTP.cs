@@ -64,7 +64,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         /// </summary>
         public DataTable GetMandateListECR(DBParameters parameters)
         {
-            int custcatid = 0;
             int regtype = 0;
             string membid = "";
             bool ecrwealth=false;
@@ -145,8 +144,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         {
             try
             {
-                DataTable dataTable = dataLibrary.GetDataTable(dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spGetBSEEmailList '" + (id ?? string.Empty).Replace("'", "''") + "','" + (CallFrom ?? string.Empty).Replace("'", "''") + "'");
-                return dataTable;
+                DataTable dtBSEEmailList = dataLibrary.GetDataTable(dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spGetBSEEmailList '" + (id ?? string.Empty).Replace("'", "''") + "','" + (CallFrom ?? string.Empty).Replace("'", "''") + "'");
+                return dtBSEEmailList;
             }
             catch
             {
@@ -258,15 +257,14 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters[20].Value = swpRegistration.Rows[0]["UniqNo"];
                 parameters[20].Direction = ParameterDirection.Input;
 
-                DataTable idscheme = new DataTable();
                 // The scheme code lookup runs first. A matching row's SCHEME_CODE takes
                 // precedence, and the row's own SchemeCode column is used only when the lookup
                 // returns no rows.
-                idscheme = GetSchemeCodeForRedem("I", System.Convert.ToString(swpRegistration.Rows[0]["AMCID"]), System.Convert.ToString(swpRegistration.Rows[0]["UniqNo"]), System.Convert.ToString(swpRegistration.Rows[0]["WithdrawAmou"]));
-                if (idscheme.Rows.Count > 0)
+                DataTable dtScheme = GetSchemeCodeForRedem("I", System.Convert.ToString(swpRegistration.Rows[0]["AMCID"]), System.Convert.ToString(swpRegistration.Rows[0]["UniqNo"]), System.Convert.ToString(swpRegistration.Rows[0]["WithdrawAmou"]));
+                if (dtScheme.Rows.Count > 0)
                 {
                     parameters[21] = new SqlParameter("@SchemeCode", SqlDbType.VarChar, 100, "SchemeCode");
-                    parameters[21].Value = System.Convert.ToString(idscheme.Rows[0]["SCHEME_CODE"]);
+                    parameters[21].Value = System.Convert.ToString(dtScheme.Rows[0]["SCHEME_CODE"]);
                     parameters[21].Direction = ParameterDirection.Input;
                 }
                 else
@@ -343,7 +341,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public DataTable GetBSESWPRegistrationRow(int swpID)
         {
             IDbDataParameter[] parameters = null;
-            DataTable result = null;
+            DataTable dtSWPRegistrationRow = null;
 
             try
             {
@@ -353,12 +351,10 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters[0].Direction = ParameterDirection.Input;
                     
                 string sp = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spGetSWPRegistrationRow";
-                // This empty table is replaced on the next line, so the result is always the
-                // procedure's first table.
-                result = new DataTable();
-                result = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sp, parameters).Tables[0];
+                // The result is always the procedure's first table.
+                dtSWPRegistrationRow = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sp, parameters).Tables[0];
 
-                return result;
+                return dtSWPRegistrationRow;
             }
             catch
             {
@@ -411,8 +407,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters[0].Value = swpOrderID;
                 parameters[0].Direction = ParameterDirection.Input;
                 string sp = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spGetBSESWPOrderDeta";
-                DataTable dataTable = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sp, parameters).Tables[0];
-                return dataTable;
+                DataTable dtBSESWPOrderDeta = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sp, parameters).Tables[0];
+                return dtBSESWPOrderDeta;
             }
             catch
             {
@@ -504,8 +500,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters[0].Value = swpOrderID;
                 parameters[0].Direction = ParameterDirection.Input;
                 string sp = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spGetBSESWPOrderStatus";
-                DataTable dataTable = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sp, parameters).Tables[0];
-                return dataTable;
+                DataTable dtBSESWPOrderStatus = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sp, parameters).Tables[0];
+                return dtBSESWPOrderStatus;
             }
             catch
             {
@@ -527,8 +523,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters[0].Value = stpOrderID;
                 parameters[0].Direction = ParameterDirection.Input;
                 string sp = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spGetBSESTPOrderDeta";
-                DataTable dataTable = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sp, parameters).Tables[0];
-                return dataTable;
+                DataTable dtBSESTPOrderDeta = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sp, parameters).Tables[0];
+                return dtBSESTPOrderDeta;
             }
             catch
             {
@@ -543,7 +539,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public DataTable GetBSESTPRegistrationRow(int stpID)
         {
             IDbDataParameter[] parameters = null;
-            DataTable result = null;
+            DataTable dtSTPRegistrationRow = null;
 
             try
             {
@@ -553,10 +549,9 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters[0].Direction = ParameterDirection.Input;
 
                 string sp = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spGetSTPRegistrationRow";
-                result = new DataTable();
-                result = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sp, parameters).Tables[0];
+                dtSTPRegistrationRow = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sp, parameters).Tables[0];
 
-                return result;
+                return dtSTPRegistrationRow;
             }
             catch
             {
@@ -668,14 +663,13 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters[20].Value = stpRegistration.Rows[0]["UniqNo"];
                 parameters[20].Direction = ParameterDirection.Input;
 
-                DataTable idscheme = new DataTable();
                 // The source scheme code is looked up with UniqNo, and its SCHEME_CODE is
                 // preferred over the row's SchemeCode column.
-                idscheme = GetSchemeCodeForRedem("I", System.Convert.ToString(stpRegistration.Rows[0]["AMCID"]), System.Convert.ToString(stpRegistration.Rows[0]["UniqNo"]), System.Convert.ToString(stpRegistration.Rows[0]["TransferAmou"]));
-                if (idscheme.Rows.Count > 0)
+                DataTable dtScheme = GetSchemeCodeForRedem("I", System.Convert.ToString(stpRegistration.Rows[0]["AMCID"]), System.Convert.ToString(stpRegistration.Rows[0]["UniqNo"]), System.Convert.ToString(stpRegistration.Rows[0]["TransferAmou"]));
+                if (dtScheme.Rows.Count > 0)
                 {
                     parameters[21] = new SqlParameter("@SchemeCode", SqlDbType.VarChar, 100, "SchemeCode");
-                    parameters[21].Value = System.Convert.ToString(idscheme.Rows[0]["SCHEME_CODE"]);
+                    parameters[21].Value = System.Convert.ToString(dtScheme.Rows[0]["SCHEME_CODE"]);
                     parameters[21].Direction = ParameterDirection.Input;
                 }
                 else
@@ -689,14 +683,13 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters[22].Value = stpRegistration.Rows[0]["ToUniqNo"];
                 parameters[22].Direction = ParameterDirection.Input;
 
-                DataTable idtoscheme = new DataTable();
                 // The target scheme code is looked up with the same AMCID and transfer amount but
                 // with ToUniqNo, and falls back to the ToSchemeCode column when nothing is found.
-                idtoscheme = GetSchemeCodeForRedem("I", System.Convert.ToString(stpRegistration.Rows[0]["AMCID"]), System.Convert.ToString(stpRegistration.Rows[0]["ToUniqNo"]), System.Convert.ToString(stpRegistration.Rows[0]["TransferAmou"]));
-                if (idtoscheme.Rows.Count > 0)
+                DataTable dtToScheme = GetSchemeCodeForRedem("I", System.Convert.ToString(stpRegistration.Rows[0]["AMCID"]), System.Convert.ToString(stpRegistration.Rows[0]["ToUniqNo"]), System.Convert.ToString(stpRegistration.Rows[0]["TransferAmou"]));
+                if (dtToScheme.Rows.Count > 0)
                 {
                     parameters[23] = new SqlParameter("@ToSchemeCode", SqlDbType.VarChar, 100, "ToSchemeCode");
-                    parameters[23].Value = System.Convert.ToString(idtoscheme.Rows[0]["SCHEME_CODE"]);
+                    parameters[23].Value = System.Convert.ToString(dtToScheme.Rows[0]["SCHEME_CODE"]);
                     parameters[23].Direction = ParameterDirection.Input;
                 }
                 else
