@@ -146,7 +146,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         /// To get SIP days.
         public DataSet GetSTPSipdays(string AMC_Code,string product_Code) {
             IDbDataParameter[] sqlParam = null;
-            DataSet dtSTPSip;
+            DataSet dsSTPSip;
 
             try {
                 //parameter array 
@@ -164,8 +164,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
 
                 //set SProc
                 string strStoreProcName = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spGetNSESIPDates";
-                dtSTPSip = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, strStoreProcName, sqlParam);
-                return dtSTPSip;
+                dsSTPSip = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, strStoreProcName, sqlParam);
+                return dsSTPSip;
             }
             catch {
                 throw;
@@ -243,7 +243,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public DataSet GetSTpdays(int amcID,int fundid=0,string Frequency="")
         {
             IDbDataParameter[] sqlParam = null;
-            DataSet dtSTpDate;
+            DataSet dsSTpDate;
 
             try
             {
@@ -265,8 +265,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
 
                 //set SProc
                 string strStoreProcName = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spGetSTPDays";
-                dtSTpDate = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, strStoreProcName, sqlParam);
-                return dtSTpDate;
+                dsSTpDate = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, strStoreProcName, sqlParam);
+                return dsSTpDate;
             }
             catch
             {
@@ -277,7 +277,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         /// To Fetch  Reinvest tag.
         public DataTable GetReinvesttag(string fundname) {
             IDbDataParameter[] sqlParam = null;
-            DataTable dsreinvest = null;
+            DataTable dtReinvest = null;
             try {
                 //parameter array              
 
@@ -288,11 +288,9 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
 
                 string strStoreProcName = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".GetReinvesttag";
 
-                dsreinvest = new DataTable();
-                // Tables[0] is read without a check, so a result with no tables throws; the
-                // DataTable created just above is replaced by this one.
-                dsreinvest = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, strStoreProcName, sqlParam).Tables[0];
-                return dsreinvest;
+                // Tables[0] is read without a check, so a result with no tables throws.
+                dtReinvest = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, strStoreProcName, sqlParam).Tables[0];
+                return dtReinvest;
             }
             catch {
                 throw;
@@ -516,8 +514,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 //set SProc
                 string strStoreProcName = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".GetPurchaseDetailsMandate";
 
-                dsPurchaseDetail = new DataSet();
-                // The DataSet created just above is replaced by the one returned here.
                 dsPurchaseDetail = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, strStoreProcName, sqlParam);
                 return dsPurchaseDetail;
             }

@@ -91,16 +91,16 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         /// </summary>
         private static string SqlLiteralValue(string literal)
         {
-            string text = literal.Trim();
+            string trimmed = literal.Trim();
             // The length check of 3 guards the Substring. The shortest N literal is N'' (3
             // characters), which yields an empty string.
-            if (text.Length >= 3 && (text[0] == 'N' || text[0] == 'n') && text[1] == '\'' && text[text.Length - 1] == '\'')
-                return text.Substring(2, text.Length - 3).Replace("''", "'");
+            if (trimmed.Length >= 3 && (trimmed[0] == 'N' || trimmed[0] == 'n') && trimmed[1] == '\'' && trimmed[trimmed.Length - 1] == '\'')
+                return trimmed.Substring(2, trimmed.Length - 3).Replace("''", "'");
             // Runs after the N check, so a value such as N'x' is never handled here as a plain
             // quoted literal. A lone quote character has length 1 and fails the length test, so it
             // is returned unchanged.
-            if (text.Length >= 2 && text[0] == '\'' && text[text.Length - 1] == '\'')
-                return text.Substring(1, text.Length - 2).Replace("''", "'");
+            if (trimmed.Length >= 2 && trimmed[0] == '\'' && trimmed[trimmed.Length - 1] == '\'')
+                return trimmed.Substring(1, trimmed.Length - 2).Replace("''", "'");
             return literal;
         }
 
@@ -163,7 +163,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         {
             bool Result = false;
             IDbDataParameter[] parameters = null;
-            Security objSecurity = new Security();
             try
             {
                 if (dtVideoKyc != null)
@@ -196,7 +195,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                     string spName = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spSaveVideoKyc";
                     // The returned DataSet is not read. Success is reported as soon as the
                     // procedure runs without throwing.
-                    DataSet dsReturn = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, spName, parameters);
+                    dataLibrary.ExecuteDataset(CommandType.StoredProcedure, spName, parameters);
                     return Result = true;
                 }
                 else
@@ -429,7 +428,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         {
             bool Result = false;
             IDbDataParameter[] parameters = null;
-            Security objSecurity = new Security();
             try
             {
                 if (dtFinCir != null)
@@ -445,7 +443,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                     parameters[2].Value = dtFinCir.Rows[0]["Password"].ToString();
                     parameters[2].Direction = ParameterDirection.Input;
                     string spName = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spSaveFinCir";
-                    DataSet dsReturn = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, spName, parameters);
+                    dataLibrary.ExecuteDataset(CommandType.StoredProcedure, spName, parameters);
                     return Result = true;
                 }
                 else
@@ -465,7 +463,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public DataSet GetFinCirData()
         {
             DataSet Ds = null;
-            Security objSecurity = new Security();
             try
             {
                 string spName = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spGetFinCir";
@@ -678,7 +675,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public DataSet GetRiskAppetiteData(DataTable dt)
         {
             DataSet Ds = null;
-            Security objSecurity = new Security();
             IDbDataParameter[] parameters = null;
             try
             {
@@ -707,8 +703,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
             IDbDataParameter[] ssqlparameters = null;
             DataSet ds = null;
             int MemberID = 0;
-            string OrderNumberNos = string.Empty;
-            string BSEMemberCode = string.Empty;
             string strsql = string.Empty;
             try
             {
@@ -733,7 +727,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
             IDbDataParameter[] ssqlparameters = null;
             DataSet ds = null;
             string ChequeDate = string.Empty;
-            string OrderNumberNos = string.Empty;
             string strsql = string.Empty;
             try
             {
@@ -760,7 +753,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
             IDbDataParameter[] ssqlparameters = null;
             DataSet ds = null;
             string ChequeDate = string.Empty;
-            string OrderNumberNos = string.Empty;
             string strsql = string.Empty;
             try
             {

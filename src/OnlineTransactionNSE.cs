@@ -383,7 +383,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         {
             IDbDataParameter[] parms = null;
             DataTable dtNSEMaster = new DataTable();
-            string FindValue = string.Empty;
             try
             {
 
@@ -738,7 +737,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         {
             IDbDataParameter[] parms = null;
             DataSet ds = new DataSet();
-            string OrderNo = string.Empty;
             try
             {
                 parms = new IDbDataParameter[3];
@@ -772,8 +770,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public void UpDateNSECustomerDcoumentStaus(string nseIIN)
         {
             IDbDataParameter[] parms = null;
-            DataTable dtCustomerInfo = new DataTable();
-            string OrderNo = string.Empty;
             try
             {
                 parms = new IDbDataParameter[1];
@@ -826,8 +822,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public void UpdateNSEOrderStatus(string nseOrderID, string nseIIN, string nseStatus, string nseRefID,string nseRemark,string nseTranID,string nseOrderDetailID,string paymentURL,int Isotp=0, int Isvalidateotp = 0)
         {
             IDbDataParameter[] parms = null;
-            DataSet ds = new DataSet();
-            string OrderNo = string.Empty;
             try
             {
                 parms = new IDbDataParameter[10];
@@ -1103,7 +1097,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parms[2].Value = Status;
 
                 string sqlProc = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spNSEOrderGet";
-                dtCSNSEPendingOrders = new DataTable();
                 dtCSNSEPendingOrders = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sqlProc, parms).Tables[0];
                 return dtCSNSEPendingOrders;
             }
@@ -1157,7 +1150,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parms[4].Value = IIN;
 
                 string sqlProc = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".GetNSEPurchaseDetails";
-                purchasedCS = new DataSet();
                 purchasedCS = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sqlProc, parms);
 
                 return purchasedCS;
@@ -1322,7 +1314,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public void UpdateNSEIINStatus(DBParameters parameters)
         {
             IDbDataParameter[] parms = null;
-            string result = string.Empty;
             DataTable dtManualTransInfo = null;
             try
             {
@@ -1361,7 +1352,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public void UpdateNSEOrderStatus(DBParameters parameters)
         {
             IDbDataParameter[] parms = null;
-            string result = string.Empty;
             DataTable dtManualTransInfo = null;
             try
             {
@@ -1417,7 +1407,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
             {
                
                 string sqlProc = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spGETIIN";
-                 dtIIN = new DataTable();
                  // This overload passes no parameters; only the first result set is returned.
                  dtIIN = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sqlProc).Tables[0];
                 return dtIIN;
@@ -1436,39 +1425,38 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public DataTable GetNSEMinAmt(int groupID, int membID, string Product_Code, string Trxn_type, string Sub_trxn_type)
         {
 
-            IDbDataParameter[] paramsnsegu = null;
+            IDbDataParameter[] parms = null;
             DataTable dtMinAmt = null;
             try
             {
-                paramsnsegu = new IDbDataParameter[6];
-                paramsnsegu[0] = new SqlParameter("@Product_Code", SqlDbType.VarChar, 50);
+                parms = new IDbDataParameter[6];
+                parms[0] = new SqlParameter("@Product_Code", SqlDbType.VarChar, 50);
                 
                 // Product_Code must hold two parts split by '~': the product code first, then the
                 // AMC code; without a '~', ProductCode[1] throws IndexOutOfRangeException.
                 string[] ProductCode = Product_Code.Split('~');
 
-                paramsnsegu[0].Value = ProductCode[0];
+                parms[0].Value = ProductCode[0];
 
-                paramsnsegu[1] = new SqlParameter("@Trxn_type", SqlDbType.VarChar, 50);
-                paramsnsegu[1].Value = Trxn_type;
+                parms[1] = new SqlParameter("@Trxn_type", SqlDbType.VarChar, 50);
+                parms[1].Value = Trxn_type;
 
-                paramsnsegu[2] = new SqlParameter("@Sub_trxn_type", SqlDbType.VarChar, 50);
-                paramsnsegu[2].Value = Sub_trxn_type;
+                parms[2] = new SqlParameter("@Sub_trxn_type", SqlDbType.VarChar, 50);
+                parms[2].Value = Sub_trxn_type;
                 
-                paramsnsegu[3] = new SqlParameter("@NSEAmcCode", SqlDbType.VarChar, 50);  
-                paramsnsegu[3].Value = ProductCode[1];
+                parms[3] = new SqlParameter("@NSEAmcCode", SqlDbType.VarChar, 50);  
+                parms[3].Value = ProductCode[1];
                 
                 // groupID is sent as @FolioID and membID as @FundID; the procedure reads them
                 // under those names.
-                paramsnsegu[4] = new SqlParameter("@FolioID", SqlDbType.Int);  
-                paramsnsegu[4].Value = groupID;
+                parms[4] = new SqlParameter("@FolioID", SqlDbType.Int);  
+                parms[4].Value = groupID;
                 
-                paramsnsegu[5] = new SqlParameter("@FundID", SqlDbType.Int);  
-                paramsnsegu[5].Value = membID;
+                parms[5] = new SqlParameter("@FundID", SqlDbType.Int);  
+                parms[5].Value = membID;
 
                 string sqlProc = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spGetNSEMinAmt";
-                dtMinAmt = new DataTable();
-                dtMinAmt = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sqlProc, paramsnsegu).Tables[0];
+                dtMinAmt = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sqlProc, parms).Tables[0];
                 return dtMinAmt;
 
             }
@@ -1486,16 +1474,16 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         {
             try
             {
-                IDbDataParameter[] paramsnsegu = null;
+                IDbDataParameter[] parms = null;
              
-                paramsnsegu = new IDbDataParameter[1];
-                paramsnsegu[0] = new SqlParameter("@NSECustRegiID", SqlDbType.Int);
+                parms = new IDbDataParameter[1];
+                parms[0] = new SqlParameter("@NSECustRegiID", SqlDbType.Int);
                 // The string is assigned to an Int parameter and converted when the command runs,
                 // so a non-numeric ID throws then.
-                paramsnsegu[0].Value = NSECustRegiID;
+                parms[0].Value = NSECustRegiID;
 
                 string sqlProc = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spDeleteIIN";
-                dataLibrary.ExecuteNonQuery(CommandType.StoredProcedure, sqlProc, paramsnsegu);
+                dataLibrary.ExecuteNonQuery(CommandType.StoredProcedure, sqlProc, parms);
               
             }
             catch (Exception ex)
@@ -1512,7 +1500,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         {
             IDbDataParameter[] parms = null;
             DataTable dtNSEMaster = new DataTable();
-            string FindValue = string.Empty;
             try
             {
 
@@ -1540,7 +1527,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         {
             IDbDataParameter[] parms = null;
             DataTable dtNSEMaster = new DataTable();
-            string FindValue = string.Empty;
             try
             {
 
@@ -1593,7 +1579,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public DataTable SaveAdditionalBank(DBParameters dBParameters)
         {
             IDbDataParameter[] parms = null;
-            string result = string.Empty;            
             DataTable dt = null;
             DataTable ClientBankInfo = null;
           try
@@ -1704,9 +1689,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public bool SaveNSEIINBankDetails(DBParameters Parameters)
         {
             IDbDataParameter[] parms = null;
-            string result = string.Empty;            
-            DataTable dt = null;
-            DataTable dtBank = null, dtSipData = null;
+            DataTable dtBank = null;
             try
             {
                     dtBank = (DataTable)Parameters.Item("DetailsDataBank").Value;
