@@ -21,7 +21,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         {
             //Add the input parameter and set the properties. 
             IDbDataParameter[] parameters = null;
-            int j = 0;
 
             try
             {
@@ -130,7 +129,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
 
 
                         #endregion
-                        j = j + 1;
                     }
 
 
@@ -154,7 +152,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         {
             //Add the input parameter and set the properties. 
             IDbDataParameter[] parameters = null;
-            int j = 0;
             try
             {
                 foreach (DataRow dr in CustomerDetails.Select("Select=true"))
@@ -244,7 +241,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                             dr["IFSCCode"] = parameters[17].Value;
                         }
                     }
-                    j = j + 1;
                 }
                 return CustomerDetails;
             }
@@ -320,7 +316,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
             {
                 string sel = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spGetBSEPendingOrderList";
 
-                retSource = new DataTable();
                 retSource = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sel).Tables[0];
                 return retSource;
             }

@@ -23,10 +23,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
             IDbDataParameter[] parameters = null;
             DataSet ds = null;
             IDbConnection connection = null;
-            CommonLib commonlib = null;
             try
             {
-                commonlib = new CommonLib(dataLibrary);
                 connection = dataLibrary.GetConnection();
 
                 parameters = new IDbDataParameter[5];
@@ -52,8 +50,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 // bound parameters, matched by name to the @ markers in the EXEC list.
                 string strsql = "EXEC " + dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".GetPurchaseOrderList @MembID,@StartPage,@PageSize,@FromDate,@Todate";
 
-                ds = new DataSet();
-                // The DataSet created just above is replaced by the one this call returns.
                 ds = dataLibrary.ExecuteDataset(connection, System.Data.CommandType.Text, strsql, parameters);
 
 
@@ -71,10 +67,9 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public DataTable GetCustomerTableViewData(int membID, int CustRegiId, string Orderby)
         {
             IDbDataParameter[] parameters = null;
-            DataTable ds = null;
+            DataTable dt = null;
             try
             {
-                ds = new DataTable();
 
                 parameters = new IDbDataParameter[3];
 
@@ -89,8 +84,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters[2].Value = Orderby ?? string.Empty;
 
                 string strsql = "EXEC " + dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".GetPurchaseDetailsTableView @MembID,@CustRegiId,@Orderby";
-                ds = dataLibrary.ExecuteDataset(CommandType.Text, strsql, parameters).Tables[0];
-                return ds;
+                dt = dataLibrary.ExecuteDataset(CommandType.Text, strsql, parameters).Tables[0];
+                return dt;
             }
             catch
             {
@@ -103,8 +98,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public bool DeletePurchaseOrderDetails(string OrderId)
         {
             IDbDataParameter[] parameters = null;
-            bool flag = false;
-            int result = 0;
+            bool isDeleted = false;
+            int rowsAffected = 0;
             try
             {
                 parameters = new IDbDataParameter[1];
@@ -116,24 +111,24 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
 
                 string sql = "EXEC " + dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spDeletePurchaseDetailsByOrderID @OrderId";
 
-                result = dataLibrary.ExecuteNonQuery(CommandType.Text, sql, parameters);
+                rowsAffected = dataLibrary.ExecuteNonQuery(CommandType.Text, sql, parameters);
                 // The count comes from the procedure's row-count messages. If the procedure
                 // suppresses them the count is -1, and the result is false even when rows were
                 // deleted.
-                if (result > 0)
+                if (rowsAffected > 0)
                 {
-                    flag = true;
+                    isDeleted = true;
                 }
                 else
                 {
-                    flag = false;
+                    isDeleted = false;
                 }
             }
             catch
             {
                 throw;
             }
-            return flag;
+            return isDeleted;
         }
 
         /// <summary>
@@ -143,7 +138,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public bool CheckDuplicatePanNo(string PanNo, int MembID)
         {
             IDbDataParameter[] parameters = null;
-            int CategID = 0;
+            int duplicateCount = 0;
             try
             {
                 parameters = new IDbDataParameter[2];
@@ -162,9 +157,9 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 string sql = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spCheckDuplicatePanNo";
 
                 // A null scalar (no rows) converts to 0, which reads as "not a duplicate".
-                CategID = Convert.ToInt32(dataLibrary.ExecuteScalar(CommandType.StoredProcedure, sql, parameters));
+                duplicateCount = Convert.ToInt32(dataLibrary.ExecuteScalar(CommandType.StoredProcedure, sql, parameters));
 
-                if (CategID < 1) return false; else return true;
+                if (duplicateCount < 1) return false; else return true;
             }
             catch
             {
@@ -181,10 +176,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public DataSet CheckDuplicateCust(int MembID)
         {
             IDbDataParameter[] parameters = null;
-            int CategID = 0;
             DataSet ds = null;
-            IDbConnection connection = null;
-            CommonLib commonlib = null;
             try
             {
                 parameters = new IDbDataParameter[1];
@@ -209,7 +201,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public bool CheckDuplicateBSEClientCode(string BSEClieCode)
         {
             IDbDataParameter[] parameters = null;
-            int CategID = 0;
+            int duplicateCount = 0;
             try
             {
                 parameters = new IDbDataParameter[1];
@@ -220,9 +212,9 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
 
                 string sql = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spCheckDuplicateBSEClientCode";
 
-                CategID = Convert.ToInt32(dataLibrary.ExecuteScalar(CommandType.StoredProcedure, sql, parameters));
+                duplicateCount = Convert.ToInt32(dataLibrary.ExecuteScalar(CommandType.StoredProcedure, sql, parameters));
 
-                if (CategID < 1) return false; else return true;
+                if (duplicateCount < 1) return false; else return true;
             }
             catch
             {
@@ -305,7 +297,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters[0].Direction = ParameterDirection.Input;
 
                 string sql = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".GetPurchaseDetailsByOrderID";
-                ds = new DataSet();
                 ds = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sql, parameters);
 
 
@@ -324,7 +315,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public DataTable GetBSEXSIPRegistrationRow(int xsipID)
         {
             IDbDataParameter[] parameters = null;
-            DataTable ds = null;
+            DataTable dt = null;
             try
             {
                 parameters = new IDbDataParameter[1];
@@ -335,12 +326,11 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters[0].Direction = ParameterDirection.Input;
 
                 string sql = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spGetXSIPRegistrationRow";
-                ds = new DataTable();
-                ds = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sql, parameters).Tables[0];
+                dt = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sql, parameters).Tables[0];
 
 
 
-                return ds;
+                return dt;
             }
             catch
             {
@@ -354,7 +344,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public DataTable GetClientEmailIfo(string OrderID)
         {
             IDbDataParameter[] parameters = null;
-            DataTable ds = null;
+            DataTable dt = null;
             try
             {
                 parameters = new IDbDataParameter[1];
@@ -365,12 +355,11 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters[0].Direction = ParameterDirection.Input;
 
                 string sql = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spGetClientEmailIfo";
-                ds = new DataTable();
-                ds = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sql, parameters).Tables[0];
+                dt = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sql, parameters).Tables[0];
 
 
 
-                return ds;
+                return dt;
             }
             catch
             {
@@ -380,7 +369,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public DataTable GetBSEAMCCode(int AMCID)
         {
             IDbDataParameter[] parameters = null;
-            DataTable ds = null;
+            DataTable dt = null;
             try
             {
                 parameters = new IDbDataParameter[1];
@@ -391,12 +380,11 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters[0].Direction = ParameterDirection.Input;
 
                 string sql = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spGetBSEAMCCode";
-                ds = new DataTable();
-                ds = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sql, parameters).Tables[0];
+                dt = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sql, parameters).Tables[0];
 
 
 
-                return ds;
+                return dt;
             }
             catch
             {
@@ -411,7 +399,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public DataTable GetFundMaxMinAmount(string schemeCode)
         {
             IDbDataParameter[] parameters = null;
-            DataTable ds = null;
+            DataTable dt = null;
             try
             {
                 parameters = new IDbDataParameter[1];
@@ -422,12 +410,11 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters[0].Direction = ParameterDirection.Input;
 
                 string sql = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spGetFundMaxMinAmount";
-                ds = new DataTable();
-                ds = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sql, parameters).Tables[0];
+                dt = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sql, parameters).Tables[0];
 
 
 
-                return ds;
+                return dt;
             }
             catch
             {
@@ -466,7 +453,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters[2].Direction = ParameterDirection.Input;
 
                 string sql = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".GetPurchaseDetailsHistory";
-                ds = new DataSet();
                 ds = dataLibrary.ExecuteDataset( CommandType.StoredProcedure, sql, parameters);
 
 
@@ -485,8 +471,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public bool UpdateClientRegiStatus(DataTable clientlist, string Status)
         {
             IDbDataParameter[] parameters = null;
-            DataSet ds = null;
-            int result = 0; bool flag = false;
+            int rowsAffected = 0; bool isUpdated = false;
             try
             {
 
@@ -504,23 +489,22 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters[1].Direction = ParameterDirection.Input;
 
                 string sql = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".Usp_UpdateCustRegiDetail";
-                ds = new DataSet();
-                result = dataLibrary.ExecuteNonQuery(CommandType.StoredProcedure, sql, parameters);
+                rowsAffected = dataLibrary.ExecuteNonQuery(CommandType.StoredProcedure, sql, parameters);
                 // Returns true only when some registration row was reported as changed.
-                if (result > 0)
+                if (rowsAffected > 0)
                 {
-                    flag = true;
+                    isUpdated = true;
                 }
                 else
                 {
-                    flag = false;
+                    isUpdated = false;
                 }
             }
             catch
             {
                 throw;
             }
-            return flag;
+            return isUpdated;
 
 
         }
@@ -532,8 +516,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public bool DeleteCustomerMandateDetail(int mandateID)
         {
             IDbDataParameter[] parameters = null;
-            DataSet ds = null;
-            int result = 0; bool flag = false;
+            bool isDeleted = false;
             try
             {
 
@@ -546,15 +529,14 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters[0].Direction = ParameterDirection.Input;
 
                 string sql = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spDeleteMandate";
-                ds = new DataSet();
-                result = dataLibrary.ExecuteNonQuery(CommandType.StoredProcedure, sql, parameters);
-                flag = true;
+                dataLibrary.ExecuteNonQuery(CommandType.StoredProcedure, sql, parameters);
+                isDeleted = true;
             }
             catch
             {
                 throw;
             }
-            return flag;
+            return isDeleted;
 
 
         }
@@ -568,7 +550,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
 
             IDbDataParameter[] parameters = null;
             DataSet ds = null;   //Not returning anything. Naming Convention not followed as getting used in the calling section. 
-            int result = 0;
             try
             {
 
@@ -581,7 +562,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
 
                 string sql = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spBulkUpdateCustRegiDetail";
                 ds = new DataSet();
-                result = dataLibrary.ExecuteNonQuery(CommandType.StoredProcedure, sql, parameters);
+                dataLibrary.ExecuteNonQuery(CommandType.StoredProcedure, sql, parameters);
 
             }
             catch
@@ -602,7 +583,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
 
             IDbDataParameter[] parameters = null;
             DataSet ds = null;   //Not returning anything. Naming Convention not followed as getting used in the calling section. 
-            int result = 0;
             try
             {
 
@@ -615,7 +595,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
 
                 string sql = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spBulkUpdateClieMandateDetail";
                 ds = new DataSet();
-                result = dataLibrary.ExecuteNonQuery(CommandType.StoredProcedure, sql, parameters);
+                dataLibrary.ExecuteNonQuery(CommandType.StoredProcedure, sql, parameters);
 
             }
             catch
@@ -632,8 +612,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public bool UpdateClientOrderStatus(DataTable Orderlist, string Status)
         {
             IDbDataParameter[] parameters = null;
-            DataSet ds = null;
-            int result = 0; bool flag = false;
+            int rowsAffected = 0; bool isUpdated = false;
             try
             {
 
@@ -649,22 +628,21 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters[1].Direction = ParameterDirection.Input;
 
                 string sql = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".Usp_UpdateClieOrderStatus";
-                ds = new DataSet();
-                result = dataLibrary.ExecuteNonQuery(CommandType.StoredProcedure, sql, parameters);
-                if (result > 0)
+                rowsAffected = dataLibrary.ExecuteNonQuery(CommandType.StoredProcedure, sql, parameters);
+                if (rowsAffected > 0)
                 {
-                    flag = true;
+                    isUpdated = true;
                 }
                 else
                 {
-                    flag = false;
+                    isUpdated = false;
                 }
             }
             catch
             {
                 throw;
             }
-            return flag;
+            return isUpdated;
 
 
         }
@@ -941,7 +919,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public DataTable GetBSELoginDetail(string ifaid, string clieCode)
         {
             IDbDataParameter[] parameters = null;
-            DataTable ds = null;
+            DataTable dt = null;
             try
             {
                 parameters = new IDbDataParameter[2];
@@ -955,12 +933,11 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters[1].Value = clieCode;
 
                 string sql = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spGetBSELogiDetail";
-                ds = new DataTable();
-                ds = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sql, parameters).Tables[0];
+                dt = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, sql, parameters).Tables[0];
 
 
 
-                return ds;
+                return dt;
             }
             catch
             {
@@ -1003,8 +980,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public bool DeleteNSEMandateDetail(int mandateID)
         {
             IDbDataParameter[] parameters = null;
-            DataSet ds = null;
-            int result = 0; bool flag = false;
+            bool isDeleted = false;
             try
             {
 
@@ -1015,15 +991,14 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters[0].Direction = ParameterDirection.Input;
 
                 string sql = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spDeleteNSEMandate";
-                ds = new DataSet();
-                result = dataLibrary.ExecuteNonQuery(CommandType.StoredProcedure, sql, parameters);
-                flag = true;
+                dataLibrary.ExecuteNonQuery(CommandType.StoredProcedure, sql, parameters);
+                isDeleted = true;
             }
             catch
             {
                 throw;
             }
-            return flag;
+            return isDeleted;
 
 
         }

@@ -15,8 +15,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public bool UpdateBSECustDocument(DataTable dtdocument)
         {
             IDbDataParameter[] dbparam;
-            bool flag = false;
-            int orderid;
+            bool isUpdated = false;
             try
             {
                 if (dtdocument != null)
@@ -68,7 +67,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
 
                         string strQuery = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + "." + "spUpdateBSECustDocument";
                         dataLibrary.ExecuteNonQuery(CommandType.StoredProcedure, strQuery, dbparam);
-                        flag = true;
+                        isUpdated = true;
                     }
                 }
             }
@@ -76,7 +75,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
             {
                 throw;
             }
-            return flag;
+            return isUpdated;
         }
         
         public DataSet GetRegistredCustomerDetails(int CustRegiId)
@@ -223,7 +222,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 dbparam[0].Value = amccode;
                 dbparam[0].Direction = ParameterDirection.Input;
                 string strQuery = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + "." + "spGetBSEAMCid";
-                dt = new DataTable();
                 // This throws if the procedure returns no result set, because Tables[0] is indexed
                 // directly.
                 dt = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, strQuery, dbparam).Tables[0];
@@ -284,7 +282,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         {
             IDbDataParameter[] dbparam;
             int OrderID = 0;
-            int iRow = 0;
+            int iUniqNo = 0;
             string strClientOrderID = string.Empty;
             try
             {
@@ -426,8 +424,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                             {
                                 if (Convert.ToInt32(row["UniqNo"]) == 0)
                                 {
-                                    iRow = GetUniqNo(Convert.ToString(row["Scheme"]), Convert.ToString(row["AMCID"]));
-                                    dtscheme = GetSchemeCodeForRedem("R", Convert.ToString(row["AMCID"]), Convert.ToString(iRow), Convert.ToString(row["AmountInvested"]));
+                                    iUniqNo = GetUniqNo(Convert.ToString(row["Scheme"]), Convert.ToString(row["AMCID"]));
+                                    dtscheme = GetSchemeCodeForRedem("R", Convert.ToString(row["AMCID"]), Convert.ToString(iUniqNo), Convert.ToString(row["AmountInvested"]));
                                 }
                                 else
                                 {
@@ -584,7 +582,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 dbparam[2].Value = CallFrom;
                 dbparam[2].Direction = ParameterDirection.Input;
                 string strQuery = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + "." + "GetPurchaseDetails";
-                dsPurchaseDetails = new DataSet();
                 dsPurchaseDetails = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, strQuery, dbparam);
                 return dsPurchaseDetails;
             }
@@ -620,7 +617,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 dbparam[3] = new SqlParameter("@GroupID", SqlDbType.Int, 30);
                 dbparam[3].Value = iGroupID;
                 string strQuery = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + "." + "GetPurchaseDetails";
-                dsPurchaseDetails = new DataSet();
                 dsPurchaseDetails = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, strQuery, dbparam);
                 return dsPurchaseDetails;
             }
@@ -660,7 +656,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 dbparam[4] = new SqlParameter("@ClieCode", SqlDbType.VarChar, 100);
                 dbparam[4].Value = strClieCode;
                 string strQuery = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + "." + "GetPurchaseDetailsWmpro";
-                dsPurchaseDetails = new DataSet();
                 dsPurchaseDetails = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, strQuery, dbparam);
                 return dsPurchaseDetails;
             }
@@ -687,24 +682,19 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
 
         public DataSet GetCustomerDataForBSE(int Regitype, int StartPage, int PageSize, int ExportType, string FromDate, string Todate)
         {
-            IDbDataParameter[] dbparam;
-            DataSet dsPurchaseDetails = null;
+            DataSet dsCustomerData = null;
             IDbConnection objConn = null;
-            CommonLib clibrary = null;
             try
             {
-                clibrary = new CommonLib(dataLibrary);
                 objConn = dataLibrary.GetConnection();
 
                 // The numeric arguments are inlined as-is. The two date strings are quoted with
                 // their quotes doubled, so the procedure receives them as text and interprets
                 // their format itself.
                 string strQuery = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + "." + "Usp_GetRegisterCustDataForBSE " + Regitype.ToString() + "," + StartPage.ToString() + "," + PageSize.ToString() + "," + ExportType.ToString() + ",'" + EscapeSqlLiteral(FromDate) + "','" + EscapeSqlLiteral(Todate) + "'";
-                dsPurchaseDetails = new DataSet();
-                // This runs on a connection obtained here. It is not closed in this method, and
-                // clibrary is created but not used by the shown code.
-                dsPurchaseDetails = dataLibrary.ExecuteDataset(objConn, CommandType.Text, strQuery);
-                return dsPurchaseDetails;
+                // This runs on a connection obtained here. It is not closed in this method.
+                dsCustomerData = dataLibrary.ExecuteDataset(objConn, CommandType.Text, strQuery);
+                return dsCustomerData;
             }
             catch
             {

@@ -22,7 +22,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         {
             IDbDataParameter[] paraArray = null;
             int cRegiId = 0;
-            int k = 0;
+            int intBSESuccesscnt = 0;
             try
             {
                 foreach (DataRow dr in CustomerDetails.Rows)
@@ -651,7 +651,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                     if (cRegiId != 0)
                     {
                         // An empty LogiDetaID skips the mapping entirely, but the customer is
-                        // still counted in k. A null value is not guarded here and reaches Split.
+                        // still counted in intBSESuccesscnt. A null value is not guarded here and reaches Split.
                         if (LogiDetaID != "")
                         {
                             // LogiDetaID is a comma-separated list of integer ids, for example
@@ -667,14 +667,14 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                                 SaveBSECustLogiDetaMap(cRegiId, Convert.ToInt32(LogiDetaID.Split(',')[i]), UserID, "", LogiDetaID);
                             }
                         }
-                        // k counts the rows that produced a non-zero registration id. It is not
+                        // intBSESuccesscnt counts the rows that produced a non-zero registration id. It is not
                         // the number of rows read.
-                        k = k + 1;
+                        intBSESuccesscnt = intBSESuccesscnt + 1;
                     }
                 }
                 // The count is returned as a string. An empty table returns "0" without touching
                 // the database.
-                return Convert.ToString(k);
+                return Convert.ToString(intBSESuccesscnt);
 
             }
             catch
