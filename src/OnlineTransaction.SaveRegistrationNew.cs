@@ -779,8 +779,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters[168].Direction = ParameterDirection.Input;
                 // The procedure name is qualified as database.owner.procedure, so the call goes to
                 // the database named by DBInUse rather than the connection default.
-                string strKey = this.dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".InsertCustdetailsNew";
-                dataLibrary.ExecuteNonQuery(CommandType.StoredProcedure, strKey, parameters);
+                string spName = this.dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".InsertCustdetailsNew";
+                dataLibrary.ExecuteNonQuery(CommandType.StoredProcedure, spName, parameters);
                 // The procedure reports the saved id through @CustRegi. If it comes back DBNull or
                 // 0, CustRegi stays 0, so no document rows are written and the method returns "0".
                 // The caller cannot tell this apart from a normal save except by that value.
@@ -851,8 +851,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                             parameters[6].Direction = ParameterDirection.Input;
                             // The document procedure is qualified the same way as
                             // InsertCustdetailsNew and runs against the same database.
-                            string strKey1 = this.dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".InsertDocumentsdetails";
-                            dataLibrary.ExecuteNonQuery(CommandType.StoredProcedure, strKey1, parameters);
+                            string docSpName = this.dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".InsertDocumentsdetails";
+                            dataLibrary.ExecuteNonQuery(CommandType.StoredProcedure, docSpName, parameters);
                         }
                     }
                 }

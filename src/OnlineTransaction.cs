@@ -4,7 +4,6 @@ using System.Data;
 using Bralerio.Shared;
 using Bralerio.Shared.DataAccess;
 using Bralerio.Shared.VMGold;
-using Bralerio.Shared.Web.VMGold;
 using Bralerio.AppServices.DataAccess.IDAL.VMGold.MFWE;
 using Bralerio.Shared.VMGold.Common;
 using System.Data.SqlClient;
@@ -128,7 +127,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
 
 
                 string mStrSql = dataLibrary.DBInUse + "." + (DBSettings.DBObjectOwner) + ".spGetBSEOrderByInvestor";
-                dt = new DataTable();
                 dt = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, mStrSql, mParam).Tables[0];
                 return dt;
             }
@@ -393,10 +391,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         {
             string retVal = string.Empty;
             IDbConnection con = null;
-            CommonLib commonLib = null;
             try
             {
-                commonLib = new CommonLib(dataLibrary);
                 con = dataLibrary.GetConnection();
                 string query = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spGetMaxClieCode";
                 retVal = Convert.ToString(dataLibrary.ExecuteScalar(con, CommandType.Text, query));
@@ -578,7 +574,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public DataSet GetEUINNOMobileApp(int distID)
         {
             IDbDataParameter[] mParam = null;
-            DataSet dt = null;
+            DataSet ds = null;
             try
             {
                 mParam = new IDbDataParameter[1];
@@ -588,8 +584,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 mParam[0].Direction = ParameterDirection.Input;
 
                 string mStrSql = dataLibrary.DBInUse + "." + (DBSettings.DBObjectOwner) + ".spGetEUINNoApp";
-                dt = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, mStrSql, mParam);
-                return dt;
+                ds = dataLibrary.ExecuteDataset(CommandType.StoredProcedure, mStrSql, mParam);
+                return ds;
             }
             catch
             {
@@ -632,7 +628,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 mParam[0] = new SqlParameter("@BSEClieCode", SqlDbType.VarChar);
                 // A null client code is sent as an empty string, so the parameter always carries a
                 // value.
-                mParam[0].Value = (object)BSEClieCode ?? string.Empty;
+                mParam[0].Value = BSEClieCode ?? string.Empty;
                 mParam[0].Direction = ParameterDirection.Input;
 
                 mParam[1] = new SqlParameter("@regType", SqlDbType.Int);

@@ -1,6 +1,0 @@
-namespace Bralerio.Shared.Web.VMGold
-{
-    public class WebLibrary
-    {
-    }
-}
