@@ -491,7 +491,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
 
         public DataSet GetPurchaseDetailsForMandate(int membID, string CustRegiId,string CallFrom)
         {
-            DataLib clsDataLib = null;
             IDbDataParameter[] sqlParam = null;
             DataSet dsPurchaseDetail = null;
             try

@@ -414,8 +414,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
             {
                 DataTable dt = null;
                 IDbDataParameter[] commandParameters = null;
-                // The ternary leaves ecrwealth unchanged whatever its value, 0 included.
-                ecrwealth = ecrwealth == 0 ? 0 : ecrwealth;
                 string procname = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".spGetMandateListMyWealth ";
                 // All five parameters are sent only when both holdid and bsecliecode are
                 // non-empty. If either is null or empty, only MembID and RegType are passed, and

@@ -485,7 +485,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public string GetBselogIDbyMem(int membid)
         {
             IDbDataParameter[] parameters = null;
-            string RecordAvailable = string.Empty;
+            string logiDetaID = string.Empty;
             try
             {
                 parameters = new IDbDataParameter[1];
@@ -494,8 +494,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters[0].Direction = ParameterDirection.Input;
 
                 string spName = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".GetBSElogiDetaid";
-                RecordAvailable = Convert.ToString(dataLibrary.ExecuteScalar(CommandType.StoredProcedure, spName, parameters));
-                return RecordAvailable;
+                logiDetaID = Convert.ToString(dataLibrary.ExecuteScalar(CommandType.StoredProcedure, spName, parameters));
+                return logiDetaID;
             }
             catch
             {
@@ -506,7 +506,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public string GetCustRegiID(string custid)
         {
             IDbDataParameter[] parameters = null;
-            string RecordAvailable = string.Empty;
+            string custRegiID = string.Empty;
             try
             {
                 parameters = new IDbDataParameter[1];
@@ -515,8 +515,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters[0].Direction = ParameterDirection.Input;
 
                 string spName = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".GetCustRegiId";
-                RecordAvailable = Convert.ToString(dataLibrary.ExecuteScalar(CommandType.StoredProcedure, spName, parameters));
-                return RecordAvailable;
+                custRegiID = Convert.ToString(dataLibrary.ExecuteScalar(CommandType.StoredProcedure, spName, parameters));
+                return custRegiID;
             }
             catch
             {
@@ -560,7 +560,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         public string GetBselogIDbyMembLogiID(int membid)
         {
             IDbDataParameter[] parameters = null;
-            string RecordAvailable = string.Empty;
+            string logiDetaID = string.Empty;
             try
             {
                 parameters = new IDbDataParameter[1];
@@ -569,8 +569,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 parameters[0].Direction = ParameterDirection.Input;
 
                 string spName = dataLibrary.DBInUse + "." + DBSettings.DBObjectOwner + ".GetBSElogiDetaidByMemblogi";
-                RecordAvailable = Convert.ToString(dataLibrary.ExecuteScalar(CommandType.StoredProcedure, spName, parameters));
-                return RecordAvailable;
+                logiDetaID = Convert.ToString(dataLibrary.ExecuteScalar(CommandType.StoredProcedure, spName, parameters));
+                return logiDetaID;
             }
             catch
             {

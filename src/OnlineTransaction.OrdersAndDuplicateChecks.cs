@@ -3,8 +3,6 @@ using System.Data.Common;
 using System.Data;
 using System.Data.SqlClient;
 using System.Data.OleDb;
-using System.Data.SqlClient;
-using System.Data;
 using Bralerio.AppServices.DataAccess.IDAL.VMGold.MFWE;
 using Bralerio.Shared.DataAccess;
 using Bralerio.Shared.VMGold;

@@ -21,7 +21,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         {
             IDbDataParameter[] parameters = null;
             int InsertCustRegi = 0;
-            string BSE_IsBSEOffline_BankUpdtn = "";
+            string ecrWealth = "";
             try
             {
                 // The size must match the highest index used plus one (0 to 111). Adding a
@@ -614,14 +614,14 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 {
                     if (CustomerDetails.Columns.Contains("ECRWealth"))
                     {
-                        BSE_IsBSEOffline_BankUpdtn = "ECRWealth";
+                        ecrWealth = "ECRWealth";
                     }
                 }
                 catch { }
                 // Rows carrying the ECRWealth column skip the bank refresh. All others call it
                 // with an empty string, and this happens even when InsertCustRegi is 0.
-                if (BSE_IsBSEOffline_BankUpdtn != "ECRWealth")
-                    UpdateMembBankDetaFromBSE(Convert.ToInt32(CustomerDetails.Rows[0]["MembId"]), BSE_IsBSEOffline_BankUpdtn);
+                if (ecrWealth != "ECRWealth")
+                    UpdateMembBankDetaFromBSE(Convert.ToInt32(CustomerDetails.Rows[0]["MembId"]), ecrWealth);
                 return Convert.ToString(InsertCustRegi);
             }
             catch

@@ -24,7 +24,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
         {
             IDbDataParameter[] parameters = null;
             int CustRegi = 0;
-            string ecrwe = "";
+            string ecrWealth = "";
             try
             {
                 // The array length must equal the highest index used plus one. A slot that is left
@@ -858,26 +858,26 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MFWE
                 }
                 // A column named ECRWealth marks a record that comes from an import file. Its
                 // value is never read; only the presence of the column matters. The surrounding
-                // try/catch swallows any error from the lookup, leaving ecrwe empty.
+                // try/catch swallows any error from the lookup, leaving ecrWealth empty.
                 try
                 {
                     if (CustomerDetails.Columns.Contains("ECRWealth"))
                     {
-                        // Setting ecrwe to this exact text is what stops the bank refresh below.
+                        // Setting ecrWealth to this exact text is what stops the bank refresh below.
                         // Any other value lets the refresh run.
-                        ecrwe = "ECRWealth";
+                        ecrWealth = "ECRWealth";
                     }
                 }
                 catch (Exception)
                 {
                 }
                 // The bank refresh runs for every record without the ECRWealth column, even when
-                // CustRegi is 0. When it runs, ecrwe is always the empty string. MembId must
+                // CustRegi is 0. When it runs, ecrWealth is always the empty string. MembId must
                 // convert to an int here, even though it is sent to the procedure as VarChar(10),
                 // so a non-numeric or DBNull MembId throws after the registration has already been
                 // saved.
-                if (ecrwe != "ECRWealth")
-                    UpdateMembBankDetaFromBSE(Convert.ToInt32(CustomerDetails.Rows[0]["MembId"]), ecrwe);
+                if (ecrWealth != "ECRWealth")
+                    UpdateMembBankDetaFromBSE(Convert.ToInt32(CustomerDetails.Rows[0]["MembId"]), ecrWealth);
                 // The id goes back to the caller as text. "0" means nothing was confirmed saved,
                 // and in that case no documents were linked.
                 return Convert.ToString(CustRegi);
